@@ -1,0 +1,321 @@
+using System.Collections;
+
+using UnityEngine;
+using Isotope.Components.Managers;
+using Isotope.Components.PowerUps;
+using Isotope.Components.Tiling;
+using Isotope.Data.Assets;
+using Isotope.Data.EventData.Gesture;
+using Isotope.Data.EventData.KeyboardInput;
+using Isotope.Helpers;
+using Isotope.Helpers.Enums;
+using Isotope.Components.Collectables;
+
+namespace Isotope.Components.Characters
+{
+    /// <summary>
+    /// Turns swipes and arrow keys into hero jumps, queues up to two swipes during a jump, and
+    /// locks input while screens driven by the listed events are open.
+    /// </summary>
+    public class PlayerController : BaseComponent
+    {
+        public GameObject LogObject;
+
+        protected Player Player;
+        protected PowerUp PowerUp;
+
+        private int _swipesBuffered;
+
+        private bool _lockPlayer;
+
+        /// <summary>
+        /// Slots are created once and reused, and only SwipeDelta is copied into them.
+        /// </summary>
+        private SwipeGestureData[] _swipeBuffer = new SwipeGestureData[2];
+        /// <summary>
+        /// Every arrow key shares this one object, and its SwipeDelta is overwritten before each
+        /// use.
+        /// </summary>
+        private SwipeGestureData KeySwipeGestureData = new SwipeGestureData();
+
+        private bool PlayerHasControl
+        {
+            get
+            {
+                // Input is accepted only when the player is not locked, the game is unpaused and
+                // the hero is alive.
+                return _lockPlayer == false && GameManager.Instance.PauseState == PauseState.UNPAUSED && Player.IsAlive == true;
+            }
+        }
+
+        protected override void Awake()
+        {
+            base.Awake();
+
+            // Player must sit on the same GameObject, because GameReset below uses it immediately.
+            Player = GetComponent<Player>();
+
+            for (int i = 0; i < _swipeBuffer.Length; i++)
+            {
+                _swipeBuffer[i] = new SwipeGestureData();
+            }
+            
+            GameReset();
+        }
+
+        private static int[] EventTypes = new int[]
+        {
+            GlobalEvent.BASE_SPAWN_CHARACTER,
+            GlobalEvent.GAME_RESET,
+            GlobalEvent.GESTURE_SWIPE,
+            GlobalEvent.KEYBOARD_UP,
+            GlobalEvent.KEYBOARD_DOWN,
+            GlobalEvent.KEYBOARD_LEFT,
+            GlobalEvent.KEYBOARD_RIGHT,
+            70001,
+            70003,
+            71001,
+            71002,
+            71003,
+            71004,
+            GlobalEvent.CHARACTER_SELECT_OPEN,
+            GlobalEvent.CHARACTER_SELECT_UNLOAD,
+            80015,
+            80016,
+            80027,
+            80028,
+            GlobalEvent.CHARACTER_SWITCH,
+            GlobalEvent.CHARACTER_GIFT,
+            GlobalEvent.CHARACTER_GIFT_BUY_SHOW,
+            72007,
+            GlobalEvent.COLLECT_POWER_UP,
+            GlobalEvent.COLLECT,
+            30025,
+            10017,
+            82001,
+            82002,
+            80029,
+            80030,
+            80031
+        };
+
+        public override void SubscribeEvents()
+        {
+            EventManager.Global.Subscribe(this, EventTypes);
+        }
+
+        public override void OnEvent(int eventName, object data)
+        {
+            base.OnEvent(eventName, data);
+
+            switch (eventName)
+            {
+                case GlobalEvent.GAME_RESET:
+                    GameReset();
+                    break;
+                case GlobalEvent.BASE_SPAWN_CHARACTER:
+                    SpawnPlayer((Vector3)data);
+                    break;
+                case GlobalEvent.GESTURE_SWIPE:
+                    OnSwipe((SwipeGestureData)data);
+                    break;
+                case GlobalEvent.KEYBOARD_UP:
+                    KeySwipeGestureData.SwipeDelta = Vector2.up;
+                    OnSwipe(KeySwipeGestureData);
+                    break;
+                case GlobalEvent.KEYBOARD_DOWN:
+                    KeySwipeGestureData.SwipeDelta = Vector2.down;
+                    OnSwipe(KeySwipeGestureData);
+                    break;
+                case GlobalEvent.KEYBOARD_LEFT:
+                    KeySwipeGestureData.SwipeDelta = Vector2.left;
+                    OnSwipe(KeySwipeGestureData);
+                    break;
+                case GlobalEvent.KEYBOARD_RIGHT:
+                    KeySwipeGestureData.SwipeDelta = Vector2.right;
+                    OnSwipe(KeySwipeGestureData);
+                    break;
+                // These events lock input and drop queued swipes, so nothing buffered fires after
+                // the lock lifts.
+                case 80027:
+                case 80029:
+                case 71001:
+                case 71003:
+                case GlobalEvent.CHARACTER_SELECT_OPEN:
+                case 70001:
+                case 80015:
+                case 82001:
+                case GlobalEvent.CHARACTER_GIFT:
+                    _lockPlayer = true;
+                    _swipesBuffered = 0;
+                    break;
+                // These events unlock input and hop the hero left. 70003 also plays "Money".
+                case 71002:
+                case 71004:
+                    _lockPlayer = false;
+                    StartCoroutine(Player.Jump(Vector3.left));
+                    break;
+                case 70003:
+                    _lockPlayer = false;
+                    StartCoroutine(Player.Jump(Vector3.left));
+                    Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Money");
+                    break;
+                // These events unlock input and hop the hero right.
+                case 80030:
+                case GlobalEvent.CHARACTER_SELECT_UNLOAD:
+                case GlobalEvent.CHARACTER_GIFT_BUY_SHOW:
+                    _lockPlayer = false;
+                    StartCoroutine(Player.Jump(Vector3.right));
+                    break;
+                // These events only unlock input.
+                case 80028:
+                case 80031:
+                case 80016:
+                case 82002:
+                    _lockPlayer = false;
+                break;
+                case GlobalEvent.CHARACTER_SWITCH:
+                    SwitchCharacter(data as CharacterAsset);
+                    break;
+                case GlobalEvent.COLLECT_POWER_UP:
+                    CollectPowerUp(data as PowerUpAsset);
+                    break;
+                case GlobalEvent.COLLECT:
+                    Collect(data as Collectable);
+                break;
+                case 72007:
+                    Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Cry");
+                break;
+                case 10017:
+                case 30025:
+                    // The animation plays only on a living hero.
+                    if (Player.IsAlive)
+                    {
+                        Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Peace");
+                    }
+                break;
+            }
+        }
+
+        private void SwitchCharacter(CharacterAsset characterAsset)
+        {
+            Player.LocalEventManager.Fire(PlayerEventType.LOAD, characterAsset);
+        }
+
+        protected void GameReset()
+        {
+            Player.ResetCharacter();
+            // Only the count is reset, and stale deltas left in the slots are overwritten before
+            // they are read.
+            _swipesBuffered = 0;
+        }
+
+        protected void SpawnPlayer(Vector3 position)
+        {
+            StartCoroutine(Player.Spawn(position));
+        }
+
+        protected void OnSwipe(SwipeGestureData swipe)
+        {
+            if (PlayerHasControl)
+            {
+                // During a jump, the first two swipes are queued and later ones overwrite the last
+                // slot. For example, up, left, right during one jump queues up, then right.
+                if (Player.IsJumping)
+                {
+                    if (_swipesBuffered < 2)
+                    {
+                        _swipeBuffer[_swipesBuffered].SwipeDelta = swipe.SwipeDelta;
+                        _swipesBuffered++;
+                    }
+                    else
+                    {
+                        _swipeBuffer[_swipeBuffer.Length - 1].SwipeDelta = swipe.SwipeDelta;
+                    }
+                }
+                else
+                {
+                    StartCoroutine(Jump(GetJumpDirection(swipe)));
+                }
+            }
+        }
+
+        protected IEnumerator Jump(Vector3 direction, float boost = 1f)
+        {
+            // Before the game starts, the hero may only jump onto tiled positions. Once it has
+            // started, any direction is allowed.
+            if (GameManager.Instance.GamePhase != GamePhase.Started && !TileManager.Instance.IsPositionTiled(Player.SnapPosition + direction))
+            {
+                yield break;
+            }
+
+            yield return StartCoroutine(Player.Jump(direction, boost));
+
+            // The queue is drained only after a jump lands with the hero alive, and each buffered
+            // jump calls back here to take the next one.
+            if (Player.IsAlive)
+            {
+                CheckSwipeBuffer();
+            }
+        }
+
+        protected Vector3 GetJumpDirection(SwipeGestureData swipe)
+        {
+            // Angle bands are (45,135] forward, (135,225] left, (225,315] back, and everything
+            // else right. For example, 90 is forward, 180 is left and 330 is right.
+            var angle = swipe.SwipeDelta.GetAngle();
+
+            if (angle > 45 && angle <= 135)
+            {
+                return Vector3.forward;
+            }
+            else if (angle > 135 && angle <= 225)
+            {
+                return Vector3.left;
+            }
+            else if (angle >= 225 && angle <= 315)
+            {
+                return Vector3.back;
+            }
+            else
+            {
+                return Vector3.right;
+            }
+        }
+
+        protected void CheckSwipeBuffer()
+        {
+            if (PlayerHasControl && _swipesBuffered > 0)
+            {
+                // Buffered jumps use a boost of 0.9, while direct swipes use 1.
+                StartCoroutine(Jump(GetJumpDirection(_swipeBuffer[0]), 0.9f));
+
+                // Slots shift down one place. The last slot keeps its old delta, but the count no
+                // longer covers it.
+                for (int i = 0; i < (_swipeBuffer.Length - 1); i++)
+                {
+                    _swipeBuffer[i].SwipeDelta = _swipeBuffer[i + 1].SwipeDelta;
+                }
+
+                _swipesBuffered--;
+            }
+        }
+
+        protected void CollectPowerUp(PowerUpAsset powerUpAsset)
+        {
+            // Power-ups apply only while the hero is alive. The pooled instance is initialised
+            // before it is handed to the player.
+            if (Player.IsAlive)
+            {
+                var pooledPowerUp = ComponentManager.Instance.GetPooledComponent<PowerUp>(PoolableType.PowerUp);
+                pooledPowerUp.LocalEventManager.Fire(PowerUpEventType.INITIALIZE, powerUpAsset);
+                Player.LocalEventManager.Fire(PlayerEventType.POWER_UP, pooledPowerUp);
+            }
+        }
+
+        protected void Collect(Collectable collectable)
+        {
+            Player.LocalEventManager.Fire(PlayerEventType.COLLECT, collectable.CollectableType);
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using Isotope.Components.Animator;
+using Isotope.Components.Managers;
+using Isotope.Components.Tiling;
+using Isotope.Helpers.Enums;
+using Isotope.Helpers.Constants;
+
+namespace Isotope.Components.Collectables
+{
+	/// <summary>
+	/// Collectable that carries an index chosen by its spawn event and shows a collect-count hint
+	/// while the artifact hint flag is set.
+	/// </summary>
+	public class Artifact : Collectable
+	{
+        private static int[] EventTypes = new[]
+        {
+            EventIDs.ARTIFACT_SPAWNED,
+        };
+
+        private static int[] GlobalEventTypes = new[]
+        {
+            EventIDs.ARTIFACT_COUNTER_UPDATE,
+        };
+
+        public int ArtifactIndex { get; protected set; }
+
+        public override void SubscribeEvents()
+        {
+            LocalEventManager.Subscribe(this, EventTypes);
+        }
+
+        public override void OnEvent(int eventName, object data)
+        {
+            switch (eventName)
+            {
+                case EventIDs.ARTIFACT_SPAWNED:
+                    // Spawn data must be a boxed int index.
+                    this.ArtifactIndex = (int)data;
+                    break;
+                case EventIDs.ARTIFACT_COUNTER_UPDATE:
+                    this.UpdateHint();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Particles are placed before base.OnCollect fires the collected events, and the global
+        /// counter update comes last, so any listening hint reads the new count.
+        /// </summary>
+        protected override void OnCollect()
+        {
+            var particles = ComponentManager.Instance.GetPooledComponent<ParticleAnimator>(PoolableType.ArtifactParticles);
+            particles.transform.position = this.transform.position;
+            particles.Play();
+
+            base.OnCollect();
+
+            EventManager.Global.Fire(EventIDs.ARTIFACT_COUNTER_UPDATE);
+        }
+
+        protected override void CheckShouldShowHint()
+        {
+            if (LocalDataHelper.ArtifactHint)
+            {
+                // Global counter updates are subscribed to only when the hint is shown, so
+                // artifacts without a hint ignore them.
+                EventManager.Global.Subscribe(this, GlobalEventTypes);
+
+                this.ShowHint("Collect 0/3");
+            }
+        }
+
+        protected void UpdateHint()
+        {
+            this.ShowHint("Collect " + CollectableManager.Instance.ArtifactsCollected + "/3");
+        }
+    }
+}

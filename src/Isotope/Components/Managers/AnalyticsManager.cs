@@ -1,0 +1,302 @@
+namespace Isotope.Components.Managers
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using Characters;
+    using Data.Assets;
+    using Data.EventData.Tiling;
+    using Helpers;
+    using Helpers.Enums;
+    using Projectiles;
+    using Tiling;
+    using UnityEngine;
+    using UnityEngine.Analytics;
+    using UnityEngine.Purchasing;
+
+    /// <summary>
+    /// Turns global game events into Unity Analytics custom events. Each event carries the shared
+    /// snapshot from PrepareData plus its own keys.
+    /// </summary>
+    public class AnalyticsManager : BaseComponent
+    {
+        #region public variables
+
+        public bool DebugEvents;
+        public bool EnableAnalytics;
+
+        #endregion
+
+        #region protected variables
+
+        /// <summary>
+        /// One dictionary is reused for every event. PrepareData clears it, so each handler must
+        /// call it before adding its own keys.
+        /// </summary>
+        protected Dictionary<string, object> Data = new Dictionary<string, object>();
+
+        #endregion
+
+        #region private static variables
+
+        private static int[] EventTypes = {
+            EventName.PlayerDeath,
+            EventName.HomeLeft,
+            EventName.ShowRetry,
+            EventName.DefeatedBoss,
+            EventName.SpawnBoss,
+            EventName.Leaderboard_Reported,
+            EventName.LoadAd,
+            EventName.RetryAdNo,
+            EventName.GiftAugment,
+            EventName.GiftAugmentComplete,
+            EventName.ShowCharacterSelection,
+            EventName.CloseCharacterSelection,
+            EventName.PurchaseStart,
+            EventName.PurchaseComplete,
+            EventName.PurchaseFail,
+            EventName.SelectCharacter,
+            EventName.RateSend,
+            EventName.ShareSendPhoto,
+            EventName.ShareSendVideo,
+            EventName.WatchVideos,
+            EventName.PlayerCollide
+        };
+
+        #endregion
+
+        #region public methods
+
+        public override void SubscribeEvents()
+        {
+            // With EnableAnalytics off this subscribes to nothing, so no analytics are sent. The
+            // flag has to be set before SubscribeEvents runs.
+            if (EnableAnalytics)
+                EventManager.Global.Subscribe(this, EventTypes);
+        }
+
+        public override void OnEvent(int eventName, object data)
+        {
+            switch (eventName)
+            {
+                case EventName.PlayerDeath:
+                    PlayerDeath((DeathType)data);
+                    break;
+                case EventName.PlayerCollide:
+                    PlayerCollide(data as Collidable);
+                    break;
+                case EventName.HomeLeft:
+                    HomeLeft();
+                    break;
+                case EventName.LevelUp:
+                    LevelUp();
+                    break;
+                case EventName.DefeatedBoss:
+                    DefeatedBoss(data as Boss);
+                    break;
+                case EventName.SpawnBoss:
+                    SpawnBoss(data as SpawnBoss);
+                    break;
+                case EventName.Leaderboard_Reported:
+                    PrepareAndFireEvent("Leaderboard");
+                    break;
+                case EventName.LoadAd:
+                    PrepareAndFireEvent("WatchAd");
+                    break;
+                case EventName.GiftAugment:
+                    PrepareAndFireEvent("LuckyDraw");
+                    break;
+                case EventName.GiftAugmentComplete:
+                    CharacterEvent("GiftCharacter", data as CharacterAsset);
+                    break;
+                case EventName.ShowCharacterSelection:
+                    PrepareAndFireEvent("CharacterSelectOpen");
+                    break;
+                case EventName.CloseCharacterSelection:
+                    PrepareAndFireEvent("CharacterSelectClose");
+                    break;
+                case EventName.PurchaseStart:
+                    // Purchases of any other asset type send nothing.
+                    if (data is CharacterAsset)
+                        CharacterEvent("PurchaseStart", data as CharacterAsset);
+                    else if (data is ConsumableAsset)
+                        ConsumableEvent("PurchaseStart", data as ConsumableAsset);
+                    break;
+                case EventName.PurchaseComplete:
+                    if (data is CharacterAsset)
+                        CharacterEvent("PurchaseComplete", data as CharacterAsset);
+                    else if (data is ConsumableAsset)
+                        ConsumableEvent("PurchaseComplete", data as ConsumableAsset);
+                    break;
+                case EventName.PurchaseFail:
+                    PrepareData();
+                    // The payload is read as a PurchaseProcessingResult.
+                    Data["Error"] = (PurchaseProcessingResult)data;
+                    FireEvent("PurchaseFail");
+                    break;
+                case EventName.SelectCharacter:
+                    CharacterEvent("SelectCharacter", data as CharacterAsset);
+                    break;
+                case EventName.RateSend:
+                    PrepareAndFireEvent("Rate");
+                    break;
+                case EventName.ShareSendPhoto:
+                    PrepareAndFireEvent("SharePhoto");
+                    break;
+                case EventName.ShareSendVideo:
+                    PrepareAndFireEvent("ShareVideo");
+                    break;
+                case EventName.WatchVideos:
+                    PrepareAndFireEvent("OpenVideos");
+                    break;
+                case EventName.ShowRetry:
+                    PrepareAndFireEvent("Retry");
+                    break;
+                case EventName.RetryAdNo:
+                    PrepareAndFireEvent("RetryAd");
+                    break;
+            }
+        }
+
+        #endregion
+
+        #region private methods
+
+        private void PrepareAndFireEvent(string eventName)
+        {
+            PrepareData();
+            FireEvent(eventName);
+        }
+
+        private void FireEvent(string eventName)
+        {
+            // When DebugEvents is on, the same data is also logged as the event name followed by
+            // one key-value pair per line.
+            Analytics.CustomEvent(eventName, Data);
+            if (DebugEvents)
+                Debug.Log(string.Format("{0}{1}{2}", eventName, System.Environment.NewLine, string.Join(System.Environment.NewLine, Data.Select(d => string.Format("{0}: {1}", d.Key, d.Value)).ToArray())));
+        }
+
+        private void PrepareData()
+        {
+            Data.Clear();
+            Data["TopScore"] = SocialManager.Instance.TopScoreChallenge;
+            Data["TopScoreAdventure"] = SocialManager.Instance.TopScoreAdventure;
+            Data["GameMode"] = (int)GameManager.Instance.GameMode;
+            Data["PlayCount"] = LocalDataHelper.PlayCount;
+            Data["Coins"] = LocalDataHelper.Gold;
+            // Score is included only while a run is started or stopped; other phases leave the key
+            // out.
+            switch (GameManager.Instance.GamePhase)
+            {
+                case GamePhase.Stopped:
+                case GamePhase.Started:
+                    Data["Score"] = CollectableManager.Instance.TotalArtifactsCollected;
+                    break;
+            }
+        }
+
+        private void PlayerDeath(DeathType deathType)
+        {
+            // Only falls are reported here. Collisions send their own GameOver event from
+            // PlayerCollide.
+            switch (deathType)
+            {
+                case DeathType.Fall:
+                    PrepareData();
+                    Data["Damage"] = "Fall";
+                    Data["Killer"] = "Player";
+                    FireEvent("GameOver");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Returns the most specific name available: the lethal tile name, the tower classification
+        /// or the boss name. When that asset data is missing it falls back to the component's type
+        /// name.
+        /// </summary>
+        private string GetKiller(BaseComponent component)
+        {
+            if (component is Lethal)
+            {
+                Lethal lethal = component as Lethal;
+                if (lethal.TileAsset != null && lethal.TileAsset.LethalTileAsset != null)
+                    return lethal.TileAsset.LethalTileAsset.Name;
+            }
+            if (component is Tower)
+            {
+                Tower tower = component as Tower;
+                if (tower.TileAsset != null && tower.TileAsset.TowerTileAsset != null)
+                    return tower.TileAsset.TowerTileAsset.Classification;
+            }
+            if (component is Boss)
+            {
+                Boss boss = component as Boss;
+                if (boss.BossAsset != null)
+                    return boss.BossAsset.Name;
+            }
+            return component.GetType().Name;
+        }
+
+        private void PlayerCollide(Collidable collidable)
+        {
+            PrepareData();
+            // With no owner the Killer key is left out of the event.
+            if (collidable.Owner != null)
+                Data["Killer"] = GetKiller(collidable.Owner);
+            // Damage is the collidable's type name and its damage type joined by an underscore.
+            Data["Damage"] = string.Format("{0}_{1}", collidable.GetType().Name, collidable.DamageType);
+            FireEvent("GameOver");
+        }
+
+        private void HomeLeft()
+        {
+            PrepareData();
+            FireEvent("GameStart");
+        }
+
+        private void SpawnBoss(SpawnBoss boss)
+        {
+            PrepareData();
+            Data["Boss"] = boss.BossAsset.Name;
+            FireEvent("FightBoss");
+        }
+
+        private void LevelUp()
+        {
+            // Milestones are sent only on every tenth level: 10, 20, 30 and so on.
+            if (TileManager.Instance.Level % 10 == 0)
+            {
+                PrepareData();
+                Data["MilestoneType"] = string.Format("Score_{0}", CollectableManager.Instance.TotalArtifactsCollected);
+                FireEvent("Milestone");
+            }
+        }
+
+        private void DefeatedBoss(Boss boss)
+        {
+            PrepareData();
+            Data["Boss"] = boss.BossAsset.Name;
+            FireEvent("DefeatedBoss");
+        }
+
+        /// <summary>
+        /// The asset must not be null, because its Key is read directly.
+        /// </summary>
+        private void CharacterEvent(string eventName, CharacterAsset character)
+        {
+            PrepareData();
+            Data["TargetCharacter"] = character.Key;
+            FireEvent(eventName);
+        }
+
+        private void ConsumableEvent(string eventName, ConsumableAsset consumable)
+        {
+            PrepareData();
+            Data["Consumable"] = consumable.Key;
+            FireEvent(eventName);
+        }
+
+        #endregion
+    }
+}

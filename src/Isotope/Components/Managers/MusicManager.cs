@@ -1,0 +1,95 @@
+using Isotope.Data.Assets;
+using System.Collections;
+using UnityEngine;
+
+namespace Isotope.Components.Managers
+{
+	public class MusicManager : BaseComponent
+	{
+		public GameObject ActiveAudioSourceObject;
+		public GameObject IdleAudioSourceObject;
+		public AudioClip BossMusic;
+
+		protected AudioSource ActiveAudioSource;
+		protected AudioSource IdleAudioSource;
+		protected WorldThemeAsset CurrentWorldTheme;
+
+		private static int[] EventTypes = new int[]
+		{
+			21001,	
+			10015,		
+			30025,
+			10002
+		};
+
+		protected override void Awake()
+		{
+			base.Awake();
+			this.ActiveAudioSource = this.ActiveAudioSourceObject.GetComponent<AudioSource>();
+			this.IdleAudioSource = this.IdleAudioSourceObject.GetComponent<AudioSource>();
+		}
+
+		public override void SubscribeEvents()
+		{
+			EventManager.Global.Subscribe(this, EventTypes);
+		}
+
+		public override void OnEvent(int eventName, object data)
+		{
+			switch (eventName)
+			{
+			case 21001:
+				this.SetTheme(data as WorldThemeAsset);
+				break;
+			case 10015:
+				StartCoroutine(this.PlayAudioClip(this.BossMusic));
+				break;
+			case 10002:
+			case 30025:
+				StartCoroutine(this.PlayAudioClip(this.CurrentWorldTheme.Music));
+				break;
+			}
+		}
+
+		protected void SetTheme(WorldThemeAsset worldTheme)
+		{
+			this.CurrentWorldTheme = worldTheme;
+			StartCoroutine(this.PlayAudioClip(this.CurrentWorldTheme.Music));
+		}
+
+		protected IEnumerator PlayAudioClip(AudioClip audioClip)
+		{
+			if (this.ActiveAudioSource.clip == audioClip)
+			{
+				yield break;
+			}
+
+			if (this.ActiveAudioSource.clip == null)
+			{
+				this.ActiveAudioSource.clip = audioClip;
+				this.ActiveAudioSource.Play();
+			}
+			else
+			{
+				this.IdleAudioSource.clip = audioClip;
+				this.IdleAudioSource.volume = 0;
+				this.IdleAudioSource.Play();
+
+				float time = 0;
+				while (time < 2f)
+				{
+					time += Time.deltaTime;
+					this.ActiveAudioSource.volume = (2f - time) / 2f;
+					this.IdleAudioSource.volume = 1 - this.ActiveAudioSource.volume;
+					yield return null;
+				}
+
+				this.ActiveAudioSource.Stop();
+				this.ActiveAudioSource.clip = null;
+				var newActive = this.IdleAudioSource;
+				this.IdleAudioSource = ActiveAudioSource;
+				this.ActiveAudioSource = newActive;
+			}
+		}
+	}
+}

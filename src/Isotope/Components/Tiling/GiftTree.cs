@@ -1,0 +1,145 @@
+using System.Collections;
+using Isotope.Components.Managers;
+using Isotope.Components.Pooling;
+using Isotope.Components.Tutorial;
+using Isotope.Data.Assets;
+using Isotope.Helpers.Enums;
+using UnityEngine;
+
+namespace Isotope.Components.Tiling
+{
+	/// <summary>
+	/// Gift tile. It only listens for SET_ASSET until given a Gift asset, then subscribes to input
+	/// and global events and shows its gold hint.
+	/// </summary>
+	public class GiftTree : BaseComponent
+	{
+		protected TileAsset TileAsset;
+		protected Hint Hint;
+		protected Vector3 HintPosition = new Vector3(-0.3f, 0.8f, 0);
+		/// <summary>
+		/// The hint slides between these local positions; the hidden one is 10 units higher.
+		/// </summary>
+		protected Vector3 HiddenHintPosition = new Vector3(-0.3f, 10f, 0);
+		protected float HintAnimateDuration = 0.3f;
+		public AudioClip LuckyDraw;
+	
+		private static readonly int[] EventTypes = 
+		{
+			EventType.SET_ASSET
+		};
+		
+		private static readonly int[] ActiveEventTypes =
+		{
+			EventType.COLLECT_INPUT, EventType.STOP_LOOT
+		};
+		
+		private static readonly int[] ActiveGlobalEventTypes =
+		{
+			EventType.ENTER, EventType.EXIT, EventType.GET_COLLECT, EventType.STOP_POSTGAME
+		};
+		
+		public override void SubscribeEvents()
+		{
+			LocalEventManager.Subscribe(this, EventTypes);
+		}
+		
+		public override void OnEvent(int eventName, object data)
+		{
+			switch (eventName)
+			{
+				case EventType.SET_ASSET:
+					SetTileAsset(data as TileAsset);
+					break;
+				case EventType.COLLECT_INPUT:
+					EventManager.Global.Fire(EventType.SHOW_ROULETTE);
+					break;
+				case EventType.ENTER:
+					// Entering hides the hint, and STOP_POSTGAME slides it back.
+					LocalEventManager.Fire(LocalEventType.ALT_ONE);
+					if(Hint != null)
+					{
+						StartCoroutine(AnimateHint(HintPosition, HiddenHintPosition));
+					}
+					break;
+				case EventType.EXIT:
+					LocalEventManager.Fire(LocalEventType.ALT_TWO);
+					break;
+				case EventType.STOP_LOOT:
+					ClearTip();
+					break;
+				case EventType.GET_COLLECT:
+					ShowTip();
+					break;
+				case EventType.STOP_POSTGAME:
+					if(Hint != null)
+					{
+						StartCoroutine(AnimateHint(HiddenHintPosition, HintPosition));
+					}
+					break;
+			}
+		}
+		
+		private void SetTileAsset(TileAsset tileAsset)
+		{
+			TileAsset = tileAsset;
+			if(TileAsset.TileType == TileType.Gift)
+			{
+				LocalEventManager.Subscribe(this, ActiveEventTypes);
+				EventManager.Global.Subscribe(this, ActiveGlobalEventTypes);
+				ShowTip();
+			}
+		}
+		
+		private void ClearTip()
+		{
+			if(Hint != null)
+			{
+				Hint.Deactivate();
+			}
+			
+			// Dropping the reference makes the next ShowTip take a fresh pooled hint.
+			Hint = null;
+		}
+
+		/// <summary>
+		/// Skipped if the hint is already at the end. The last frame's ratio can exceed 1, but
+		/// Vector3.Lerp clamps it, so the hint ends exactly at end.
+		/// </summary>
+		private IEnumerator AnimateHint(Vector3 start, Vector3 end)
+		{
+			if(Hint.transform.localPosition != end)
+			{
+				Hint.transform.localPosition = start;
+				float time = 0f;
+				while(time < HintAnimateDuration)
+				{
+					time += Time.deltaTime;
+					Hint.transform.localPosition = Vector3.Lerp(start, end, time/HintAnimateDuration);
+					yield return null;
+				}
+			}
+		}
+
+		private void ShowTip()
+		{
+			if(Hint == null)
+			{
+				Hint = ComponentManager.Instance.GetPooledComponent<Hint>(PoolableType.Hint);
+				Hint.Show(string.Empty);
+				Hint.transform.parent = transform;
+				StartCoroutine(AnimateHint(HiddenHintPosition, HintPosition));
+			}
+			
+			// The gift needs 100 gold. For example, with 35 gold the hint reads "65© till Gift".
+			if(LocalDataHelper.Gold >= 100)
+			{
+				Hint.SetHint("Get Gift!");
+			}
+			else
+			{
+				Hint.SetHint((100 - LocalDataHelper.Gold) + "© till Gift");
+			}
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using System.Collections;
+using System.Collections.Generic;
+using Isotope.Components.Pooling;
+using Isotope.Helpers;
+using UnityEngine;
+
+namespace Isotope.Components.Tiling
+{
+	/// <summary>
+	/// Pooled glow that flashes once and then returns itself to the pool.
+	/// </summary>
+	public class GridGlow : Poolable
+	{
+		public List<GameObject> Meshes;
+		protected List<MeshRenderer> Renderers;
+		private Color InColor = new Color(1f, 1f, 1f, 1f);
+		private Color OutColor = new Color(1f, 1f, 1f, 0f);
+	
+		protected override void Awake()
+		{
+			base.Awake();
+			Renderers = new List<MeshRenderer>(Meshes.Count);
+			for(int i = 0; i < Meshes.Count; i++)
+			{
+				Renderers.Add(Meshes[i].GetComponent<MeshRenderer>());
+			}
+		}
+	
+		public void Flash()
+		{
+			StartCoroutine(DoFlash());
+		}
+		
+		/// <summary>
+		/// Two 0.3 s phases. First it fades in while its height scales from 0 to 2, then it fades
+		/// out while growing from 2 to 4, and then it deactivates. Color.Lerp clamps the overshoot
+		/// on the last frame.
+		/// </summary>
+		public IEnumerator DoFlash()
+		{
+			float time = 0f;
+			float glowHeightMid = 2f;
+			while(time < 0.3f)
+			{
+				time += Time.deltaTime;
+				for(int i = 0; i < Renderers.Count; i++)
+				{
+					Renderers[i].material.color = Color.Lerp(OutColor, InColor, time/0.3f);
+				}
+				transform.localScale = transform.localScale.Y(Mathf.Lerp(0f, glowHeightMid, time/0.3f));
+				yield return null;				
+			}
+	
+			time = 0f;			
+			while(time < 0.3f)
+			{
+				time += Time.deltaTime;
+				for(int i = 0; i < Renderers.Count; i++)
+				{
+					Renderers[i].material.color = Color.Lerp(InColor, OutColor, time/0.3f);
+				}
+				transform.localScale = transform.localScale.Y(Mathf.Lerp(glowHeightMid, 4f, time/0.3f));
+				yield return null;
+			}
+				
+			Deactivate();
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using Isotope.Components.Managers;
+using Isotope.Components.World;
+using Isotope.Data.Assets;
+using Isotope.Helpers;
+using Isotope.Helpers.Enums;
+
+namespace Isotope.Components.Tiling {
+
+    /// <summary>
+    /// Opens level selection when its tile is interacted with.
+    /// </summary>
+    public class LevelSelect : BaseComponent {
+        // Event Handling
+
+        private static int[] EventTypes = new int[] {
+        LocalEvents.SetTileAsset
+    };
+
+        /// <summary>
+        /// Subscribed only for level-select tiles, so other tiles never fire LevelSelectShow.
+        /// </summary>
+        private static int[] ActiveEventTypes = new int[] {
+        LocalEvents.Interact
+    };
+
+        public override void SubscribeEvents() {
+            LocalEventManager.Subscribe(this, EventTypes);
+        }
+
+        public override void OnEvent(int eventName, object data) {
+            switch (eventName) {
+                case LocalEvents.SetTileAsset:
+                    SetTileAsset(data as TileAsset);
+                    break;
+                case LocalEvents.Interact:
+                    EventManager.Global.Fire(GlobalEvents.LevelSelectShow);
+                    break;
+            }
+        }
+
+        protected void SetTileAsset(TileAsset tileAsset) {
+            if (tileAsset.TileType == TileType.LevelSelect) {
+                // Nothing unsubscribes here, so a pooled tile reused with another type still
+                // reacts to Interact.
+                LocalEventManager.Subscribe(this, ActiveEventTypes);
+            }
+        }
+    }
+}

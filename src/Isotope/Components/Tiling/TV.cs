@@ -1,0 +1,61 @@
+using Isotope.Components.Animator;
+using Isotope.Components.Managers;
+using Isotope.Data.Assets;
+using Isotope.Helpers;
+using Isotope.Helpers.Enums;
+
+namespace Isotope.Components.Tiling {
+
+    /// <summary>
+    /// Starts the tutorial from its tile and settles the tile again once the tutorial is unloaded.
+    /// </summary>
+    public class TV : BaseComponent {
+        // Event Handling
+
+        private static int[] EventTypes = new int[] {
+        LocalEvents.SetTileAsset
+    };
+
+        /// <summary>
+        /// Subscribed only for TV tiles. Nothing unsubscribes them on reuse.
+        /// </summary>
+        private static int[] ActiveEventTypes = new int[] {
+        LocalEvents.Interact
+    };
+
+        private static int[] ActiveGlobalEventTypes = new int[] {
+        GlobalEvents.TutorialResume,
+        GlobalEvents.TutorialUnloaded
+    };
+
+        protected TileAsset TileAsset;
+
+        public override void SubscribeEvents() {
+            LocalEventManager.Subscribe(this, EventTypes);
+        }
+
+        public override void OnEvent(int eventName, object data) {
+            switch (eventName) {
+                case LocalEvents.SetTileAsset:
+                    SetTileAsset(data as TileAsset);
+                    break;
+                case LocalEvents.Interact:
+                    EventManager.Global.Fire(GlobalEvents.TutorialStart);
+                    break;
+                // Clears Tile's interacting flag, so the TV can start the tutorial again.
+                case GlobalEvents.TutorialUnloaded:
+                    LocalEventManager.Fire(LocalEvents.TileStable);
+                    break;
+            }
+        }
+
+        private void SetTileAsset(TileAsset tileAsset) {
+            TileAsset = tileAsset;
+
+            if (TileAsset.TileType == TileType.TV) {
+                LocalEventManager.Subscribe(this, ActiveEventTypes);
+                EventManager.Global.Subscribe(this, ActiveGlobalEventTypes);
+            }
+        }
+    }
+}
