@@ -3,12 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 /// <summary>
 /// Namespace contatining enumerators for this project
 /// </summary>
-namespace Isotope.Helpers
+namespace Isotope.Helpers.Enums
 {
-    [SuppressMessage("ReSharper", "InconsistentNaming")]
-    public static class
-        Enums
-    {
         #region Achievements
 
         /// <summary>
@@ -776,5 +772,4 @@ namespace Isotope.Helpers
         }
 
         #endregion
-    }
 }

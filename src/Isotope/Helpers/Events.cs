@@ -354,11 +354,19 @@ namespace Isotope.Helpers
             /// </summary>
             public const int Retry = 10022;
             /// <summary>
-            /// Game ids run from 10001 with 10012 unused. ChangeGameMode and Focus take the numbers
-            /// after Retry (10022), so a new game id takes 10025.
+            /// Game ids run from 10001 with 10012 unused. ChangeGameMode, Focus, Load and Clean take
+            /// the numbers after Retry (10022), so a new game id takes 10027.
             /// </summary>
             public const int ChangeGameMode = 10023;
             public const int Focus = 10024;
+            /// <summary>
+            /// The world loads again after a reset (continue or retry)
+            /// </summary>
+            public const int Load = 10025;
+            /// <summary>
+            /// The run's values start clean (home load and retry)
+            /// </summary>
+            public const int Clean = 10026;
         }
 
         #endregion

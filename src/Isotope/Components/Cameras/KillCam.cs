@@ -2,7 +2,7 @@ using System.Collections;
 using Isotope.Components.Managers;
 using Isotope.Helpers;
 using Isotope.Helpers.Enums;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using UnityEngine;
 
 namespace Isotope.Components.Cameras

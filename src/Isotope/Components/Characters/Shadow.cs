@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 
 namespace Isotope.Components.Characters
 {

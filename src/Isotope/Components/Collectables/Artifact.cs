@@ -2,7 +2,6 @@ using Isotope.Components.Animator;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
 using Isotope.Helpers.Enums;
-using Isotope.Helpers.Constants;
 
 namespace Isotope.Components.Collectables
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Isotope.Components.Animator;
-using Isotope.Helpers.Constants;
 
 namespace Isotope.Components.Collectables 
 {

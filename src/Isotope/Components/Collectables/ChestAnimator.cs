@@ -1,6 +1,5 @@
 using UnityEngine;
 using Isotope.Components.Animator;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables

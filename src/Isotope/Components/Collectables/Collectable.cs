@@ -2,7 +2,6 @@ using Isotope.Components.Characters;
 using Isotope.Components.Pooling;
 using Isotope.Components.Managers;
 using Isotope.Components.Tutorial;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Isotope.Components.Animator;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables

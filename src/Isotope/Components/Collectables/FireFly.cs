@@ -4,7 +4,7 @@ using UnityEngine;
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 
 namespace Isotope.Components.Collectables
 {

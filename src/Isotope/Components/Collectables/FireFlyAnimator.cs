@@ -1,7 +1,6 @@
 using UnityEngine;
 using Isotope.Components.Animator;
 using Isotope.Data.Assets;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables 

@@ -4,7 +4,6 @@ using Isotope.Components.Tiling;
 using Isotope.Components.Managers;
 using Isotope.Components.Tutorial;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using Isotope.Components.Pooling;
-using Isotope.Helpers.Constants;
 using Isotope.Helpers.Enums;
 using Isotope.Components.Managers;
 

@@ -1,6 +1,5 @@
 using Isotope.Components.Pooling;
 using Isotope.Data.EventData.Emoticons;
-using Isotope.Helpers.Constants;
 using UnityEngine;
 
 namespace Isotope.Components.Emoticons

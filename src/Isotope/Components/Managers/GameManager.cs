@@ -2,7 +2,7 @@ using Isotope.Components.Animator;
 using Isotope.Components.Cameras;
 using Isotope.Components.Projectiles;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
@@ -12,23 +12,23 @@ namespace Isotope.Components.Managers
     {
         private static int[] EventTypes =
         {
-            Events.GameSummary,
-            Events.StartGame,
-            Events.AdStarted,
-            Events.AdStart,
-            Events.SocialRequested,
-            Events.SocialClosed,
-            Events.ReadyCharacterSelect,
-            Events.ReadyHome,
-            Events.ReadyGame,
-            Events.BatterySaverChanged,
-            Events.RequestFreeze,
-            Events.RequestUnfreeze,
-            Events.GameRestart,
-            Events.GameRetry,
-            Events.RequestGameSpeed,
-            Events.PauseToggle,
-            Events.ModeToggle
+            Events.Game.Defeat,
+            Events.Game.HomeLeft,
+            Events.Ads.Finish,
+            Events.Init.CharactersFinish,
+            Events.Init.AdsFinish,
+            Events.Init.SocialFinish,
+            Events.UI.ShowCharacterSelect,
+            Events.UI.FinishCharacterSelect,
+            Events.Game.Play,
+            Events.Options.BatterySaver,
+            Events.Game.Freeze,
+            Events.Game.Unfreeze,
+            Events.UI.HideSummary,
+            Events.Game.Retry,
+            Events.Game.TimeScale,
+            Events.Keys.Menu,
+            Events.Keys.Pause
         };
 
         public bool ResetTutorials;
@@ -74,75 +74,75 @@ namespace Isotope.Components.Managers
         {
             switch (eventName)
             {
-                case Events.GameSummary:
+                case Events.Game.Defeat:
                     StartCoroutine(ShowSummary());
                     TimeScale = 1f;
                     break;
 
-                case Events.GameRestart:
+                case Events.UI.HideSummary:
                     StartCoroutine(GameReset());
                     break;
 
-                case Events.GameRetry:
+                case Events.Game.Retry:
                     // data must be a boxed int score.
                     StartCoroutine(GameRetry((int) data));
                     break;
 
-                case Events.StartGame:
+                case Events.Game.HomeLeft:
                     StartGame();
                     break;
 
-                case Events.AdStarted:
-                    EventManager.Global.Fire(Events.BackgroundMusicResume);
+                case Events.Ads.Finish:
+                    EventManager.Global.Fire(Events.Options.Music);
                     break;
 
-                case Events.AdStart:
+                case Events.Init.CharactersFinish:
                     AdsStart();
                     break;
 
-                case Events.SocialRequested:
+                case Events.Init.AdsFinish:
                     SocialStart();
                     break;
 
-                case Events.SocialClosed:
+                case Events.Init.SocialFinish:
                     SocialFinish();
                     break;
 
-                case Events.ReadyCharacterSelect:
+                case Events.UI.ShowCharacterSelect:
                     GamePhase = GamePhase.CharacterSelect;
                     break;
 
-                case Events.ReadyHome:
+                case Events.UI.FinishCharacterSelect:
                     GamePhase = GamePhase.Home;
                     break;
 
-                case Events.ReadyGame:
+                case Events.Game.Play:
                     Play();
                     break;
 
-				case Events.BatterySaverChanged:
+				case Events.Options.BatterySaver:
 					SetFPS();
 					break;
                 
-                case Events.RequestFreeze:
+                case Events.Game.Freeze:
                     // Sets Time.timeScale directly so TimeScale keeps the speed to restore.
                     // _freezeGame keeps focus loss and app pause from pausing on top of a freeze.
                     Time.timeScale = 0f;
                     _freezeGame = true;
                     break;
 
-                case Events.RequestUnfreeze:
+                case Events.Game.Unfreeze:
                     Time.timeScale = TimeScale;
                     Time.fixedDeltaTime = 0.02f*TimeScale;
                     _freezeGame = false;
                     break;
 
-                case Events.RequestGameSpeed:
+                case Events.Game.TimeScale:
                     TimeScale = (float) data;
                     break;
 
-                case Events.PauseToggle:
-                case Events.ModeToggle:
+                case Events.Keys.Menu:
+                case Events.Keys.Pause:
                 {
                     // Both events toggle pause while Started; at Home only ModeToggle switches
                     // mode; other phases are ignored. While PauseState is Resume neither branch
@@ -161,7 +161,7 @@ namespace Isotope.Components.Managers
                             }
                             break;
                         case GamePhase.Home:
-                            if (eventName == Events.ModeToggle)
+                            if (eventName == Events.Keys.Pause)
                             {
                                 ToggleGameMode();
                             }
@@ -182,7 +182,7 @@ namespace Isotope.Components.Managers
 
             yield return Wait.Two;
             CachedPlayerPrefs.Flush();
-            EventManager.Global.Fire(Events.GameOver);
+            EventManager.Global.Fire(Events.UI.ShowSummary);
         }
 
         /// <summary>
@@ -196,11 +196,11 @@ namespace Isotope.Components.Managers
                 case GamePhase.Stopped:
                 case GamePhase.Home:
                 case GamePhase.Started:
-                    EventManager.Global.Fire(Events.ScreenFade, true);
+                    EventManager.Global.Fire(Events.UI.FadeIn, true);
 
                     yield return Wait.Fade;
-                    EventManager.Global.Fire(Events.ResetGame);
-                    EventManager.Global.Fire(Events.LoadGame);
+                    EventManager.Global.Fire(Events.Game.Reset);
+                    EventManager.Global.Fire(Events.Game.Load);
 
                     yield return Wait.One;
                     AdsStart();
@@ -215,30 +215,30 @@ namespace Isotope.Components.Managers
         /// </summary>
         private System.Collections.IEnumerator GameRetry(int score)
         {
-            EventManager.Global.Fire(Events.ScreenFade, true);
+            EventManager.Global.Fire(Events.UI.FadeIn, true);
 
             yield return Wait.Fade;
-            EventManager.Global.Fire(Events.ResetGame);
-            EventManager.Global.Fire(Events.LoadGame);
+            EventManager.Global.Fire(Events.Game.Reset);
+            EventManager.Global.Fire(Events.Game.Load);
 
             yield return Wait.One;
             System.GC.Collect();
-            EventManager.Global.Fire(Events.CleanGame);
-            EventManager.Global.Fire(Events.GameProgress, score);
+            EventManager.Global.Fire(Events.Game.Clean);
+            EventManager.Global.Fire(Events.Game.Continue, score);
 
             yield return Wait.One;
             GamePhase = GamePhase.Started;
-            EventManager.Global.Fire(Events.GameStarted);
+            EventManager.Global.Fire(Events.Game.Start);
         }
 
         private System.Collections.IEnumerator LoadHome()
         {
             System.GC.Collect();
-            EventManager.Global.Fire(Events.CleanGame);
+            EventManager.Global.Fire(Events.Game.Clean);
 
             yield return Wait.Fade;
             GamePhase = GamePhase.Home;
-            EventManager.Global.Fire(Events.GameHome);
+            EventManager.Global.Fire(Events.Game.Home);
         }
 
         private void StartGame()
@@ -246,7 +246,7 @@ namespace Isotope.Components.Managers
             // Counts only fresh starts; GameRetry does not increment it.
             LocalDataHelper.PlayCount += 1;
             GamePhase = GamePhase.Started;
-            EventManager.Global.Fire(Events.GameStarted);
+            EventManager.Global.Fire(Events.Game.Start);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace Isotope.Components.Managers
         {
             // Fired in Start, after the Awake calls of scene objects, so EventManager.Global is
             // set by then.
-            EventManager.Global.Fire(Events.LaunchApp);
+            EventManager.Global.Fire(Events.Init.Characters);
         }
 
         private void SetFPS()
@@ -337,7 +337,7 @@ namespace Isotope.Components.Managers
 
         private void AdsStart()
         {
-            EventManager.Global.Fire(Events.AdLoad);
+            EventManager.Global.Fire(Events.Init.Ads);
         }
 
         private void SocialStart()
@@ -347,7 +347,7 @@ namespace Isotope.Components.Managers
             if (!_pendingSocial)
             {
                 _pendingSocial = true;
-                EventManager.Global.Fire(Events.SocialStart);
+                EventManager.Global.Fire(Events.Init.Social);
             }
         }
 
@@ -378,7 +378,7 @@ namespace Isotope.Components.Managers
             }
             else
             {
-                EventManager.Global.Fire(Events.ResumedSystemApp);
+                EventManager.Global.Fire(Events.Game.Focus);
             }
         }
 
@@ -411,7 +411,7 @@ namespace Isotope.Components.Managers
                 PauseState = PauseState.Paused;
                 Time.timeScale = 0;
 
-                EventManager.Global.Fire(Events.GamePaused, manual);
+                EventManager.Global.Fire(Events.Game.Pause, manual);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Isotope.Components.Managers
             {
                 PauseState = PauseState.Resume;
 
-                EventManager.Global.Fire(Events.GameResumed, manual);
+                EventManager.Global.Fire(Events.Game.Resume, manual);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Isotope.Components.Managers
             // mode is saved, so handlers reading LocalDataHelper.GameMode still see the old value.
             GameMode = GameMode == GameMode.Adventure ? GameMode.Challenge : GameMode.Adventure;
 
-            EventManager.Global.Fire(Events.GameModeChanged);
+            EventManager.Global.Fire(Events.Game.ChangeGameMode);
 
             LocalDataHelper.GameMode = (int) GameMode;
         }

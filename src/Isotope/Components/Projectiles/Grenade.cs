@@ -3,7 +3,7 @@ using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using UnityEngine;
 
 namespace Isotope.Components.Projectiles

@@ -2,7 +2,7 @@ using System.Collections;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using UnityEngine;
 
 namespace Isotope.Components.Projectiles

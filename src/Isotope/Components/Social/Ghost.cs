@@ -2,7 +2,6 @@ using System.Collections;
 using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Data.EventData.Social;
-using Isotope.Helpers.Constants;
 using UnityEngine;
 
 namespace Isotope.Components.Social

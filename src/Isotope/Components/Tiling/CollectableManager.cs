@@ -9,7 +9,7 @@ using Isotope.Components.Social;
 using Isotope.Data.Assets;
 using Isotope.Data.Flyweights;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using Isotope.Helpers.Enums;
 
 using UnityEngine;

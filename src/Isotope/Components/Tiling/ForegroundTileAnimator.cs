@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Isotope.Helpers.Constants;
+using Tiles = Isotope.Helpers.Constants.Tiles;
 using Isotope.Data.Assets;
 
 namespace Isotope.Components.Tiling

@@ -1,6 +1,6 @@
 using Isotope.Components.Managers;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

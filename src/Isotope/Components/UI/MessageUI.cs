@@ -2,7 +2,7 @@ using System.Collections;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Colors = Isotope.Helpers.Constants.Colors;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System.Collections;
 using Isotope.Components.Managers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using Isotope.Components.Characters;
 using Isotope.Components.Collectables;
 using Isotope.Components.Managers;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,7 @@ using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
 using Isotope.Factory;
 using Isotope.Helpers;
-using Isotope.Helpers.Constants;
+using Wait = Isotope.Helpers.Constants.Wait;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.EventSystems;

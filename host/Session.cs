@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using Isotope.Components.Managers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace IsotopeHost
+{
+    /// <summary>
+    /// One run of the game: starts at the loader, then plays the commands a player gives (see
+    /// README). It prints each change of an active Text as "NAME: text".
+    /// </summary>
+    public class Session
+    {
+        /// <summary>Game time that runs after every command but wait.</summary>
+        public const float CommandTime = 0.5f;
+
+        private readonly Dictionary<Text, string> _texts = new Dictionary<Text, string>();
+
+        public bool Quit { get; private set; }
+
+        /// <summary>Starts the program: scene 0, the loader, which loads scene 1, the game.</summary>
+        public static Session Boot(int? seed = null)
+        {
+            EngineLoop.Reset();
+            if (seed.HasValue)
+            {
+                UnityEngine.Random.InitState(seed.Value);
+            }
+            SceneManager.RegisterScene(0, "Loader", LoaderScene.Build);
+            SceneManager.RegisterScene(1, "Game", GameScene.Build);
+            SceneManager.LoadScene(0);
+
+            var session = new Session();
+            for (var frame = 0; frame < 600 && SceneManager.GetActiveScene().buildIndex != 1; frame++)
+            {
+                session.Frame();
+            }
+            session.Advance(CommandTime);
+            return session;
+        }
+
+        public void Run(TextReader input)
+        {
+            string line;
+            while (!Quit && (line = input.ReadLine()) != null)
+            {
+                Execute(line);
+            }
+            if (!Quit)
+            {
+                Execute("quit");
+            }
+        }
+
+        public void Execute(string line)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return;
+            }
+            var argument = words.Length > 1 ? words[1].Trim() : string.Empty;
+            switch (words[0])
+            {
+                case "up":
+                case "down":
+                case "left":
+                case "right":
+                    Arrow(words[0]);
+                    break;
+                case "menu":
+                    Press("Menu");
+                    break;
+                case "pause":
+                    Press("Pause");
+                    break;
+                case "submit":
+                    Press("Submit");
+                    break;
+                case "swipe":
+                    Swipe(argument);
+                    break;
+                case "click":
+                    Click(argument);
+                    break;
+                case "wait":
+                    float seconds;
+                    if (float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    {
+                        Advance(seconds);
+                    }
+                    else
+                    {
+                        Console.WriteLine("wait needs seconds");
+                    }
+                    return;
+                case "look":
+                    Look();
+                    break;
+                case "quit":
+                    EngineLoop.SendApplicationQuit();
+                    Quit = true;
+                    return;
+                default:
+                    Console.WriteLine("unknown command: " + words[0]);
+                    return;
+            }
+            Advance(CommandTime);
+        }
+
+        /// <summary>Runs frames for the given real seconds.</summary>
+        public void Advance(float seconds)
+        {
+            var frames = Math.Max(1, (int)Math.Round(seconds / EngineLoop.FrameStep));
+            for (var i = 0; i < frames; i++)
+            {
+                Frame();
+            }
+        }
+
+        public void Frame()
+        {
+            EngineLoop.Frame();
+            ReportTexts();
+        }
+
+        /// <summary>The arrow key as the axis it drives, held for one frame.</summary>
+        private void Arrow(string direction)
+        {
+            var axis = direction == "up" || direction == "down" ? "Vertical" : "Horizontal";
+            Input.SetAxis(axis, direction == "up" || direction == "right" ? 1f : -1f);
+            Frame();
+            Input.SetAxis(axis, 0f);
+        }
+
+        private void Press(string button)
+        {
+            Input.SetButton(button, true);
+            Frame();
+            Input.SetButton(button, false);
+        }
+
+        /// <summary>A mouse drag from the middle of the screen, a fifth of its width long.</summary>
+        private void Swipe(string direction)
+        {
+            var step = Vector2.zero;
+            switch (direction)
+            {
+                case "up": step = Vector2.up; break;
+                case "down": step = Vector2.down; break;
+                case "left": step = Vector2.left; break;
+                case "right": step = Vector2.right; break;
+                default:
+                    Console.WriteLine("swipe up|down|left|right");
+                    return;
+            }
+            var start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+            var length = Screen.width / 5f;
+            const int moves = 4;
+            Input.SetMouse(start, 0, true);
+            Frame();
+            for (var i = 1; i <= moves; i++)
+            {
+                Input.SetMouse(start + (Vector3)(step * (length * i / moves)), 0, true);
+                Frame();
+            }
+            Input.SetMouse(start + (Vector3)(step * length), 0, false);
+            Frame();
+        }
+
+        /// <summary>Clicks the Button, or flips the Toggle, on the active object of that name.</summary>
+        private void Click(string name)
+        {
+            foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>())
+            {
+                if (button.name == name && button.interactable)
+                {
+                    button.onClick.Invoke();
+                    return;
+                }
+            }
+            foreach (var toggle in UnityEngine.Object.FindObjectsOfType<Toggle>())
+            {
+                if (toggle.name == name && toggle.interactable)
+                {
+                    toggle.isOn = !toggle.isOn;
+                    return;
+                }
+            }
+            Console.WriteLine("nothing to click named " + name);
+        }
+
+        private void Look()
+        {
+            var game = GameManager.Instance;
+            Console.WriteLine(game ? "phase: " + game.GamePhase + ", mode: " + game.GameMode + ", " + game.PauseState : "phase: loading");
+        }
+
+        private void ReportTexts()
+        {
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                string last;
+                if (!_texts.TryGetValue(text, out last) || last != text.text)
+                {
+                    _texts[text] = text.text;
+                    if (last != null || !string.IsNullOrEmpty(text.text))
+                    {
+                        Console.WriteLine(text.name + ": " + text.text);
+                    }
+                }
+            }
+        }
+    }
+}

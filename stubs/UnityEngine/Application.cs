@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine.Application, Screen and RuntimePlatform: a desktop player.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        tvOS = 31
+    }
+
+    public static class Application
+    {
+        /// <summary>Where persistentDataPath points when this environment variable is set.</summary>
+        public const string DataPathVariable = "UNITY_PERSISTENT_DATA_PATH";
+
+        public static int targetFrameRate = -1;
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static bool isMobilePlatform { get { return false; } }
+        public static bool isShowingSplashScreen { get { return false; } }
+        public static string version { get { return "1.0"; } }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable(DataPathVariable);
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Isotope");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("[Application] open " + url);
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width = 1080;
+        public static int height = 1920;
+        public static float dpi = 96f;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+// Stand-in for UnityEngine.Input: axes, buttons, keys and the mouse hold what the host set for the
+// current frame. Down and up edges compare the frame with the one before it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Return = 13,
+        Escape = 27,
+        Space = 32,
+        LeftBracket = 91,
+        RightBracket = 93,
+        O = 111,
+        P = 112,
+        Z = 122,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276
+    }
+
+    public static class Input
+    {
+        private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+        private static readonly HashSet<string> Buttons = new HashSet<string>();
+        private static readonly HashSet<string> PreviousButtons = new HashSet<string>();
+        private static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> PreviousKeys = new HashSet<KeyCode>();
+        private static readonly bool[] Mouse = new bool[3];
+        private static readonly bool[] PreviousMouse = new bool[3];
+
+        public static Vector3 mousePosition { get; private set; }
+
+        public static float GetAxis(string axisName)
+        {
+            float value;
+            return Axes.TryGetValue(axisName, out value) ? value : 0f;
+        }
+
+        public static float GetAxisRaw(string axisName)
+        {
+            return GetAxis(axisName);
+        }
+
+        public static bool GetButton(string buttonName) { return Buttons.Contains(buttonName); }
+        public static bool GetButtonDown(string buttonName) { return Buttons.Contains(buttonName) && !PreviousButtons.Contains(buttonName); }
+        public static bool GetButtonUp(string buttonName) { return !Buttons.Contains(buttonName) && PreviousButtons.Contains(buttonName); }
+
+        public static bool GetKey(KeyCode key) { return Keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return Keys.Contains(key) && !PreviousKeys.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return !Keys.Contains(key) && PreviousKeys.Contains(key); }
+
+        public static bool GetMouseButton(int button) { return Mouse[button]; }
+        public static bool GetMouseButtonDown(int button) { return Mouse[button] && !PreviousMouse[button]; }
+        public static bool GetMouseButtonUp(int button) { return !Mouse[button] && PreviousMouse[button]; }
+
+        /// <summary>Stand-in only: the axis value from now on.</summary>
+        public static void SetAxis(string axisName, float value) { Axes[axisName] = value; }
+
+        /// <summary>Stand-in only: whether the button is held from now on.</summary>
+        public static void SetButton(string buttonName, bool held) { Set(Buttons, buttonName, held); }
+
+        /// <summary>Stand-in only: whether the key is held from now on.</summary>
+        public static void SetKey(KeyCode key, bool held) { Set(Keys, key, held); }
+
+        /// <summary>Stand-in only: the pointer position and whether the button is held from now on.</summary>
+        public static void SetMouse(Vector3 position, int button, bool held)
+        {
+            mousePosition = position;
+            Mouse[button] = held;
+        }
+
+        private static void Set<T>(HashSet<T> set, T item, bool held)
+        {
+            if (held)
+            {
+                set.Add(item);
+            }
+            else
+            {
+                set.Remove(item);
+            }
+        }
+
+        internal static void EndFrame()
+        {
+            PreviousButtons.Clear();
+            PreviousButtons.UnionWith(Buttons);
+            PreviousKeys.Clear();
+            PreviousKeys.UnionWith(Keys);
+            Mouse.CopyTo(PreviousMouse, 0);
+        }
+
+        internal static void ResetState()
+        {
+            Axes.Clear();
+            Buttons.Clear();
+            Keys.Clear();
+            System.Array.Clear(Mouse, 0, Mouse.Length);
+            EndFrame();
+            mousePosition = Vector3.zero;
+        }
+    }
+}

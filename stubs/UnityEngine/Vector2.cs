@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine.Vector2: a plain float vector with Unity's tolerant equality.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Vector2 : IEquatable<Vector2>
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero { get { return new Vector2(0, 0); } }
+        public static Vector2 one { get { return new Vector2(1, 1); } }
+        public static Vector2 up { get { return new Vector2(0, 1); } }
+        public static Vector2 down { get { return new Vector2(0, -1); } }
+        public static Vector2 left { get { return new Vector2(-1, 0); } }
+        public static Vector2 right { get { return new Vector2(1, 0); } }
+
+        public float sqrMagnitude { get { return x * x + y * y; } }
+        public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
+
+        public Vector2 normalized
+        {
+            get
+            {
+                var length = magnitude;
+                return length > Vector3.kEpsilon ? this / length : zero;
+            }
+        }
+
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+        }
+
+        public static float Distance(Vector2 a, Vector2 b)
+        {
+            return (a - b).magnitude;
+        }
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
+        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
+        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+
+        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon; }
+        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+
+        public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
+        public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+        }
+    }
+}
