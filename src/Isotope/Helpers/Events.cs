@@ -847,6 +847,11 @@ namespace Isotope.Helpers
             /// The player has collided with something
             /// </summary>
             public const int PlayerCollide = 30027;
+
+            /// <summary>
+            /// The goblin throws its bag as its attack ends
+            /// </summary>
+            public const int ThrowBag = 30028;
         }
 
         #endregion

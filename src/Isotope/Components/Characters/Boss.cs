@@ -19,8 +19,8 @@ namespace Isotope.Components.Characters
         /// </summary>
         private static int[] EventTypes = new int[]
         {
-            (int)GameEventType.Boss_Destroy,
-            (int)GameEventType.Boss_KillCharacter
+            Events.Player.SetBossAsset,
+            Events.Player.KilledPlayer
         };
 
         public BossAsset BossAsset { get; protected set; }
@@ -42,15 +42,15 @@ namespace Isotope.Components.Characters
 
         public override void OnEvent(int eventName, object data)
         {
-            switch ((GameEventType)eventName)
+            switch (eventName)
             {
-                // Boss_Destroy carries the BossAsset that configures this boss; a payload that is
+                // Player.SetBossAsset carries the BossAsset that configures this boss; a payload that is
                 // not a BossAsset arrives as null and SetBossAsset then throws on the Hitpoints
                 // read.
-                case GameEventType.Boss_Destroy:
+                case Events.Player.SetBossAsset:
                     SetBossAsset(data as BossAsset);
                     break;
-                case GameEventType.Boss_KillCharacter:
+                case Events.Player.KilledPlayer:
                     KilledPlayer();
                     break;
                 default:
@@ -67,8 +67,8 @@ namespace Isotope.Components.Characters
         protected virtual void KilledPlayer()
         {
             // The "Evil" string reaches CharacterAnimator as an emoticon name through its
-            // Character_KilledPlayer string branch.
-            LocalEventManager.Fire((int)GameEventType.Character_KilledPlayer, "Evil");
+            // Player.Express string branch.
+            LocalEventManager.Fire(Events.Player.Express, "Evil");
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Isotope.Components.Characters
             JumpDuration = BossAsset.JumpDuration;
 
             // Hands the visual data to the animator, which swaps skeleton, skin and animation set.
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_SetCharacterData, BossAsset.Character);
+            LocalEventManager.Fire(Events.Player.SetCharacterAsset, BossAsset.Character);
 
             WaitPreAttack = new WaitForSeconds(BossAsset.PreAttackDuration);
             WaitPostAttack = new WaitForSeconds(BossAsset.PostAttackDuration);
@@ -100,11 +100,11 @@ namespace Isotope.Components.Characters
             {
                 Hitpoints--;
                 // The UI receives the remaining count, which can be 0 on the killing hit.
-                EventManager.Global.Fire((int)GameEventType.Boss_UI_Damage, Hitpoints);
+                EventManager.Global.Fire(Events.Player.HitBoss, Hitpoints);
 
                 if (Hitpoints > 0)
                 {
-                    LocalEventManager.Fire((int)GameEventType.CharacterAnim_TakeDamage, DamageType.ReduceHitpoint);
+                    LocalEventManager.Fire(Events.Player.TakeDamage, DamageType.ReduceHitpoint);
                 }
                 else
                 {
@@ -128,7 +128,7 @@ namespace Isotope.Components.Characters
         protected override void OnDeath(DeathType deathType)
         {
             base.OnDeath(deathType);
-            EventManager.Global.Fire((int)GameEventType.Boss_DestroyHitpoint, this);
+            EventManager.Global.Fire(Events.Player.DefeatedBoss, this);
         }
 
         protected virtual IEnumerator SpawnCrush()
@@ -152,7 +152,7 @@ namespace Isotope.Components.Characters
         public override IEnumerator Attack(float duration, Vector3 targetPosition)
         {
             FaceDirection((targetPosition - transform.position).Face(Face));
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_StartAttack, duration);
+            LocalEventManager.Fire(Events.Player.Attack, duration);
             
             yield return WaitPreAttack;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Characters
@@ -14,7 +15,7 @@ namespace Isotope.Components.Characters
         /// </summary>
         private static int[] EventTypes = new int[]
         {
-            (int)GameEventType.Boss_Destroy
+            Events.Player.SetBossAsset
         };
 
         protected BossAsset BossAsset { get; set; }
@@ -28,9 +29,9 @@ namespace Isotope.Components.Characters
 
         public override void OnEvent(int eventName, object data)
         {
-            switch ((GameEventType)eventName)
+            switch (eventName)
             {
-                case GameEventType.Boss_Destroy:
+                case Events.Player.SetBossAsset:
                     SetBossAsset(data as BossAsset);
                     break;
                 default:

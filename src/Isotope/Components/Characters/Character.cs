@@ -13,15 +13,15 @@ namespace Isotope.Components.Characters
     {
         private static int[] EventTypes = new int[]
         {
-            (int)GameEventType.Character_Fall,
-            (int)GameEventType.Character_Collide,
-            (int)GameEventType.Character_SetPowerUp
+            Events.Player.Fall,
+            Events.Player.PlayerCollide,
+            Events.Player.PowerUp
         };
 
         private static int[] GlobalEventTypes = new int[]
         {
-            (int)GameEventType.Tile_Deactivate,
-            (int)GameEventType.PowerUp_Destroy
+            Events.Tiles.Deactivate,
+            Events.PowerUps.Destroy
         };
 
         public IEnumerator AttackCoroutine { get; protected set; }
@@ -72,21 +72,21 @@ namespace Isotope.Components.Characters
         {
             base.OnEvent(eventName, data);
 
-            switch ((GameEventType)eventName)
+            switch (eventName)
             {
-                case GameEventType.Character_Fall:
+                case Events.Player.Fall:
                     Fall();
                     break;
-                case GameEventType.Character_Collide:
+                case Events.Player.PlayerCollide:
                     OnCollide(data as Collidable);
                     break;
-                case GameEventType.Tile_Deactivate:
+                case Events.Tiles.Deactivate:
                     OnTileDeactivate(data as Tile);
                     break;
-                case GameEventType.PowerUp_Destroy:
+                case Events.PowerUps.Destroy:
                     DestroyPowerUp(data as PowerUp);
                     break;
-                case GameEventType.Character_SetPowerUp:
+                case Events.Player.PowerUp:
                     SetPowerUp(data as PowerUp);
                     break;
             }
@@ -106,7 +106,7 @@ namespace Isotope.Components.Characters
         public virtual void ResetCharacter()
         {
             StopAttack();
-            LocalEventManager.Fire((int)GameEventType.Character_GameReset);
+            LocalEventManager.Fire(Events.Player.Reset);
             FaceDirection(Vector3.back);
 
             // Layer 9 during reset; Spawn and Fall switch the sprite to layer 0 so it shows.
@@ -129,7 +129,7 @@ namespace Isotope.Components.Characters
 
             yield return Constants.Wait.Half;
 
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_StartSuperJump);
+            LocalEventManager.Fire(Events.Player.Spawn);
             SpriteObject.layer = 0;
             // Exits only once the lerp clamps at t >= 1 and the position equals end exactly.
             while (transform.position != end)
@@ -142,7 +142,7 @@ namespace Isotope.Components.Characters
 
             // IsAlive is set only after landing, so damage and falls are ignored mid-spawn.
             IsAlive = true;
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_EndJump);
+            LocalEventManager.Fire(Events.Player.JumpEnd);
             OnSpawnEnd();
         }
 
@@ -168,8 +168,8 @@ namespace Isotope.Components.Characters
         /// </summary>
         protected virtual void TakeDamage(DamageType damageType)
         {
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_TakeDamage, damageType);
-            LocalEventManager.Fire((int)GameEventType.Smoke_Spawn);
+            LocalEventManager.Fire(Events.Player.TakeDamage, damageType);
+            LocalEventManager.Fire(Events.Player.Death);
 
             switch (damageType)
             {
@@ -242,7 +242,7 @@ namespace Isotope.Components.Characters
         protected virtual void FaceDirection(Vector3 direction)
         {
             Face = direction;
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_FaceDirection, direction);
+            LocalEventManager.Fire(Events.Player.Face, direction);
         }
 
         public IEnumerator Jump(Vector3 direction, float boost = 1)
@@ -259,7 +259,7 @@ namespace Isotope.Components.Characters
                 // Power-ups scale duration; a SpeedFactor below 1 makes the jump faster.
                 float jumpDuration = boost * JumpDuration * (PowerUp == null ? 1 : PowerUp.SpeedFactor);
                 FaceDirection(direction);
-                LocalEventManager.Fire((int)GameEventType.CharacterAnim_StartJump, jumpDuration);
+                LocalEventManager.Fire(Events.Player.Jump, jumpDuration);
 
                 IsJumping = true;
                 Vector3 start = transform.position;
@@ -295,7 +295,7 @@ namespace Isotope.Components.Characters
 
                 if (IsAlive)
                 {
-                    LocalEventManager.Fire((int)GameEventType.CharacterAnim_EndJump, jumpDuration);
+                    LocalEventManager.Fire(Events.Player.JumpEnd, jumpDuration);
                     OnJumpEnd();
                 }
                 else
@@ -327,7 +327,7 @@ namespace Isotope.Components.Characters
         {
             if (!(PowerUp != null && PowerUp.Flying))
             {
-                LocalEventManager.Fire((int)GameEventType.Character_Fall);
+                LocalEventManager.Fire(Events.Player.Fall);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Isotope.Components.Characters
         public virtual IEnumerator Attack(float duration, Vector3 targetPosition)
         {
             FaceDirection((targetPosition - transform.position).Face(Face));
-            LocalEventManager.Fire((int)GameEventType.CharacterAnim_StartAttack, duration);
+            LocalEventManager.Fire(Events.Player.Attack, duration);
             
             yield return new WaitForSeconds(duration);
 
@@ -363,7 +363,7 @@ namespace Isotope.Components.Characters
         {
             if (IsAlive)
             {
-                LocalEventManager.Fire((int)GameEventType.CharacterAnim_EndAttack);
+                LocalEventManager.Fire(Events.Player.AttackEnd);
             }
         }
 

@@ -17,28 +17,28 @@ namespace Isotope.Components.Characters
     {
         private static int[] GlobalEventTypes = new int[]
         {
-            (int)GameEventType.Game_Reset,
-            (int)GameEventType.PowerUp_Destroy
+            Events.Game.Reset,
+            Events.PowerUps.Destroy
         };
 
         private static int[] EventTypes = new int[]
         {
-            (int)GameEventType.Character_GameReset,
-            (int)GameEventType.CharacterAnim_StartSuperJump,
-            (int)GameEventType.CharacterAnim_StartJump,
-            (int)GameEventType.CharacterAnim_EndJump,
-            (int)GameEventType.CharacterAnim_FaceDirection,
-            (int)GameEventType.Character_Fall,
-            (int)GameEventType.Smoke_Spawn,
-            (int)GameEventType.CharacterAnim_StartAttack,
-            (int)GameEventType.CharacterAnim_EndAttack,
-            (int)GameEventType.CharacterAnim_TakeDamage,
-            (int)GameEventType.CharacterAnim_SetCharacterData,
-            (int)GameEventType.CharacterAnim_SetHighlight,
-            (int)GameEventType.CharacterAnim_SetUnhighlight,
-            (int)GameEventType.Character_SetPowerUp,
-            (int)GameEventType.CharacterUI_CollectItem,
-            (int)GameEventType.Character_KilledPlayer
+            Events.Player.Reset,
+            Events.Player.Spawn,
+            Events.Player.Jump,
+            Events.Player.JumpEnd,
+            Events.Player.Face,
+            Events.Player.Fall,
+            Events.Player.Death,
+            Events.Player.Attack,
+            Events.Player.AttackEnd,
+            Events.Player.TakeDamage,
+            Events.Player.SetCharacterAsset,
+            Events.Player.Highlight,
+            Events.Player.Unhighlight,
+            Events.Player.PowerUp,
+            Events.Player.CollectedItem,
+            Events.Player.Express
         };
 
         protected Dictionary<Vector3, Animation> IdleAnimations;
@@ -81,65 +81,65 @@ namespace Isotope.Components.Characters
 
         public override void OnEvent(int eventName, object data)
         {
-            switch ((GameEventType)eventName)
+            switch (eventName)
             {
-                case GameEventType.Character_GameReset:
-                case GameEventType.Game_Reset:
+                case Events.Player.Reset:
+                case Events.Game.Reset:
                     GameReset();
                     break;
-                case GameEventType.CharacterAnim_StartSuperJump:
+                case Events.Player.Spawn:
                     // A third argument of duration / 0.5 plays the jump to fit half a second.
                     SetAnimation(JumpAnimations[Facing], false, JumpAnimations[Facing].duration / (1 / 2f));
                     break;
-                case GameEventType.CharacterAnim_StartJump:
+                case Events.Player.Jump:
                     SetAnimation(JumpAnimations[Facing], false, JumpAnimations[Facing].duration / (float)data);
                     break;
-                case GameEventType.CharacterAnim_StartAttack:
+                case Events.Player.Attack:
                     Animation attack = AttackAnimations[Facing];
                     // A null payload plays at normal speed; otherwise the clip is stretched to fit
                     // the attack duration.
                     SetAnimation(attack, false, data == null ? 1 : attack.Duration / (float)data);
                     break;
-                case GameEventType.CharacterAnim_EndJump:
-                case GameEventType.CharacterAnim_EndAttack:
+                case Events.Player.JumpEnd:
+                case Events.Player.AttackEnd:
                     SetAnimation(IdleAnimations[Facing], true, 1);
                     break;
-                case GameEventType.CharacterAnim_FaceDirection:
+                case Events.Player.Face:
                     // The payload must be one of the four axis directions held as keys, or the
                     // lookup throws.
                     Facing = (Vector3)data;
                     SetAnimation(IdleAnimations[Facing], true, 1);
                     break;
-                case GameEventType.Character_Fall:
+                case Events.Player.Fall:
                     // Moves the sprite to the Default sorting layer so it no longer draws on the
                     // character layer while falling.
                     Renderer.sortingLayerName = "Default";
                     SetAnimation(DeathAnimation, true, 1);
                     Express("Confused");
                     break;
-                case GameEventType.CharacterAnim_TakeDamage:
+                case Events.Player.TakeDamage:
                     TakeDamage((DamageType)data);
                     break;
-                case GameEventType.CharacterAnim_SetCharacterData:
+                case Events.Player.SetCharacterAsset:
                     SetCharacterAsset(data as CharacterAsset);
                     break;
-                case GameEventType.CharacterAnim_SetHighlight:
+                case Events.Player.Highlight:
                     Highlight();
                     break;
-                case GameEventType.CharacterAnim_SetUnhighlight:
+                case Events.Player.Unhighlight:
                     Unhighlight();
                     break;
-                case GameEventType.Character_SetPowerUp:
+                case Events.Player.PowerUp:
                     ApplyPowerUp(data as PowerUp);
                     Express("Flex");
                     break;
-                case GameEventType.PowerUp_Destroy:
+                case Events.PowerUps.Destroy:
                     DestroyPowerUp(data as PowerUp);
                     break;
-                case GameEventType.CharacterUI_CollectItem:
+                case Events.Player.CollectedItem:
                     CollectedItem((CollectableType)data);
                     break;
-                case GameEventType.Character_KilledPlayer:
+                case Events.Player.Express:
                     // Payload is either an emoticon name or a prepared Expression.
                     if (data is string)
                     {
@@ -209,7 +209,7 @@ namespace Isotope.Components.Characters
                 expression.Target = SkeletonAnimationObject;
             }
             
-            EventManager.Global.Fire((int)GameEventType.Emoticon_Start, expression);
+            EventManager.Global.Fire(Events.Emoticons.Express, expression);
         }
 
         protected void GameReset()

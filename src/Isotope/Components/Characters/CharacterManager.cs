@@ -27,11 +27,11 @@ namespace Isotope.Components.Characters
 
         private static int[] EventTypes = new int[]
         {
-            GlobalEvent.CHARACTER_GIFT,
-            GlobalEvent.CHARACTER_SELECT_OPEN,
-            GlobalEvent.CHARACTER_SELECTED,
-            GlobalEvent.CHARACTER_BUY,
-            GlobalEvent.CHARACTER_SELECT_LOAD,
+            Events.Gift.Start,
+            Events.UI.StartCharacterSelect,
+            Events.UI.SelectCharacter,
+            Events.UI.BuyCharacter,
+            Events.Init.Characters,
             51005,
             51006
         };
@@ -51,19 +51,19 @@ namespace Isotope.Components.Characters
         {
             switch (eventName)
             {
-                case GlobalEvent.CHARACTER_SELECT_OPEN:
+                case Events.UI.StartCharacterSelect:
                     StartCoroutine(BuildCharacterSelection());
                     break;
-                case GlobalEvent.CHARACTER_SELECTED:
+                case Events.UI.SelectCharacter:
                     StartCoroutine(SelectCharacter(data as CharacterAsset));
                     break;
-                case GlobalEvent.CHARACTER_BUY:
+                case Events.UI.BuyCharacter:
                     BuyCharacter(data as CharacterAsset);
                     break;
-                case GlobalEvent.CHARACTER_SELECT_LOAD:
+                case Events.Init.Characters:
                     LoadCharacterAsset();
                     break;
-                case GlobalEvent.CHARACTER_GIFT:
+                case Events.Gift.Start:
                     StartCoroutine(GiftCharacter());
                     break;
             }
@@ -131,19 +131,19 @@ namespace Isotope.Components.Characters
                 CurrentCharacterAsset = CharacterAssets.QFind(a => a.Key == "redshadow");
             }
 
-            // SWITCH fires before LOAD_COMPLETE, so listeners already have the character when the
+            // SwitchCharacter fires before CharactersFinish, so listeners already have the character when the
             // load is announced.
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SWITCH, CurrentCharacterAsset);
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_LOAD_COMPLETE);
+            EventManager.Global.Fire(Events.Player.SwitchCharacter, CurrentCharacterAsset);
+            EventManager.Global.Fire(Events.Init.CharactersFinish);
         }
 
         /// <summary>
-        /// Builds one pooled selector per asset behind a SINGLE_ACTION, and releases it with
-        /// SINGLE_ACTION_COMPLETE at the end.
+        /// Builds one pooled selector per asset behind a UI.FadeIn, and releases it with
+        /// UI.FadeOut at the end.
         /// </summary>
         protected IEnumerator BuildCharacterSelection()
         {
-            EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION);
+            EventManager.Global.Fire(Events.UI.FadeIn);
             
             yield return Constants.Wait.Fade;
 
@@ -159,7 +159,7 @@ namespace Isotope.Components.Characters
                 }
 
                 var selector = ComponentManager.Instance.GetPooledComponent<CharacterSelector>(PoolableType.CharacterSelector);
-                selector.LocalEventManager.Fire(CharacterEventType.SELECTOR_SETUP, asset);
+                selector.LocalEventManager.Fire(Events.Player.SetCharacterAsset, asset);
                 selector.transform.SetParent(transform);
                 // Selectors sit one unit apart along local x. For example, the third asset (i = 2)
                 // sits at x = 2.
@@ -172,7 +172,7 @@ namespace Isotope.Components.Characters
                 // costs two frames to spread the work out.
                 yield return null;
 
-                selector.LocalEventManager.Fire(CharacterEventType.ANIMATE_DESELECT);
+                selector.LocalEventManager.Fire(Events.Player.Unhighlight);
 
                 yield return null;
             }
@@ -181,12 +181,12 @@ namespace Isotope.Components.Characters
             // ready.
             GC.Collect();
 
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_READY);
-            EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION_COMPLETE);
-            // Index and highlight fire after READY, so every selector already exists to receive
-            // CHARACTER_HIGHLIGHT. If the current asset is not in the list, the index stays 0.
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_INDEX, selectedIndex);
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_HIGHLIGHT, CurrentCharacterAsset);
+            EventManager.Global.Fire(Events.UI.ShowCharacterSelect);
+            EventManager.Global.Fire(Events.UI.FadeOut);
+            // Index and highlight fire after ShowCharacterSelect, so every selector already exists to
+            // receive HighlightCharacter. If the current asset is not in the list, the index stays 0.
+            EventManager.Global.Fire(Events.UI.ShowCharacterIndex, selectedIndex);
+            EventManager.Global.Fire(Events.UI.HighlightCharacter, CurrentCharacterAsset);
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace Isotope.Components.Characters
 
             yield return Constants.Wait.Fade;
 
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SWITCH, CurrentCharacterAsset);
+            EventManager.Global.Fire(Events.Player.SwitchCharacter, CurrentCharacterAsset);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Isotope.Components.Characters
         /// </summary>
         protected IEnumerator FinishCharacterSelect()
         {
-            EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION);
+            EventManager.Global.Fire(Events.UI.FadeIn);
 
             yield return Constants.Wait.Fade;
             
@@ -230,18 +230,18 @@ namespace Isotope.Components.Characters
 
             CharacterSelectors.Clear();
 
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_CLOSE);
+            EventManager.Global.Fire(Events.UI.HideCharacterSelect);
 
             yield return Constants.Wait.One;
 
             GC.Collect();
 
-            EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION_COMPLETE);
+            EventManager.Global.Fire(Events.UI.FadeOut);
 
             yield return Constants.Wait.Fade;
 
-            // UNLOAD fires last, after the screen has closed and input has been released.
-            EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_UNLOAD);
+            // FinishCharacterSelect fires last, after the screen has closed and input has been released.
+            EventManager.Global.Fire(Events.UI.FinishCharacterSelect);
         }
 
         protected void BuyCharacter(CharacterAsset characterAsset)
@@ -259,11 +259,11 @@ namespace Isotope.Components.Characters
             {
                 EventManager.Global.Fire(10008, -100);
 
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_BUY_DONE);
+                EventManager.Global.Fire(Events.Gift.Shuffle);
                 yield return WaitShuffle;
 
                 // Set wait cursor
-                EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION);
+                EventManager.Global.Fire(Events.UI.FadeIn);
                 yield return Constants.Wait.Fade;
 
                 // Select a random character
@@ -277,7 +277,7 @@ namespace Isotope.Components.Characters
 
                 // Set up character selector
                 var characterSelector = ComponentManager.Instance.GetPooledComponent<CharacterSelector>(PoolableType.CharacterSelector);
-                characterSelector.LocalEventManager.Fire(CharacterEventType.SELECTOR_SETUP, character);
+                characterSelector.LocalEventManager.Fire(Events.Player.SetCharacterAsset, character);
                 characterSelector.transform.SetParent(transform);
                 // The gift shows a single selector at the origin, which is why index 0 is fired
                 // below.
@@ -285,30 +285,30 @@ namespace Isotope.Components.Characters
                 characterSelector.transform.localRotation = Quaternion.identity;
 
                 // Highlight selection in gift window
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_SELECT_INDEX, 0);
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_HIGHLIGHT, character);
+                EventManager.Global.Fire(Events.UI.ShowCharacterIndex, 0);
+                EventManager.Global.Fire(Events.UI.HighlightCharacter, character);
 
                 // Explains character
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_SHOW, character);
+                EventManager.Global.Fire(Events.Gift.Reveal, character);
                 // The current asset is set here, so closing the reveal leaves the gifted character
                 // active.
                 CurrentCharacterAsset = character;
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_SWITCH, character);
+                EventManager.Global.Fire(Events.Player.SwitchCharacter, character);
 
                 yield return Constants.Wait.One;
 
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_EXPLAIN_DONE);
-                EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION_COMPLETE);
+                EventManager.Global.Fire(Events.Gift.RevealStart);
+                EventManager.Global.Fire(Events.UI.FadeOut);
 
                 // The revealed character stays on screen for three seconds.
                 yield return WaitReveal;
     
                 // Return wait cursor
-                EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION);
+                EventManager.Global.Fire(Events.UI.FadeIn);
                 yield return Constants.Wait.Fade;
                 
                 // Hide character
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_HIDE);
+                EventManager.Global.Fire(Events.Gift.RevealFinish);
                 // This selector is not in CharacterSelectors, so it has to be returned to the pool
                 // here.
                 characterSelector.Deactivate();
@@ -316,11 +316,11 @@ namespace Isotope.Components.Characters
                 yield return Constants.Wait.One;
 
                 // Restore cursor
-                EventManager.Global.Fire(GlobalEvent.SINGLE_ACTION_COMPLETE);
+                EventManager.Global.Fire(Events.UI.FadeOut);
                 yield return Constants.Wait.Fade;
 
                 // Gift option
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_BUY_SHOW);
+                EventManager.Global.Fire(Events.Gift.Finish);
             }
             else
             {
@@ -328,7 +328,7 @@ namespace Isotope.Components.Characters
                 yield return Constants.Wait.Half;
 
                 // Flash Buy Gift!
-                EventManager.Global.Fire(GlobalEvent.CHARACTER_GIFT_BUY_SHOW);
+                EventManager.Global.Fire(Events.Gift.Finish);
                 EventManager.Global.Fire(72007);
             }
         }

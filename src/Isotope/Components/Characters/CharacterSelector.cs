@@ -4,6 +4,7 @@ using UnityEngine;
 using Isotope.Components.Pooling;
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 
 namespace Isotope.Components.Characters
 {
@@ -24,12 +25,12 @@ namespace Isotope.Components.Characters
 
         private static int[] GlobalEventTypes = new int[]
         {
-            GlobalEvent.CHARACTER_HIGHLIGHT
+            Events.UI.HighlightCharacter
         };
         
         private static int[] EventTypes = new int[]
         {
-            CharacterEventType.SELECTOR_SETUP
+            Events.Player.SetCharacterAsset
         };
 
         public override void SubscribeEvents()
@@ -42,10 +43,10 @@ namespace Isotope.Components.Characters
         {
             switch (eventName)
             {
-                case GlobalEvent.CHARACTER_HIGHLIGHT:
+                case Events.UI.HighlightCharacter:
                     Highlight(data as CharacterAsset);
                 break;
-                case CharacterEventType.SELECTOR_SETUP:
+                case Events.Player.SetCharacterAsset:
                     SetCharacterAsset(data as CharacterAsset);
                 break;
             }
@@ -79,13 +80,13 @@ namespace Isotope.Components.Characters
             {
                 Highlighted = true;
                 Scale(HighlightScale);
-                LocalEventManager.Fire(CharacterEventType.ANIMATE_SELECT);
+                LocalEventManager.Fire(Events.Player.Highlight);
             }
             else if (characterAsset.Key != CharacterAsset.Key && Highlighted == true)
             {
                 Highlighted = false;
                 Scale(1f);
-                LocalEventManager.Fire(CharacterEventType.ANIMATE_DESELECT);
+                LocalEventManager.Fire(Events.Player.Unhighlight);
             }
         }
 

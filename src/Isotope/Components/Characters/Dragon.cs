@@ -21,7 +21,7 @@ namespace Isotope.Components.Characters
         {
             DragonAsset = dragonAsset;
 
-            LocalEventManager.Fire(DragonEventType.SELECT, dragonAsset);
+            LocalEventManager.Fire(Events.Dragon.SetDragonData, dragonAsset);
 
             // A previous run is stopped first, so re-spawning a pooled dragon never drives two
             // sequences at once.
@@ -51,7 +51,7 @@ namespace Isotope.Components.Characters
             }
             
             // Start attack animation
-            LocalEventManager.Fire(DragonEventType.ATTACK_BEGIN);
+            LocalEventManager.Fire(Events.Dragon.Attack);
 
             // Still animation
             time = 0f;
@@ -63,12 +63,12 @@ namespace Isotope.Components.Characters
             }
 
             // Start attack FX
-            LocalEventManager.Fire(DragonEventType.ATTACK_FX_BEGIN);
+            LocalEventManager.Fire(Events.Dragon.CastPoint);
 
             // Fire projectile
             var projectile = ComponentManager.Instance.GetPooledComponent<Projectile>(DragonAsset.ProjectileType);
             projectile.Owner = this;
-            projectile.LocalEventManager.Fire(ProjectileEventType.LAUNCH, DragonAsset.ProjectileDirection);
+            projectile.LocalEventManager.Fire(Events.Projectile.Launch, DragonAsset.ProjectileDirection);
             projectile.transform.position = transform.position;
             
             // Still anim before leaving

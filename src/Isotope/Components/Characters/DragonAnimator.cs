@@ -1,19 +1,20 @@
 using Spine;
 using Isotope.Components.Animator;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using System;
 
 namespace Isotope.Components.Characters
 {
     /// <summary>
-    /// Drives the dragon's Spine animations from its local SELECT and ATTACK_BEGIN events.
+    /// Drives the dragon's Spine animations from its local SetDragonData and Attack events.
     /// </summary>
     public class DragonAnimator : BaseAnimator
     {   
         protected static int[] EventTypes = new int[]
         {
-            DragonEventType.SELECT,
-            DragonEventType.ATTACK_BEGIN
+            Events.Dragon.SetDragonData,
+            Events.Dragon.Attack
         };
 
         protected DragonAsset DragonAsset;
@@ -30,8 +31,8 @@ namespace Isotope.Components.Characters
         {
             switch (eventName)
             {
-                case DragonEventType.SELECT:
-                    // SELECT must arrive before ATTACK_BEGIN, because the attack reads DragonAsset
+                case Events.Dragon.SetDragonData:
+                    // SetDragonData must arrive before Attack, because the attack reads DragonAsset
                     // and the animations resolved here.
                     DragonAsset = data as DragonAsset;
                     
@@ -39,7 +40,7 @@ namespace Isotope.Components.Characters
                     
                     SetAnimation(IdleAnimation, true);
                 break;
-                case DragonEventType.ATTACK_BEGIN:
+                case Events.Dragon.Attack:
                     // The time scale stretches the clip to fill AttackDuration. A 2 s clip with
                     // AttackDuration 1 plays at double speed, then idle loops.
                     SetAnimation(AttackAnimation, false, AttackAnimation.duration / DragonAsset.AttackDuration);

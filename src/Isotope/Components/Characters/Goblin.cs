@@ -21,7 +21,7 @@ namespace Isotope.Components.Characters
         public override IEnumerator Attack(float duration, Vector3 targetPosition)
         {
             IsAlive = false;
-            LocalEventManager.Fire(EmoticonEventType.ANIMATE, new Expression() { Emoticon = "Evil", Offset = Constants.Characters.AttackEmoticonOffset, Attach = false });
+            LocalEventManager.Fire(Events.Player.Express, new Expression() { Emoticon = "Evil", Offset = Constants.Characters.AttackEmoticonOffset, Attach = false });
 
             yield return StartCoroutine(base.Attack(duration, targetPosition));
 
@@ -36,7 +36,7 @@ namespace Isotope.Components.Characters
         /// </summary>
         protected override void EndAttack()
         {
-            LocalEventManager.Fire(CharacterEventType.THROW_BAG);
+            LocalEventManager.Fire(Events.Player.ThrowBag);
         }
     }
 }

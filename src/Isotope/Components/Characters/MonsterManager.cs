@@ -25,8 +25,8 @@ namespace Isotope.Components.Characters
 
         private static int[] EventTypes = new int[]
         {
-            GlobalEvent.COLLECT,
-            GlobalEvent.SPAWN_BOSS
+            Events.Collectable.Collect,
+            Events.Game.SpawnBoss
         };
 
         protected override void Awake()
@@ -45,10 +45,10 @@ namespace Isotope.Components.Characters
         {
             switch (eventName)
             {
-                case GlobalEvent.COLLECT:
+                case Events.Collectable.Collect:
                     Collect(data as Collectable);
                 break;
-                case GlobalEvent.SPAWN_BOSS:
+                case Events.Game.SpawnBoss:
                     SpawnBoss((SpawnBoss)data);
                 break;
             }
@@ -66,7 +66,7 @@ namespace Isotope.Components.Characters
         {
             var bossController = ComponentManager.Instance.GetPooledComponent<BossController>(PoolableType.Boss);
             // The boss asset is sent before Spawn, so the boss is configured when it appears.
-            bossController.LocalEventManager.Fire(BossControllerEventType.SPAWN, bossData.BossAsset);
+            bossController.LocalEventManager.Fire(Events.Player.SetBossAsset, bossData.BossAsset);
             bossController.Spawn(bossData.Position);
         }
 

@@ -39,7 +39,7 @@ namespace Isotope.Components.Characters
 
         protected override void OnDeath(DeathType deathType)
         {
-            EventManager.Global.Fire(GlobalEvent.METRIC_DEATH_TYPE, deathType);
+            EventManager.Global.Fire(Events.Player.PlayerDeath, deathType);
             base.OnDeath(deathType);
         }
 
@@ -53,17 +53,17 @@ namespace Isotope.Components.Characters
                 // The kill event fires only when this collision is what ended the life.
                 if (!IsAlive)
                 {
-                    EventManager.Global.Fire(GlobalEvent.GAME_COLLIDABLE_KILL, collidable);
+                    EventManager.Global.Fire(Events.Player.PlayerCollide, collidable);
                 }
             }
         }
 
         protected virtual IEnumerator Defeat()
         {
-            // GAME_OVER is delayed so the defeat can play first.
+            // Game.Defeat is delayed so the defeat can play first.
             yield return Constants.Wait.One;
 
-            EventManager.Global.Fire(GlobalEvent.GAME_OVER);
+            EventManager.Global.Fire(Events.Game.Defeat);
         }
 
         protected override void Fall()
@@ -76,7 +76,7 @@ namespace Isotope.Components.Characters
             base.OnJumpEnd();
 
             // Every finished jump counts as one game turn.
-            EventManager.Global.Fire(GlobalEvent.GAME_TURN, this);
+            EventManager.Global.Fire(Events.Player.Moved, this);
         }
     }
 }

@@ -65,31 +65,31 @@ namespace Isotope.Components.Characters
 
         private static int[] EventTypes = new int[]
         {
-            GlobalEvent.BASE_SPAWN_CHARACTER,
-            GlobalEvent.GAME_RESET,
-            GlobalEvent.GESTURE_SWIPE,
-            GlobalEvent.KEYBOARD_UP,
-            GlobalEvent.KEYBOARD_DOWN,
-            GlobalEvent.KEYBOARD_LEFT,
-            GlobalEvent.KEYBOARD_RIGHT,
+            Events.Game.SpawnPlayer,
+            Events.Game.Reset,
+            Events.Gestures.Swipe,
+            Events.Keys.Up,
+            Events.Keys.Down,
+            Events.Keys.Left,
+            Events.Keys.Right,
             70001,
             70003,
             71001,
             71002,
             71003,
             71004,
-            GlobalEvent.CHARACTER_SELECT_OPEN,
-            GlobalEvent.CHARACTER_SELECT_UNLOAD,
+            Events.UI.StartCharacterSelect,
+            Events.UI.FinishCharacterSelect,
             80015,
             80016,
             80027,
             80028,
-            GlobalEvent.CHARACTER_SWITCH,
-            GlobalEvent.CHARACTER_GIFT,
-            GlobalEvent.CHARACTER_GIFT_BUY_SHOW,
+            Events.Player.SwitchCharacter,
+            Events.Gift.Start,
+            Events.Gift.Finish,
             72007,
-            GlobalEvent.COLLECT_POWER_UP,
-            GlobalEvent.COLLECT,
+            Events.PowerUps.Collect,
+            Events.Collectable.Collect,
             30025,
             10017,
             82001,
@@ -110,28 +110,28 @@ namespace Isotope.Components.Characters
 
             switch (eventName)
             {
-                case GlobalEvent.GAME_RESET:
+                case Events.Game.Reset:
                     GameReset();
                     break;
-                case GlobalEvent.BASE_SPAWN_CHARACTER:
+                case Events.Game.SpawnPlayer:
                     SpawnPlayer((Vector3)data);
                     break;
-                case GlobalEvent.GESTURE_SWIPE:
+                case Events.Gestures.Swipe:
                     OnSwipe((SwipeGestureData)data);
                     break;
-                case GlobalEvent.KEYBOARD_UP:
+                case Events.Keys.Up:
                     KeySwipeGestureData.SwipeDelta = Vector2.up;
                     OnSwipe(KeySwipeGestureData);
                     break;
-                case GlobalEvent.KEYBOARD_DOWN:
+                case Events.Keys.Down:
                     KeySwipeGestureData.SwipeDelta = Vector2.down;
                     OnSwipe(KeySwipeGestureData);
                     break;
-                case GlobalEvent.KEYBOARD_LEFT:
+                case Events.Keys.Left:
                     KeySwipeGestureData.SwipeDelta = Vector2.left;
                     OnSwipe(KeySwipeGestureData);
                     break;
-                case GlobalEvent.KEYBOARD_RIGHT:
+                case Events.Keys.Right:
                     KeySwipeGestureData.SwipeDelta = Vector2.right;
                     OnSwipe(KeySwipeGestureData);
                     break;
@@ -141,11 +141,11 @@ namespace Isotope.Components.Characters
                 case 80029:
                 case 71001:
                 case 71003:
-                case GlobalEvent.CHARACTER_SELECT_OPEN:
+                case Events.UI.StartCharacterSelect:
                 case 70001:
                 case 80015:
                 case 82001:
-                case GlobalEvent.CHARACTER_GIFT:
+                case Events.Gift.Start:
                     _lockPlayer = true;
                     _swipesBuffered = 0;
                     break;
@@ -158,12 +158,12 @@ namespace Isotope.Components.Characters
                 case 70003:
                     _lockPlayer = false;
                     StartCoroutine(Player.Jump(Vector3.left));
-                    Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Money");
+                    Player.LocalEventManager.Fire(Events.Player.Express, "Money");
                     break;
                 // These events unlock input and hop the hero right.
                 case 80030:
-                case GlobalEvent.CHARACTER_SELECT_UNLOAD:
-                case GlobalEvent.CHARACTER_GIFT_BUY_SHOW:
+                case Events.UI.FinishCharacterSelect:
+                case Events.Gift.Finish:
                     _lockPlayer = false;
                     StartCoroutine(Player.Jump(Vector3.right));
                     break;
@@ -174,24 +174,24 @@ namespace Isotope.Components.Characters
                 case 82002:
                     _lockPlayer = false;
                 break;
-                case GlobalEvent.CHARACTER_SWITCH:
+                case Events.Player.SwitchCharacter:
                     SwitchCharacter(data as CharacterAsset);
                     break;
-                case GlobalEvent.COLLECT_POWER_UP:
+                case Events.PowerUps.Collect:
                     CollectPowerUp(data as PowerUpAsset);
                     break;
-                case GlobalEvent.COLLECT:
+                case Events.Collectable.Collect:
                     Collect(data as Collectable);
                 break;
                 case 72007:
-                    Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Cry");
+                    Player.LocalEventManager.Fire(Events.Player.Express, "Cry");
                 break;
                 case 10017:
                 case 30025:
                     // The animation plays only on a living hero.
                     if (Player.IsAlive)
                     {
-                        Player.LocalEventManager.Fire(PlayerEventType.ANIMATE, "Peace");
+                        Player.LocalEventManager.Fire(Events.Player.Express, "Peace");
                     }
                 break;
             }
@@ -199,7 +199,7 @@ namespace Isotope.Components.Characters
 
         private void SwitchCharacter(CharacterAsset characterAsset)
         {
-            Player.LocalEventManager.Fire(PlayerEventType.LOAD, characterAsset);
+            Player.LocalEventManager.Fire(Events.Player.SetCharacterAsset, characterAsset);
         }
 
         protected void GameReset()
@@ -308,14 +308,14 @@ namespace Isotope.Components.Characters
             if (Player.IsAlive)
             {
                 var pooledPowerUp = ComponentManager.Instance.GetPooledComponent<PowerUp>(PoolableType.PowerUp);
-                pooledPowerUp.LocalEventManager.Fire(PowerUpEventType.INITIALIZE, powerUpAsset);
-                Player.LocalEventManager.Fire(PlayerEventType.POWER_UP, pooledPowerUp);
+                pooledPowerUp.LocalEventManager.Fire(Events.PowerUps.SetPowerUpAsset, powerUpAsset);
+                Player.LocalEventManager.Fire(Events.Player.PowerUp, pooledPowerUp);
             }
         }
 
         protected void Collect(Collectable collectable)
         {
-            Player.LocalEventManager.Fire(PlayerEventType.COLLECT, collectable.CollectableType);
+            Player.LocalEventManager.Fire(Events.Player.CollectedItem, collectable.CollectableType);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using Wait = Isotope.Helpers.Constants.Wait;
+using Isotope.Helpers;
 
 namespace Isotope.Components.Characters
 {
@@ -16,11 +17,11 @@ namespace Isotope.Components.Characters
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.PLAYER_JUMP,
-            EventIDs.PLAYER_DIE,
-            EventIDs.PROJECTILE_HURT,
-            EventIDs.PLAYER_REVIVE,
-            EventIDs.STONE_DIE,
+            Events.Player.Jump,
+            Events.Player.Death,
+            Events.Player.TakeDamage,
+            Events.Player.Spawn,
+            Events.Player.Fall,
         };
 
         protected override void Awake()
@@ -39,16 +40,16 @@ namespace Isotope.Components.Characters
         {
             switch (eventName)
             {
-                case EventIDs.PLAYER_REVIVE:
+                case Events.Player.Spawn:
                     this.StartCoroutine(this.SpawnPlayer());
                     break;
-                case EventIDs.PLAYER_JUMP:
+                case Events.Player.Jump:
                     // The jump event's data has to be a boxed float duration, or the cast throws.
                     this.StartCoroutine(this.Jump((float)data));
                     break;
-                case EventIDs.PLAYER_DIE:
-                case EventIDs.PROJECTILE_HURT:
-                case EventIDs.STONE_DIE:
+                case Events.Player.Death:
+                case Events.Player.TakeDamage:
+                case Events.Player.Fall:
                     // Hiding only disables the renderer; colour and scale stay as they were until
                     // SpawnPlayer resets them.
                     this.SpriteRenderer.enabled = false;
