@@ -1,6 +1,7 @@
 using Isotope.Components.Animator;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables
@@ -13,12 +14,12 @@ namespace Isotope.Components.Collectables
 	{
         private static int[] EventTypes = new[]
         {
-            EventIDs.ARTIFACT_SPAWNED,
+            Events.Collectable.SetArtifactIndex,
         };
 
         private static int[] GlobalEventTypes = new[]
         {
-            EventIDs.ARTIFACT_COUNTER_UPDATE,
+            Events.Collectable.CollectArtifact,
         };
 
         public int ArtifactIndex { get; protected set; }
@@ -32,11 +33,11 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.ARTIFACT_SPAWNED:
+                case Events.Collectable.SetArtifactIndex:
                     // Spawn data must be a boxed int index.
                     this.ArtifactIndex = (int)data;
                     break;
-                case EventIDs.ARTIFACT_COUNTER_UPDATE:
+                case Events.Collectable.CollectArtifact:
                     this.UpdateHint();
                     break;
             }
@@ -54,7 +55,7 @@ namespace Isotope.Components.Collectables
 
             base.OnCollect();
 
-            EventManager.Global.Fire(EventIDs.ARTIFACT_COUNTER_UPDATE);
+            EventManager.Global.Fire(Events.Collectable.CollectArtifact);
         }
 
         protected override void CheckShouldShowHint()

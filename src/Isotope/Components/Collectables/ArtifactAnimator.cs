@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Isotope.Components.Animator;
+using Isotope.Helpers;
 
 namespace Isotope.Components.Collectables 
 {
@@ -7,7 +8,7 @@ namespace Isotope.Components.Collectables
     {
         private static int[] EventTypes = new[]
         {
-            EventIDs.ARTIFACT_SPAWNED,
+            Events.Collectable.SetArtifactIndex,
         };
 
         protected List<Spine.Animation> ArtifactAnimations;
@@ -21,7 +22,7 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.ARTIFACT_SPAWNED:
+                case Events.Collectable.SetArtifactIndex:
                     this.SetArtifactIndex((int)data);
                     break;
             }

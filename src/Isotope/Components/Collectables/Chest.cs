@@ -29,7 +29,7 @@ namespace Isotope.Components.Collectables
 
         private int[] EventTypes = new[]
         {
-            EventIDs.TICK_SECOND,
+            Events.UI.TickTock,
           };
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.TICK_SECOND:
+                case Events.UI.TickTock:
                     // Each global second tick resyncs the cached countdown with the clock.
                     this.timeToGift = this.TimeToGift;
                     break;

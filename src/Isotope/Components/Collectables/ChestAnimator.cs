@@ -1,5 +1,6 @@
 using UnityEngine;
 using Isotope.Components.Animator;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables
@@ -17,7 +18,7 @@ namespace Isotope.Components.Collectables
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.COLLECTABLE_COLLECTED,
+            Events.Collectable.Collect,
         };
 
         public override void SubscribeEvents()
@@ -29,7 +30,7 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.COLLECTABLE_COLLECTED:
+                case Events.Collectable.Collect:
                     this.StartCoroutine(this.Collect());
                     break;
             }
@@ -60,9 +61,9 @@ namespace Isotope.Components.Collectables
 
             this.SetAnimation(this.ClosedAnimation, true);
 
-            // COLLECTABLE_CLOSED makes the Collectable deactivate, so the chest returns to its
+            // CollectComplete makes the Collectable deactivate, so the chest returns to its
             // pool only after its animation ends.
-            LocalEventManager.Fire(EventIDs.COLLECTABLE_CLOSED);
+            LocalEventManager.Fire(Events.Collectable.CollectComplete);
         }
     }
 }

@@ -2,6 +2,7 @@ using Isotope.Components.Characters;
 using Isotope.Components.Pooling;
 using Isotope.Components.Managers;
 using Isotope.Components.Tutorial;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ namespace Isotope.Components.Collectables
 {
     /// <summary>
     /// Base pooled pickup: a live player's trigger collects it once, and it deactivates when its
-    /// animator fires COLLECTABLE_CLOSED.
+    /// animator fires Collectable.CollectComplete.
     /// </summary>
     public class Collectable : Poolable
     {
@@ -24,7 +25,7 @@ namespace Isotope.Components.Collectables
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.COLLECTABLE_CLOSED,
+            Events.Collectable.CollectComplete,
         };
 
         public override void SubscribeEvents()
@@ -36,7 +37,7 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.COLLECTABLE_CLOSED:
+                case Events.Collectable.CollectComplete:
                     this.Deactivate();
                     break;
             }
@@ -48,7 +49,7 @@ namespace Isotope.Components.Collectables
 
             // Fired before Collected is reset and before the hint check, so animators start the
             // spawn clip as soon as the pickup activates.
-            LocalEventManager.Fire(EventIDs.COLLECTABLE_SPAWNED);
+            LocalEventManager.Fire(Events.Collectable.Spawn);
 
             this.Collected = false;
             this.CheckShouldShowHint();
@@ -89,8 +90,8 @@ namespace Isotope.Components.Collectables
             // Set before the events are fired so handlers already see the item as collected.
             this.Collected = true;
 
-            LocalEventManager.Fire(EventIDs.COLLECTABLE_COLLECTED, this);
-            EventManager.Global.Fire(EventIDs.COLLECTABLE_COLLECTED, this);
+            LocalEventManager.Fire(Events.Collectable.Collect, this);
+            EventManager.Global.Fire(Events.Collectable.Collect, this);
             // The hint goes away on collect, but the object itself stays until the close event.
             this.DeactivateHint();
         }

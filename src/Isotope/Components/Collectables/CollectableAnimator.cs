@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Isotope.Components.Animator;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables
@@ -26,8 +27,8 @@ namespace Isotope.Components.Collectables
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.COLLECTABLE_COLLECTED,
-            EventIDs.COLLECTABLE_SPAWNED,
+            Events.Collectable.Collect,
+            Events.Collectable.Spawn,
         };
 
         public override void SubscribeEvents()
@@ -39,10 +40,10 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.COLLECTABLE_COLLECTED:
+                case Events.Collectable.Collect:
                     this.StartCoroutine(this.Collect());
                     break;
-                case EventIDs.COLLECTABLE_SPAWNED:
+                case Events.Collectable.Spawn:
                     this.Spawn();
                     break;
             }
@@ -92,7 +93,7 @@ namespace Isotope.Components.Collectables
 
             // Tells the Collectable to deactivate; without it the pickup never returns to its
             // pool.
-            LocalEventManager.Fire(EventIDs.COLLECTABLE_CLOSED);
+            LocalEventManager.Fire(Events.Collectable.CollectComplete);
         }
     }
 }

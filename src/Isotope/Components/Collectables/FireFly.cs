@@ -23,12 +23,12 @@ namespace Isotope.Components.Collectables
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.FIREFLY_ACTIVATED,
+            Events.FireFly.SetFireFlyAsset,
         };
 
         private static int[] GlobalEventTypes = new[]
         {
-            EventIDs.GAME_OVER,
+            Events.Game.Defeat,
         };
 
         private List<Vector3> _directions = new List<Vector3>(){ Vector3.left, Vector3.forward, Vector3.right, Vector3.back };
@@ -58,10 +58,10 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.FIREFLY_ACTIVATED:
+                case Events.FireFly.SetFireFlyAsset:
                     this.SetFireFlyAsset(data as FireFlyAsset);
                     break;
-                case EventIDs.GAME_OVER:
+                case Events.Game.Defeat:
                     // Game over removes every wandering firefly through the same destroy path.
                     this.Destroy();
                     break;
@@ -113,7 +113,7 @@ namespace Isotope.Components.Collectables
         {
             // Fired before deactivating so the animator can pool its skeleton and play destroy
             // particles at this position.
-            LocalEventManager.Fire(EventIDs.FIREFLY_DESTROYED);
+            LocalEventManager.Fire(Events.FireFly.Destroy);
             this.Deactivate();
         }
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Isotope.Components.Animator;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Collectables 
@@ -15,8 +16,8 @@ namespace Isotope.Components.Collectables
 
         private static int[] EventTypes = new[]
         {
-            EventIDs.FIREFLY_ACTIVATED,
-            EventIDs.FIREFLY_DESTROYED,
+            Events.FireFly.SetFireFlyAsset,
+            Events.FireFly.Destroy,
         };
 
         public override void SubscribeEvents()
@@ -28,10 +29,10 @@ namespace Isotope.Components.Collectables
         {
             switch (eventName)
             {
-                case EventIDs.FIREFLY_ACTIVATED:
+                case Events.FireFly.SetFireFlyAsset:
                     this.SetFireFlyAsset(data as FireFlyAsset);
                     break;
-                case EventIDs.FIREFLY_DESTROYED:
+                case Events.FireFly.Destroy:
                     this.Destroy();
                     break;
             }

@@ -1,5 +1,6 @@
 using Isotope.Components.Pooling;
 using Isotope.Data.EventData.Emoticons;
+using Isotope.Helpers;
 using UnityEngine;
 
 namespace Isotope.Components.Emoticons
@@ -11,13 +12,13 @@ namespace Isotope.Components.Emoticons
     {
         private static int[] EventTypes = new[]
         {
-            EventIDs.EMOTICON_EXPRESS,
-            EventIDs.EMOTICON_BUBBLE_POPPED,
+            Events.Emoticons.Express,
+            Events.Emoticons.Finish,
         };
 
         private static int[] GlobalEventTypes = new[]
         {
-            EventIDs.GAME_OVER,
+            Events.Game.Defeat,
         };
 
         public override void SubscribeEvents()
@@ -30,11 +31,11 @@ namespace Isotope.Components.Emoticons
         {
             switch (eventName)
             {
-                case EventIDs.EMOTICON_EXPRESS:
+                case Events.Emoticons.Express:
                     this.Express((Expression)data);
                     break;
-                case EventIDs.EMOTICON_BUBBLE_POPPED:
-                case EventIDs.GAME_OVER:
+                case Events.Emoticons.Finish:
+                case Events.Game.Defeat:
                     this.Deactivate();
                     break;
             }
@@ -56,7 +57,7 @@ namespace Isotope.Components.Emoticons
             this.transform.position = expression.Target.transform.position + expression.Offset;
             this.transform.rotation = Quaternion.identity;
 
-            LocalEventManager.Fire(EventIDs.EMOTICON_EXPRESSED, expression.Emoticon);
+            LocalEventManager.Fire(Events.Emoticons.Show, expression.Emoticon);
         }
     }
 }

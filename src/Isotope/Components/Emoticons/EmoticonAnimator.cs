@@ -4,6 +4,7 @@ namespace Isotope.Components.Emoticons
     using System.Collections.Generic;
     using Animator;
     using Data.Enums.Characters;
+    using Helpers;
     using Helpers.Enums;
     using Spine;
     using UnityEngine;
@@ -11,7 +12,7 @@ namespace Isotope.Components.Emoticons
 
     /// <summary>
     /// Plays one emoticon animation at a time on this Spine skeleton, then the shared BaseOut
-    /// animation, then fires EmoticonHidden.
+    /// animation, then fires Emoticons.Finish.
     /// </summary>
     public class EmoticonAnimator : BaseAnimator
     {
@@ -26,7 +27,7 @@ namespace Isotope.Components.Emoticons
         #endregion
         #region private static variables
 
-        private static int[] EventTypes = {EventName.ShowEmoticon};
+        private static int[] EventTypes = {Events.Emoticons.Show};
 
         #endregion
         #region public methods
@@ -40,7 +41,7 @@ namespace Isotope.Components.Emoticons
         {
             switch (eventName)
             {
-                case EventName.ShowEmoticon:
+                case Events.Emoticons.Show:
                     StartShowEmoticon(data as string);
                     break;
             }
@@ -59,7 +60,7 @@ namespace Isotope.Components.Emoticons
         }
 
         /// <summary>
-        /// Stopping first means a new request cuts off the running one, so EmoticonHidden fires
+        /// Stopping first means a new request cuts off the running one, so Emoticons.Finish fires
         /// only for an emoticon that plays to the end.
         /// </summary>
         protected void StartShowEmoticon(string emoticon)
@@ -78,7 +79,7 @@ namespace Isotope.Components.Emoticons
             yield return WaitForEmoticon[name];
             SetAnimation(OutAnimation, false, 1f);
             yield return WaitForOut;
-            LocalEventManager.Fire(EventName.EmoticonHidden);
+            LocalEventManager.Fire(Events.Emoticons.Finish);
         }
 
         protected override void UpdateAnimations()

@@ -9,7 +9,7 @@ namespace Isotope.Components.Emoticons
     {
         #region private static variables
 
-        private static int[] EventTypes = {EventName.Expression};
+        private static int[] EventTypes = {Events.Emoticons.Express};
 
         #endregion
         #region public methods
@@ -23,7 +23,7 @@ namespace Isotope.Components.Emoticons
         {
             switch (eventName)
             {
-                case EventName.Expression:
+                case Events.Emoticons.Express:
                     Express((Expression)data);
                     break;
             }
@@ -44,7 +44,7 @@ namespace Isotope.Components.Emoticons
             if (emoticon == null)
                 emoticon = ComponentManager.Instance.GetPooledComponent<Emoticon>(Isotope.Helpers.Enums.PoolableType.Emoticon);
             // Fired on that emoticon's local manager, so only that instance reacts.
-            emoticon.LocalEventManager.Fire(EventName.Expression, expression);
+            emoticon.LocalEventManager.Fire(Events.Emoticons.Express, expression);
         }
 
         #endregion

@@ -73,14 +73,14 @@ namespace Isotope.Components.Projectiles
         /// </summary>
         private static readonly int[] GlobalEventTypes =
         {
-            (int) Helpers.Enums.GameEvent.OnPaused,
+            Events.Game.Pause,
         };
 
         private static readonly int[] EventTypes =
         {
-            (int) Helpers.Enums.LocalEvent.ProjectileLaunched,
-            (int) Helpers.Enums.LocalEvent.ProjectileExploded,
-            (int) Helpers.Enums.LocalEvent.OnDestroyComplete,
+            Events.Projectile.Launch,
+            Events.Projectile.Collide,
+            Events.Projectile.FinishDestroy,
         };
 
         protected override void Awake()
@@ -112,16 +112,16 @@ namespace Isotope.Components.Projectiles
         {
             switch (eventName)
             {
-                case (int) Helpers.Enums.LocalEvent.ProjectileLaunched:
+                case Events.Projectile.Launch:
                     Launch((Vector3)data);
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.OnDestroyComplete:
+                case Events.Projectile.FinishDestroy:
                     FinishDestroy();
                     break;
 
-                case (int)Helpers.Enums.LocalEvent.ProjectileExploded:
-                    LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.ProjectileDestroyed, true);
+                case Events.Projectile.Collide:
+                    LocalEventManager.Fire(Events.Projectile.Destroy, true);
                     break;
             }
         }
@@ -148,7 +148,7 @@ namespace Isotope.Components.Projectiles
                 Collided = true;
                 Rigidbody.velocity = Vector3.zero;
                 Rigidbody.isKinematic = true;
-                LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.ProjectileTargetReached, this);
+                LocalEventManager.Fire(Events.Projectile.Fizzle, this);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Isotope.Components.Projectiles
             {
                 if (timeToTarget < Time.time - startTime)
                 {
-                    LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.ProjectileAnimationStart);
+                    LocalEventManager.Fire(Events.Projectile.BelowGround);
                 }
 
                 yield return Wait.Fifth;

@@ -2,6 +2,7 @@ using System.Collections;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
+using Isotope.Helpers;
 using Wait = Isotope.Helpers.Constants.Wait;
 using UnityEngine;
 
@@ -78,13 +79,13 @@ namespace Isotope.Components.Projectiles
         /// </summary>
         private static readonly int[] GlobalEventTypes =
         {
-            (int) Helpers.Enums.GameEvent.OnPaused,
+            Events.Game.Pause,
         };
 
         private static readonly int[] EventTypes =
         {
-            (int) Helpers.Enums.LocalEvent.ProjectileLaunched,
-            (int) Helpers.Enums.LocalEvent.OnDestroyComplete,
+            Events.Projectile.Launch,
+            Events.Projectile.FinishDestroy,
         };
 
         /// <summary>
@@ -135,13 +136,13 @@ namespace Isotope.Components.Projectiles
         {
             switch (eventName)
             {
-                case (int) Helpers.Enums.LocalEvent.ProjectileLaunched:
+                case Events.Projectile.Launch:
                     // Any earlier launch coroutine is stopped first, so only one ever runs.
                     CancelLaunch();
                     LaunchCoroutine = StartCoroutine(Launch((Vector3)data));
                     break;
 
-                case (int)Helpers.Enums.GameEvent.OnPaused:
+                case Events.Game.Pause:
                     {
                         // Destroy is fired before the reset, so the animator clears while the
                         // projectile still sits where it was.
@@ -150,7 +151,7 @@ namespace Isotope.Components.Projectiles
                     }
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.OnDestroyComplete:
+                case Events.Projectile.FinishDestroy:
                     FinishDestroy();
                     break;
             }
@@ -171,7 +172,7 @@ namespace Isotope.Components.Projectiles
         /// </summary>
         protected void DestroyProjectile(bool animated)
         {
-            LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.ProjectileDestroyed, animated);
+            LocalEventManager.Fire(Events.Projectile.Destroy, animated);
         }
 
         /// <summary>
@@ -232,7 +233,7 @@ namespace Isotope.Components.Projectiles
 
                 // When lifetime runs out the projectile fizzles through the animator and is not
                 // destroyed by a hit.
-                LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.ProjectileTargetReached);
+                LocalEventManager.Fire(Events.Projectile.Fizzle);
             }
         }
 

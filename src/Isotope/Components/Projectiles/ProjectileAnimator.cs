@@ -83,10 +83,10 @@ namespace Isotope.Components.Projectiles
         /// </summary>
         private static readonly int[] EventTypes = 
         {
-            (int)Helpers.Enums.LocalEvent.ProjectileLaunched,
-            (int)Helpers.Enums.LocalEvent.ProjectileDestroyed,
-            (int)Helpers.Enums.LocalEvent.ProjectileTargetReached,
-            (int)Helpers.Enums.LocalEvent.ProjectileAnimationStart
+            Events.Projectile.Launch,
+            Events.Projectile.Destroy,
+            Events.Projectile.Fizzle,
+            Events.Projectile.BelowGround
         };
 
         /// <summary>
@@ -126,21 +126,21 @@ namespace Isotope.Components.Projectiles
         {
             switch (eventName)
             {
-                case (int)Helpers.Enums.LocalEvent.ProjectileLaunched:
+                case Events.Projectile.Launch:
                     // The launch data is both the fly direction and the key used to pick facing
                     // animations.
                     Launch((Vector3)data);
                     break;
 
-                case (int)Helpers.Enums.LocalEvent.ProjectileDestroyed:
+                case Events.Projectile.Destroy:
                     StartCoroutine(Destroy((bool)data));
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.ProjectileTargetReached:
+                case Events.Projectile.Fizzle:
                     StartCoroutine(Fizzle());
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.ProjectileAnimationStart:
+                case Events.Projectile.BelowGround:
                     // Back to the default sorting layer once the grenade passes its target time;
                     // Launch puts it on the character layer.
                     Renderer.sortingLayerName = "Default";
@@ -149,7 +149,7 @@ namespace Isotope.Components.Projectiles
         }
 
         /// <summary>
-        /// OnDestroyComplete is one frame after the particle starts, so the owner deactivates only
+        /// FinishDestroy is one frame after the particle starts, so the owner deactivates only
         /// after the animation is cleared.
         /// </summary>
         protected IEnumerator Destroy(bool particles)
@@ -163,7 +163,7 @@ namespace Isotope.Components.Projectiles
 
             yield return null;
             
-            LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.OnDestroyComplete);
+            LocalEventManager.Fire(Events.Projectile.FinishDestroy);
         }
 
         protected void Launch(Vector3 direction)
@@ -193,7 +193,7 @@ namespace Isotope.Components.Projectiles
             {
                 yield return null;
             }
-            LocalEventManager.Fire((int)Helpers.Enums.LocalEvent.OnDestroyComplete);
+            LocalEventManager.Fire(Events.Projectile.FinishDestroy);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Data.EventData.Social;
+using Isotope.Helpers;
 using UnityEngine;
 
 namespace Isotope.Components.Social
@@ -42,7 +43,7 @@ namespace Isotope.Components.Social
         public float LabelFadeDuration;
 
         /// <summary>
-        /// Set only by GhostDataSet; a score update before that would read a null GhostData.
+        /// Set only by SetGhostData; a score update before that would read a null GhostData.
         /// </summary>
         protected GhostData GhostData;
         protected bool IsAlive;
@@ -54,13 +55,13 @@ namespace Isotope.Components.Social
         /// </summary>
         private static readonly int[] GlobalEventTypes = 
         {
-            (int) Helpers.Enums.GameEvent.ActualScoreUpdated,
-            (int) Helpers.Enums.GameEvent.OnPlayerDeath
+            Events.Game.UpdateScore,
+            Events.Player.PlayerDeath
         };
 
         private static readonly int[] EventTypes = 
         {
-            (int) Helpers.Enums.LocalEvent.GhostDataSet
+            Events.Ghost.SetGhostData
         };
 
         /// <summary>
@@ -94,15 +95,15 @@ namespace Isotope.Components.Social
         {
             switch (eventName)
             {
-                case (int) Helpers.Enums.GameEvent.ActualScoreUpdated:
+                case Events.Game.UpdateScore:
                     UpdateScore((int) data);
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.GhostDataSet:
+                case Events.Ghost.SetGhostData:
                     SetGhostData(data as GhostData);
                     break;
 
-                case (int) Helpers.Enums.GameEvent.OnPlayerDeath:
+                case Events.Player.PlayerDeath:
                     PlayerDeath();
                     break;
             }
@@ -126,7 +127,7 @@ namespace Isotope.Components.Social
             // The ghost laughs only if the player died before beating its score.
             if (IsAlive)
             {
-                LocalEventManager.Fire((int) Helpers.Enums.LocalEvent.GhostLaugh);
+                LocalEventManager.Fire(Events.Ghost.Laugh);
             }
         }
 
@@ -163,7 +164,7 @@ namespace Isotope.Components.Social
             IsAlive = false;
             StartCoroutine(FadeLabel());
             // The duration is sent so the animator can stretch the explode animation to match.
-            LocalEventManager.Fire((int) Helpers.Enums.LocalEvent.GhostExplode, ExplodeDuration);
+            LocalEventManager.Fire(Events.Ghost.Explode, ExplodeDuration);
             // The ghost returns to the pool only once the explosion has had its full time.
             yield return WaitExplode;
             Deactivate();

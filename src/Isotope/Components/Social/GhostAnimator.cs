@@ -15,9 +15,9 @@ namespace Isotope.Components.Social
 
         private static readonly int[] EventTypes = 
         {
-            (int) Helpers.Enums.LocalEvent.GhostDataSet,
-            (int) Helpers.Enums.LocalEvent.GhostExplode,
-            (int) Helpers.Enums.LocalEvent.GhostLaugh
+            Events.Ghost.SetGhostData,
+            Events.Ghost.Explode,
+            Events.Ghost.Laugh
         };
 
         public override void SubscribeEvents()
@@ -29,15 +29,15 @@ namespace Isotope.Components.Social
         {
             switch (eventName)
             {
-                case (int) Helpers.Enums.LocalEvent.GhostDataSet:
+                case Events.Ghost.SetGhostData:
                     Idle();
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.GhostExplode:
+                case Events.Ghost.Explode:
                     Explode((float) data);
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.GhostLaugh:
+                case Events.Ghost.Laugh:
                     Laugh();
                     break;
             }
