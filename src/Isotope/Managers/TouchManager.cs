@@ -44,26 +44,26 @@ namespace Isotope.Managers
             bool uiBlocked = IsUIBlocking(_gestureHandler.GetTouchPosition());
             if (start != null && !uiBlocked)
             {
-                EventManager.Global.Fire(EventName.OnGestureTouchStart, start);
+                EventManager.Global.Fire(Events.Gestures.TouchStart, start);
             }
 
             var move = _gestureHandler.GetTouchMove();
             if (move != null && !uiBlocked)
             {
-                EventManager.Global.Fire(EventName.OnGestureTouchMove, move);
+                EventManager.Global.Fire(Events.Gestures.TouchMove, move);
             }
 
             var end = _gestureHandler.GetTouchEnd();
             if (end != null && !uiBlocked)
             {
-                EventManager.Global.Fire(EventName.OnGestureTouchEnd, end);
+                EventManager.Global.Fire(Events.Gestures.TouchEnd, end);
             }
 
             // A swipe is reported only past UIHelper.SwipeDistance.
             var swipe = _gestureHandler.GetSwipe(UIHelper.SwipeDistance);
             if (swipe != null && !uiBlocked)
             {
-                EventManager.Global.Fire(EventName.OnGestureSwipe, swipe);
+                EventManager.Global.Fire(Events.Gestures.Swipe, swipe);
             }
         }
 

@@ -28,8 +28,8 @@ namespace Isotope.Components.Managers
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.LevelUp,
-            EventName.DefeatedBoss
+            Events.Game.LevelUp,
+            Events.Player.DefeatedBoss
         };
 
         #endregion
@@ -45,10 +45,10 @@ namespace Isotope.Components.Managers
         {
             switch (eventName)
             {
-                case EventName.LevelUp:
+                case Events.Game.LevelUp:
                     LevelUp();
                     break;
-                case EventName.DefeatedBoss:
+                case Events.Player.DefeatedBoss:
                     DefeatedBoss(data as Boss);
                     break;
             }

@@ -28,9 +28,9 @@ namespace Isotope.Components.Managers
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.LoadAd,
-            EventName.RetryAdNo,
-            EventName.InitializeAds
+            Events.Ads.Load,
+            Events.Ads.RetryAdLoad,
+            Events.Init.Ads
         };
 
         #endregion
@@ -58,13 +58,13 @@ namespace Isotope.Components.Managers
         {
             switch (eventName)
             {
-                case EventName.LoadAd:
+                case Events.Ads.Load:
                     StartCoroutine(LoadAd());
                     break;
-                case EventName.RetryAdNo:
+                case Events.Ads.RetryAdLoad:
                     LoadRetryAd();
                     break;
-                case EventName.InitializeAds:
+                case Events.Init.Ads:
                     InitializeAds();
                     break;
             }
@@ -76,12 +76,12 @@ namespace Isotope.Components.Managers
 
         private void InitializeAds()
         {
-            EventManager.Global.Fire(EventName.InitializeAdsComplete);
+            EventManager.Global.Fire(Events.Init.AdsFinish);
         }
 
         private void LoadRetryAd()
         {
-            // When ads are unsupported or not initialised, nothing is shown and RetryAdComplete
+            // When ads are unsupported or not initialised, nothing is shown and RetryAdFinish
             // never fires.
             if (Advertisement.isSupported && Advertisement.isInitialized)
             {
@@ -93,24 +93,23 @@ namespace Isotope.Components.Managers
 
         private IEnumerator LoadAd()
         {
-            // The waits let the back button appear and the fade finish before the ad covers the
-            // screen.
+            // The waits let the cover fade in and finish before the ad covers the screen.
             if (Advertisement.isSupported && Advertisement.isInitialized)
             {
                 yield return Isotope.Helpers.Constants.Wait.One;
-                EventManager.Global.Fire(EventName.AddBackButton);
+                EventManager.Global.Fire(Events.UI.FadeIn);
                 yield return Isotope.Helpers.Constants.Wait.Fade;
-                EventManager.Global.Fire(EventName.AdStart);
+                EventManager.Global.Fire(Events.Ads.Start);
                 ShowOptions showOptions = new ShowOptions();
                 showOptions.resultCallback = AdComplete;
                 Advertisement.Show(null, showOptions);
             }
             else
             {
-                // Without ads the flow still ends with AdNoOptIn after the same wait, so listeners
+                // Without ads the flow still ends with Ads.Finish after the same wait, so listeners
                 // are not left waiting.
                 yield return Isotope.Helpers.Constants.Wait.One;
-                EventManager.Global.Fire(EventName.AdNoOptIn);
+                EventManager.Global.Fire(Events.Ads.Finish);
             }
         }
 
@@ -121,7 +120,7 @@ namespace Isotope.Components.Managers
 
         private void RetryAdComplete(ShowResult result)
         {
-            EventManager.Global.Fire(EventName.RetryAdComplete);
+            EventManager.Global.Fire(Events.Ads.RetryAdFinish);
         }
 
         private IEnumerator DoAdComplete(ShowResult result)
@@ -130,11 +129,11 @@ namespace Isotope.Components.Managers
             // rounded down. Example: 56 rolled gives 14 when not finished.
             bool finished = result == ShowResult.Finished;
             int gold = (50).Between(60);
-            EventManager.Global.Fire(EventName.RevivalGoldBonus, finished ? gold : Mathf.FloorToInt(0.25f * gold));
-            // The save comes right after the payout, before the fade wait.
-            EventManager.Global.Fire(EventName.SaveGame);
+            EventManager.Global.Fire(Events.Game.ModifyGold, finished ? gold : Mathf.FloorToInt(0.25f * gold));
+            // The cover lifts right after the payout, before the fade wait.
+            EventManager.Global.Fire(Events.UI.FadeOut);
             yield return Isotope.Helpers.Constants.Wait.Fade;
-            EventManager.Global.Fire(EventName.AdNoOptIn, finished);
+            EventManager.Global.Fire(Events.Ads.Finish, finished);
         }
 
         #endregion

@@ -39,27 +39,27 @@ namespace Isotope.Components.Managers
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.PlayerDeath,
-            EventName.HomeLeft,
-            EventName.ShowRetry,
-            EventName.DefeatedBoss,
-            EventName.SpawnBoss,
-            EventName.Leaderboard_Reported,
-            EventName.LoadAd,
-            EventName.RetryAdNo,
-            EventName.GiftAugment,
-            EventName.GiftAugmentComplete,
-            EventName.ShowCharacterSelection,
-            EventName.CloseCharacterSelection,
-            EventName.PurchaseStart,
-            EventName.PurchaseComplete,
-            EventName.PurchaseFail,
-            EventName.SelectCharacter,
-            EventName.RateSend,
-            EventName.ShareSendPhoto,
-            EventName.ShareSendVideo,
-            EventName.WatchVideos,
-            EventName.PlayerCollide
+            Events.Player.PlayerDeath,
+            Events.Game.HomeLeft,
+            Events.Game.Retry,
+            Events.Player.DefeatedBoss,
+            Events.Game.SpawnBoss,
+            Events.Social.LeaderboardStart,
+            Events.Ads.Load,
+            Events.Ads.RetryAdLoad,
+            Events.Gift.Start,
+            Events.Gift.Reveal,
+            Events.UI.ShowCharacterSelect,
+            Events.UI.CloseCharacterSelect,
+            Events.IAP.StartPurchase,
+            Events.IAP.CompletePurchase,
+            Events.IAP.FailPurchase,
+            Events.UI.SelectCharacter,
+            Events.UI.Rate,
+            Events.UI.SharePhoto,
+            Events.UI.ShareVideo,
+            Events.UI.OpenVideos,
+            Events.Player.PlayerCollide
         };
 
         #endregion
@@ -78,80 +78,80 @@ namespace Isotope.Components.Managers
         {
             switch (eventName)
             {
-                case EventName.PlayerDeath:
+                case Events.Player.PlayerDeath:
                     PlayerDeath((DeathType)data);
                     break;
-                case EventName.PlayerCollide:
+                case Events.Player.PlayerCollide:
                     PlayerCollide(data as Collidable);
                     break;
-                case EventName.HomeLeft:
+                case Events.Game.HomeLeft:
                     HomeLeft();
                     break;
-                case EventName.LevelUp:
+                case Events.Game.LevelUp:
                     LevelUp();
                     break;
-                case EventName.DefeatedBoss:
+                case Events.Player.DefeatedBoss:
                     DefeatedBoss(data as Boss);
                     break;
-                case EventName.SpawnBoss:
+                case Events.Game.SpawnBoss:
                     SpawnBoss(data as SpawnBoss);
                     break;
-                case EventName.Leaderboard_Reported:
+                case Events.Social.LeaderboardStart:
                     PrepareAndFireEvent("Leaderboard");
                     break;
-                case EventName.LoadAd:
+                case Events.Ads.Load:
                     PrepareAndFireEvent("WatchAd");
                     break;
-                case EventName.GiftAugment:
+                case Events.Gift.Start:
                     PrepareAndFireEvent("LuckyDraw");
                     break;
-                case EventName.GiftAugmentComplete:
+                case Events.Gift.Reveal:
                     CharacterEvent("GiftCharacter", data as CharacterAsset);
                     break;
-                case EventName.ShowCharacterSelection:
+                case Events.UI.ShowCharacterSelect:
                     PrepareAndFireEvent("CharacterSelectOpen");
                     break;
-                case EventName.CloseCharacterSelection:
+                case Events.UI.CloseCharacterSelect:
                     PrepareAndFireEvent("CharacterSelectClose");
                     break;
-                case EventName.PurchaseStart:
+                case Events.IAP.StartPurchase:
                     // Purchases of any other asset type send nothing.
                     if (data is CharacterAsset)
                         CharacterEvent("PurchaseStart", data as CharacterAsset);
                     else if (data is ConsumableAsset)
                         ConsumableEvent("PurchaseStart", data as ConsumableAsset);
                     break;
-                case EventName.PurchaseComplete:
+                case Events.IAP.CompletePurchase:
                     if (data is CharacterAsset)
                         CharacterEvent("PurchaseComplete", data as CharacterAsset);
                     else if (data is ConsumableAsset)
                         ConsumableEvent("PurchaseComplete", data as ConsumableAsset);
                     break;
-                case EventName.PurchaseFail:
+                case Events.IAP.FailPurchase:
                     PrepareData();
                     // The payload is read as a PurchaseProcessingResult.
                     Data["Error"] = (PurchaseProcessingResult)data;
                     FireEvent("PurchaseFail");
                     break;
-                case EventName.SelectCharacter:
+                case Events.UI.SelectCharacter:
                     CharacterEvent("SelectCharacter", data as CharacterAsset);
                     break;
-                case EventName.RateSend:
+                case Events.UI.Rate:
                     PrepareAndFireEvent("Rate");
                     break;
-                case EventName.ShareSendPhoto:
+                case Events.UI.SharePhoto:
                     PrepareAndFireEvent("SharePhoto");
                     break;
-                case EventName.ShareSendVideo:
+                case Events.UI.ShareVideo:
                     PrepareAndFireEvent("ShareVideo");
                     break;
-                case EventName.WatchVideos:
+                case Events.UI.OpenVideos:
                     PrepareAndFireEvent("OpenVideos");
                     break;
-                case EventName.ShowRetry:
+                case Events.Game.Retry:
                     PrepareAndFireEvent("Retry");
                     break;
-                case EventName.RetryAdNo:
+                case Events.Ads.RetryAdLoad:
                     PrepareAndFireEvent("RetryAd");
                     break;
             }

@@ -1,5 +1,6 @@
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using UnityEngine;
 
 namespace Isotope.Components.Tiling
@@ -16,7 +17,7 @@ namespace Isotope.Components.Tiling
         /// </summary>
         private static readonly int[] EventTypes =
         {
-            (int) Helpers.Enums.LocalEvent.TileLoaded
+            Events.Tiles.SetTileAsset
         };
 
         /// <summary>
@@ -24,7 +25,7 @@ namespace Isotope.Components.Tiling
         /// </summary>
         private static readonly int[] ActiveEventTypes =
         {
-            (int) Helpers.Enums.LocalEvent.SelectionAreaEntered
+            Events.Tiles.Interact
         };
 
         public override void SubscribeEvents()
@@ -36,13 +37,13 @@ namespace Isotope.Components.Tiling
         {
             switch (eventName)
             {
-                case (int) Helpers.Enums.LocalEvent.TileLoaded:
+                case Events.Tiles.SetTileAsset:
                     SetTileAsset(data as TileAsset);
                     break;
 
-                case (int) Helpers.Enums.LocalEvent.SelectionAreaEntered:
+                case Events.Tiles.Interact:
                     // Each entry fires the global event again; nothing here limits it.
-                    EventManager.Global.Fire((int) Helpers.Enums.GameEvent.AchievementsAdded);
+                    EventManager.Global.Fire(Events.Social.AchievementsStart);
                     break;
             }
         }

@@ -37,8 +37,8 @@ namespace Isotope.Components.Tiling
 
         private static readonly int[] EventTypes =
         {
-            EventType.COLLECT, EventType.GAME_RESET, EventType.TIP_ART,
-            30011, 30025, EventType.HAPPY_CLOSE, EventType.UPDATE_DATA
+            Events.Collectable.Collect, Events.Game.Reset, Events.Game.SpawnBoss,
+            30011, 30025, Events.Game.Focus, Events.Options.Reminders
         };
 
         protected override void Awake()
@@ -58,14 +58,14 @@ namespace Isotope.Components.Tiling
         {
             switch (eventName)
             {
-                case EventType.GAME_RESET:
+                case Events.Game.Reset:
                     GameReset();
                     break;
-                case EventType.COLLECT:
+                case Events.Collectable.Collect:
                     Collect(data as Collectable);
                     break;
-                case EventType.TIP_ART:
-                    // Stopping first keeps a repeated TIP_ART from leaving an earlier spawn loop
+                case Events.Game.SpawnBoss:
+                    // Stopping first keeps a repeated SpawnBoss from leaving an earlier spawn loop
                     // running with no handle left to stop it.
                     StopFireflies();
                     FireflyCoroutine = StartCoroutine(SpawnFireflies());
@@ -74,7 +74,7 @@ namespace Isotope.Components.Tiling
                 case 30025:
                     StopFireflies();
                     break;
-                case EventType.UPDATE_DATA:
+                case Events.Options.Reminders:
                     if (LocalDataHelper.Reminders)
                     {
                         SetNotification();
@@ -138,9 +138,9 @@ namespace Isotope.Components.Tiling
                     SetNotification();
                 }
             }
-            // Every gold type, chest included, reports its amount through GET_COLLECT. GiftTree
+            // Every gold type, chest included, reports its amount through ModifyGold. GiftTree
             // listens for this to refresh its gold hint.
-            EventManager.Global.Fire(EventType.GET_COLLECT, gold.GoldRandom);
+            EventManager.Global.Fire(Events.Game.ModifyGold, gold.GoldRandom);
         }
 
         private void SetNotification()
@@ -171,7 +171,7 @@ namespace Isotope.Components.Tiling
                     }
                     ArtifactsCollected = 0;
                     artifactSpawnIndex = 0;
-                    EventManager.Global.Fire(EventType.ALL_ART);
+                    EventManager.Global.Fire(Events.Game.LevelUp);
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace Isotope.Components.Tiling
         public void CollectFireFly(FireFly firefly)
         {
             firefly.Destroy();
-            EventManager.Global.Fire(EventType.GET_PU, firefly.FireFlyAsset.PowerUpAsset);
+            EventManager.Global.Fire(Events.PowerUps.Collect, firefly.FireFlyAsset.PowerUpAsset);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace Isotope.Components.Tiling
                     artifact.transform.localPosition = artifact.Offset;
                     // Each artifact receives the next spawn index, which restarts at 0 after a
                     // full set or a reset.
-                    artifact.LocalEventManager.Fire(LocalEventType.TILT, artifactSpawnIndex++);
+                    artifact.LocalEventManager.Fire(Events.Collectable.SetArtifactIndex, artifactSpawnIndex++);
 
                     if (collectableType == CollectableType.BossArtifact)
                     {

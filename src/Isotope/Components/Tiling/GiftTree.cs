@@ -3,13 +3,14 @@ using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Components.Tutorial;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
 namespace Isotope.Components.Tiling
 {
 	/// <summary>
-	/// Gift tile. It only listens for SET_ASSET until given a Gift asset, then subscribes to input
+	/// Gift tile. It only listens for SetTileAsset until given a Gift asset, then subscribes to input
 	/// and global events and shows its gold hint.
 	/// </summary>
 	public class GiftTree : BaseComponent
@@ -26,17 +27,17 @@ namespace Isotope.Components.Tiling
 	
 		private static readonly int[] EventTypes = 
 		{
-			EventType.SET_ASSET
+			Events.Tiles.SetTileAsset
 		};
 		
 		private static readonly int[] ActiveEventTypes =
 		{
-			EventType.COLLECT_INPUT, EventType.STOP_LOOT
+			Events.Tiles.Interact, Events.Tiles.Deactivate
 		};
 		
 		private static readonly int[] ActiveGlobalEventTypes =
 		{
-			EventType.ENTER, EventType.EXIT, EventType.GET_COLLECT, EventType.STOP_POSTGAME
+			Events.Gift.Shuffle, Events.Gift.RevealFinish, Events.Game.ModifyGold, Events.Gift.Finish
 		};
 		
 		public override void SubscribeEvents()
@@ -48,30 +49,30 @@ namespace Isotope.Components.Tiling
 		{
 			switch (eventName)
 			{
-				case EventType.SET_ASSET:
+				case Events.Tiles.SetTileAsset:
 					SetTileAsset(data as TileAsset);
 					break;
-				case EventType.COLLECT_INPUT:
-					EventManager.Global.Fire(EventType.SHOW_ROULETTE);
+				case Events.Tiles.Interact:
+					EventManager.Global.Fire(Events.Gift.Start);
 					break;
-				case EventType.ENTER:
-					// Entering hides the hint, and STOP_POSTGAME slides it back.
-					LocalEventManager.Fire(LocalEventType.ALT_ONE);
+				case Events.Gift.Shuffle:
+					// Entering hides the hint, and Gift.Finish slides it back.
+					LocalEventManager.Fire(Events.Tiles.InteractStart);
 					if(Hint != null)
 					{
 						StartCoroutine(AnimateHint(HintPosition, HiddenHintPosition));
 					}
 					break;
-				case EventType.EXIT:
-					LocalEventManager.Fire(LocalEventType.ALT_TWO);
+				case Events.Gift.RevealFinish:
+					LocalEventManager.Fire(Events.Tiles.InteractFinish);
 					break;
-				case EventType.STOP_LOOT:
+				case Events.Tiles.Deactivate:
 					ClearTip();
 					break;
-				case EventType.GET_COLLECT:
+				case Events.Game.ModifyGold:
 					ShowTip();
 					break;
-				case EventType.STOP_POSTGAME:
+				case Events.Gift.Finish:
 					if(Hint != null)
 					{
 						StartCoroutine(AnimateHint(HiddenHintPosition, HintPosition));

@@ -1,5 +1,6 @@
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
@@ -7,7 +8,7 @@ namespace Isotope.Components.Tiling
 {
 	/// <summary>
 	/// House tile. Taps open the library, but only when the asset assigned is a House, since only
-	/// then is COLLECT_INPUT subscribed.
+	/// then is Tiles.Interact subscribed.
 	/// </summary>
 	public class House : BaseComponent
 	{
@@ -15,12 +16,12 @@ namespace Isotope.Components.Tiling
 	
 		private static readonly int[] EventTypes = 
 		{
-			EventType.SET_ASSET
+			Events.Tiles.SetTileAsset
 		};
 		
 		private static readonly int[] ActiveEventTypes =
 		{
-			EventType.COLLECT_INPUT
+			Events.Tiles.Interact
 		};
 		
 		public override void SubscribeEvents()
@@ -32,12 +33,12 @@ namespace Isotope.Components.Tiling
 		{
 			switch (eventName)
 			{
-				case EventType.SET_ASSET:
+				case Events.Tiles.SetTileAsset:
 					SetTileAsset(data as TileAsset);
 					break;
-				case EventType.COLLECT_INPUT:
-					EventManager.Global.Fire(EventType.SHOW_LIBRARY);
-					LocalEventManager.Fire(LocalEventType.ALT_TWO);
+				case Events.Tiles.Interact:
+					EventManager.Global.Fire(Events.UI.StartCharacterSelect);
+					LocalEventManager.Fire(Events.Tiles.InteractFinish);
 					break;
 			}
 		}

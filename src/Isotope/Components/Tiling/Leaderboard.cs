@@ -1,13 +1,14 @@
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
 namespace Isotope.Components.Tiling
 {
 	/// <summary>
-	/// Leaderboard tile. Taps fire SHOW_CREDITS, but only once a Leaderboard asset has been
-	/// assigned and COLLECT_INPUT subscribed.
+	/// Leaderboard tile. Taps fire LeaderboardStart, but only once a Leaderboard asset has been
+	/// assigned and Tiles.Interact subscribed.
 	/// </summary>
 	public class Leaderboard : BaseComponent
 	{
@@ -15,12 +16,12 @@ namespace Isotope.Components.Tiling
 		
 		private static readonly int[] EventTypes = 
 		{
-			EventType.SET_ASSET
+			Events.Tiles.SetTileAsset
 		};
 		
 		private static readonly int[] ActiveEventTypes =
 		{
-			EventType.COLLECT_INPUT
+			Events.Tiles.Interact
 		};
 		
 		public override void SubscribeEvents()
@@ -32,11 +33,11 @@ namespace Isotope.Components.Tiling
 		{
 			switch (eventName)
 			{
-				case EventType.SET_ASSET:
+				case Events.Tiles.SetTileAsset:
 					SetTileAsset(data as TileAsset);
 					break;
-				case EventType.COLLECT_INPUT:
-					EventManager.Global.Fire(EventType.SHOW_CREDITS);
+				case Events.Tiles.Interact:
+					EventManager.Global.Fire(Events.Social.LeaderboardStart);
 					break;
 			}
 		}

@@ -18,9 +18,9 @@ namespace Isotope.Components.Tiling {
         // Event Handling
 
         private static int[] EventTypes = new int[] {
-        LocalEvents.SetTileAsset,
-        LocalEvents.TileDeactivate,
-        LocalEvents.Interact
+        Events.Tiles.SetTileAsset,
+        Events.Tiles.Deactivate,
+        Events.Tiles.Interact
     };
 
         // MonoBehavior
@@ -43,10 +43,10 @@ namespace Isotope.Components.Tiling {
 
         public override void OnEvent(int eventName, object data) {
             switch (eventName) {
-                case LocalEvents.SetTileAsset:
+                case Events.Tiles.SetTileAsset:
                     SetTileAsset(data as TileAsset);
                     break;
-                case LocalEvents.TileDeactivate:
+                case Events.Tiles.Deactivate:
                     _active = false;
                     ClearCollidable();
                     break;
@@ -68,7 +68,7 @@ namespace Isotope.Components.Tiling {
             while (_active) {
                 // Fired with no player, so Tile.Interact gets null. Basic and falling tiles shake
                 // only when it is fired at them.
-                LocalEventManager.Fire(LocalEvents.Interact);
+                LocalEventManager.Fire(Events.Tiles.Interact);
                 yield return PreDuration;
 
                 // The damaging collidable exists only between the pre and lethal waits, and it is
@@ -91,8 +91,8 @@ namespace Isotope.Components.Tiling {
 
                 yield return PostDuration;
 
-                // TileStable lets Tile accept the next Interact and returns the animator to idle.
-                LocalEventManager.Fire(LocalEvents.TileStable);
+                // InteractFinish lets Tile accept the next Interact and returns the animator to idle.
+                LocalEventManager.Fire(Events.Tiles.InteractFinish);
 
                 yield return LethalInterval;
             }

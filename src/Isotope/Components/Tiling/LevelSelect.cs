@@ -13,14 +13,14 @@ namespace Isotope.Components.Tiling {
         // Event Handling
 
         private static int[] EventTypes = new int[] {
-        LocalEvents.SetTileAsset
+        Events.Tiles.SetTileAsset
     };
 
         /// <summary>
-        /// Subscribed only for level-select tiles, so other tiles never fire LevelSelectShow.
+        /// Subscribed only for level-select tiles, so other tiles never fire OpenLevelSelect.
         /// </summary>
         private static int[] ActiveEventTypes = new int[] {
-        LocalEvents.Interact
+        Events.Tiles.Interact
     };
 
         public override void SubscribeEvents() {
@@ -29,11 +29,11 @@ namespace Isotope.Components.Tiling {
 
         public override void OnEvent(int eventName, object data) {
             switch (eventName) {
-                case LocalEvents.SetTileAsset:
+                case Events.Tiles.SetTileAsset:
                     SetTileAsset(data as TileAsset);
                     break;
-                case LocalEvents.Interact:
-                    EventManager.Global.Fire(GlobalEvents.LevelSelectShow);
+                case Events.Tiles.Interact:
+                    EventManager.Global.Fire(Events.UI.OpenLevelSelect);
                     break;
             }
         }

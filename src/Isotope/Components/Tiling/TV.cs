@@ -13,19 +13,19 @@ namespace Isotope.Components.Tiling {
         // Event Handling
 
         private static int[] EventTypes = new int[] {
-        LocalEvents.SetTileAsset
+        Events.Tiles.SetTileAsset
     };
 
         /// <summary>
         /// Subscribed only for TV tiles. Nothing unsubscribes them on reuse.
         /// </summary>
         private static int[] ActiveEventTypes = new int[] {
-        LocalEvents.Interact
+        Events.Tiles.Interact
     };
 
         private static int[] ActiveGlobalEventTypes = new int[] {
-        GlobalEvents.TutorialResume,
-        GlobalEvents.TutorialUnloaded
+        Events.Ads.Start,
+        Events.Ads.Finish
     };
 
         protected TileAsset TileAsset;
@@ -36,15 +36,15 @@ namespace Isotope.Components.Tiling {
 
         public override void OnEvent(int eventName, object data) {
             switch (eventName) {
-                case LocalEvents.SetTileAsset:
+                case Events.Tiles.SetTileAsset:
                     SetTileAsset(data as TileAsset);
                     break;
-                case LocalEvents.Interact:
-                    EventManager.Global.Fire(GlobalEvents.TutorialStart);
+                case Events.Tiles.Interact:
+                    EventManager.Global.Fire(Events.Ads.Load);
                     break;
                 // Clears Tile's interacting flag, so the TV can start the tutorial again.
-                case GlobalEvents.TutorialUnloaded:
-                    LocalEventManager.Fire(LocalEvents.TileStable);
+                case Events.Ads.Finish:
+                    LocalEventManager.Fire(Events.Tiles.InteractFinish);
                     break;
             }
         }

@@ -20,11 +20,11 @@ namespace Isotope.Components.Tiling
         // Event Handling
 
         private static int[] EventTypes = new int[] {
-        LocalEvents.SetTileAsset,
-        LocalEvents.TileActivated,
-        LocalEvents.TileDeactivate,
-        LocalEvents.Interact,
-        LocalEvents.TileStable
+        Events.Tiles.SetTileAsset,
+        Events.Tiles.Activate,
+        Events.Tiles.Deactivate,
+        Events.Tiles.Interact,
+        Events.Tiles.InteractFinish
     };
 
         // MonoBehavior
@@ -88,19 +88,19 @@ namespace Isotope.Components.Tiling
         {
             switch (eventName)
             {
-                case LocalEvents.TileActivated:
+                case Events.Tiles.Activate:
                     StartCoroutine(ActivateTile());
                     break;
-                case LocalEvents.TileDeactivate:
+                case Events.Tiles.Deactivate:
                     StartCoroutine(DeactivateTile());
                     break;
-                case LocalEvents.Interact:
+                case Events.Tiles.Interact:
                     StartCoroutine(Interact(data as Player));
                     break;
-                case LocalEvents.TileStable:
+                case Events.Tiles.InteractFinish:
                     _interacting = false;
                     break;
-                case LocalEvents.SetTileAsset:
+                case Events.Tiles.SetTileAsset:
                     SetTileAsset(data as TileAsset);
                     break;
             }
@@ -111,12 +111,12 @@ namespace Isotope.Components.Tiling
             TileAsset = tileAsset;
             // A sprite variation is picked by index. Following sprite and animation setup runs in
             // TileAnimator.
-            LocalEventManager.Fire(LocalEvents.UpdateTileSprite, TileAsset.SpriteVariations[RandomExtensions.UniqueRandom(TileAsset.SpriteVariations.Count)]);
+            LocalEventManager.Fire(Events.Tiles.SetTileSpriteAsset, TileAsset.SpriteVariations[RandomExtensions.UniqueRandom(TileAsset.SpriteVariations.Count)]);
         }
 
         private IEnumerator Interact(Player player)
         {
-            // Later Interact events are ignored until TileStable or ActivateTile clears the flag.
+            // Later Interact events are ignored until InteractFinish or ActivateTile clears the flag.
             if (!_interacting)
             {
                 _interacting = true;
@@ -134,17 +134,17 @@ namespace Isotope.Components.Tiling
                             yield return StartCoroutine(ShakeCoroutine);
                             // Fired globally with the tile as data so outside listeners learn the
                             // tile is gone. Then it is fired locally to start this tile's exit.
-                            EventManager.Global.Fire(LocalEvents.TileDeactivate, this);
-                            LocalEventManager.Fire(LocalEvents.TileDeactivate);
+                            EventManager.Global.Fire(Events.Tiles.Deactivate, this);
+                            LocalEventManager.Fire(Events.Tiles.Deactivate);
                         }
                         break;
                 }
 
                 // When the animation is delayed, the interact animation is left to another sender
-                // of TileInteract.
+                // of Tiles.InteractStart.
                 if (!TileAsset.DelayInteractAnimation)
                 {
-                    LocalEventManager.Fire(LocalEvents.TileInteract);
+                    LocalEventManager.Fire(Events.Tiles.InteractStart);
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace Isotope.Components.Tiling
             // landed.
             yield return StartCoroutine(AnimateTile(transform.position.Y(5f), transform.position.Y(0f), activateDuration));
 
-            LocalEventManager.Fire(LocalEvents.SetTileCollider);
+            LocalEventManager.Fire(Events.Tiles.ActivateFinish);
         }
 
         private IEnumerator DeactivateTile()
@@ -233,7 +233,7 @@ namespace Isotope.Components.Tiling
             // Guards against a second deactivation once the tile is already pooled.
             if (!Pooled)
             {
-                LocalEventManager.Fire(LocalEvents.Deactivated);
+                LocalEventManager.Fire(Events.Tiles.Pool);
                 base.Deactivate();
             }
         }

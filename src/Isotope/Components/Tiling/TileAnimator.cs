@@ -15,15 +15,15 @@ namespace Isotope.Components.Tiling {
         // Event Handling
 
         private static int[] GlobalEventTypes = new int[] {
-        GlobalEvents.WorldThemeChange
+        Events.Worlds.SetTheme
     };
 
         private static int[] EventTypes = new int[] {
-        LocalEvents.SetTileAsset,
-        LocalEvents.UpdateTileSprite,
-        LocalEvents.TileInteract,
-        LocalEvents.TileStable,
-        LocalEvents.Deactivated
+        Events.Tiles.SetTileAsset,
+        Events.Tiles.SetTileSpriteAsset,
+        Events.Tiles.InteractStart,
+        Events.Tiles.InteractFinish,
+        Events.Tiles.Pool
     };
 
         // MonoBehavior
@@ -49,23 +49,23 @@ namespace Isotope.Components.Tiling {
 
         public override void OnEvent(int eventName, object data) {
             switch (eventName) {
-                case LocalEvents.SetTileAsset:
+                case Events.Tiles.SetTileAsset:
                     TileAsset = data as TileAsset;
                     SkeletonAnimationObject.transform.parent.localPosition = InitialPosition;
                     break;
-                case LocalEvents.UpdateTileSprite:
+                case Events.Tiles.SetTileSpriteAsset:
                     SetTileSpriteAsset(data as TileSpriteAsset);
                     break;
-                case LocalEvents.TileStable:
+                case Events.Tiles.InteractFinish:
                     SetAnimation(IdleAnimation, true, 1f);
                     break;
-                case LocalEvents.TileInteract:
+                case Events.Tiles.InteractStart:
                     Interact();
                     break;
-                case LocalEvents.Deactivated:
+                case Events.Tiles.Pool:
                     PoolSkeleton();
                     break;
-                case GlobalEvents.WorldThemeChange:
+                case Events.Worlds.SetTheme:
                     SetTheme(data as WorldThemeAsset);
                     break;
             }

@@ -65,15 +65,15 @@ namespace Isotope.Components.Tiling
 
     static int[] EventTypes =
     {
-      EventName.GameReset,
-      EventName.LoadHome,
-      EventName.StartGame,
-      EventName.PlayerMove,
-      EventName.OnPlayerDie,
-      EventName.TileDestroy,
-      EventName.LevelUp,
-      EventName.RetryLevel,
-      EventName.DefeatedBoss,
+      Events.Game.Reset,
+      Events.Game.Home,
+      Events.Game.HomeLeft,
+      Events.Player.Moved,
+      Events.Player.PlayerDeath,
+      Events.Tiles.Deactivate,
+      Events.Game.LevelUp,
+      Events.Game.Continue,
+      Events.Player.DefeatedBoss,
     };
 
     public override void SubscribeEvents()
@@ -85,13 +85,13 @@ namespace Isotope.Components.Tiling
     {
       switch (eventName)
       {
-        case EventName.GameReset:
+        case Events.Game.Reset:
           GameReset();
           break;
-        case EventName.LoadHome:
+        case Events.Game.Home:
           StartCoroutine(LoadHome());
           break;
-        case EventName.StartGame:
+        case Events.Game.HomeLeft:
           if (LocalDataHelper.Tutorial)
             LocalDataHelper.Tutorial = false;
           // The home grid was never added to _pastStrategies, so it must be collapsed with
@@ -99,21 +99,21 @@ namespace Isotope.Components.Tiling
           StartCoroutine(CollapseTileStrategy(_homeStrategy, true));
           _homeStrategy = null;
           break;
-        case EventName.PlayerMove:
+        case Events.Player.Moved:
           CheckPlayerMove(data as Player);
           break;
-        case EventName.TileDestroy:
+        case Events.Tiles.Deactivate:
           // Keeps _tiles in step with tiles destroyed anywhere, so position lookups never find
           // them.
           _tiles.Remove(data as Tile);
           break;
-        case EventName.LevelUp:
+        case Events.Game.LevelUp:
           StartCoroutine(LevelUp());
           break;
-        case EventName.RetryLevel:
+        case Events.Game.Continue:
           StartCoroutine(RetryLevel((int)data));
           break;
-        case EventName.DefeatedBoss:
+        case Events.Player.DefeatedBoss:
           StartCoroutine(DefeatedBoss(data as Boss));
           break;
       }
@@ -270,7 +270,7 @@ namespace Isotope.Components.Tiling
       if (tileAtPosition != null)
       {
         if (ShouldInteract(tileAtPosition.TileAsset.TileType))
-          tileAtPosition.LocalEventManager.Fire(EventName.TileCollision, player);
+          tileAtPosition.LocalEventManager.Fire(Events.Tiles.Interact, player);
 
         CollapseHomeLevel(tileAtPosition);
         CollapseBossLevel(tileAtPosition);
@@ -297,7 +297,7 @@ namespace Isotope.Components.Tiling
           case TileType.LevelSelect:
             break;
           default:
-            EventManager.Global.Fire(EventName.StartGame);
+            EventManager.Global.Fire(Events.Game.HomeLeft);
             break;
         }
       }
@@ -340,7 +340,7 @@ namespace Isotope.Components.Tiling
     }
 
     /// <summary>
-    /// Lethal and tower tiles get no TileCollision from a move.
+    /// Lethal and tower tiles get no Tiles.Interact from a move.
     /// </summary>
     bool ShouldInteract(TileType tileType)
     {
@@ -571,7 +571,7 @@ namespace Isotope.Components.Tiling
           if (tile != null)
           {
             _tiles.Remove(tile);
-            tile.LocalEventManager.Fire(EventName.TileDestroy);
+            tile.LocalEventManager.Fire(Events.Tiles.Deactivate);
             yield return Constants.Wait.TileSpawn;
           }
         }
@@ -592,11 +592,11 @@ namespace Isotope.Components.Tiling
         // Aims the world tilt at the midpoint of the first and last placements. For example,
         // placements (0,0,0) and (4,0,6) at anchor (0,0,10) give (2,0,13).
         Vector3 anchor = tileStrategy.AnchorPoint + 0.5f * (tileStrategy.TilePlacements.QFirst().Position + tileStrategy.TilePlacements.QLast().Position);
-        EventManager.Global.Fire(EventName.World, anchor);
+        EventManager.Global.Fire(Events.Camera.TiltToPoint, anchor);
       }
       else
       {
-        EventManager.Global.Fire(EventName.ResetCamera);
+        EventManager.Global.Fire(Events.Camera.ResetTilt);
       }
 
       CollectableManager.Instance.AssignCollectables(tileStrategy);
@@ -612,7 +612,7 @@ namespace Isotope.Components.Tiling
           {
             SpawnBossData.Position = tileStrategy.AnchorPoint + tileStrategy.TilePlacements[i].Position;
             SpawnBossData.BossAsset = layout.Boss;
-            EventManager.Global.Fire(EventName.SpawnBoss, SpawnBossData);
+            EventManager.Global.Fire(Events.Game.SpawnBoss, SpawnBossData);
             break;
           }
         }
@@ -638,7 +638,7 @@ namespace Isotope.Components.Tiling
       EventManager.Global.Fire(HomeLoadedEvent, _tiles[0].transform.position);
       if (LocalDataHelper.Tutorial)
       {
-        EventManager.Global.Fire(EventName.LoadTutorial, _homeStrategy.AnchorPoint + _homeStrategy.TilePlacements[0].Position);
+        EventManager.Global.Fire(Events.Game.Tutorial, _homeStrategy.AnchorPoint + _homeStrategy.TilePlacements[0].Position);
       }
       yield return StartCoroutine(SpawnTiles(true, false));
     }
@@ -680,10 +680,10 @@ namespace Isotope.Components.Tiling
         TilePlacement tilePlacement = tileStrategy.TilePlacements[i];
         Tile tile = ComponentManager.Instance.GetPooledComponent<Tile>(PoolableType.Tile);
         // Tiles start 10 units above their resting place, and that raised position is passed on
-        // with TileSpawnPosition.
+        // with Tiles.Activate.
         tile.transform.position = tileStrategy.AnchorPoint + tilePlacement.Position + 10f * Vector3.up;
-        tile.LocalEventManager.Fire(EventName.TileSpawn, tilePlacement.TileAsset);
-        tile.LocalEventManager.Fire(EventName.TileSpawnPosition, tile.transform.position);
+        tile.LocalEventManager.Fire(Events.Tiles.SetTileAsset, tilePlacement.TileAsset);
+        tile.LocalEventManager.Fire(Events.Tiles.Activate, tile.transform.position);
         _tiles.Add(tile);
         _currentTiles.Add(tile);
 

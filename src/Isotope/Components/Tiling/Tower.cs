@@ -32,12 +32,12 @@ namespace Isotope.Components.Tiling
 		/// <summary>
 		/// These events are subscribed at startup on the local event manager.
 		/// </summary>
-		private static int[] EventTypes = { EventName.OnTileSelected, EventName.OnTileDeselected, EventName.OnPlayerKilled };
+		private static int[] EventTypes = { Events.Tiles.SetTileAsset, Events.Tiles.Deactivate, Events.Player.KilledPlayer };
 		/// <summary>
 		/// This event is subscribed on the global event manager in SetTileAsset, and only for tower
 		/// tiles.
 		/// </summary>
-		private static int[] ActiveEventTypes = { EventName.OnStepPlayer };
+		private static int[] ActiveEventTypes = { Events.Player.Moved };
 
 		public override void SubscribeEvents()
 		{
@@ -48,18 +48,18 @@ namespace Isotope.Components.Tiling
 		{
 			switch (eventName)
 			{
-				case EventName.OnTileSelected:
+				case Events.Tiles.SetTileAsset:
 					SetTileAsset(data as TileAsset);
 					break;
-				case EventName.OnStepPlayer:
+				case Events.Player.Moved:
 					CheckPlayerPosition(data as Player);
 					break;
-				case EventName.OnTileDeselected:
+				case Events.Tiles.Deactivate:
 					_shooting = false;
 					_autoShootActive = false;
 					StopAutoShoot();
 					break;
-                case EventName.OnPlayerKilled:
+                case Events.Player.KilledPlayer:
                     KilledPlayer();
                     break;
 			}
@@ -90,7 +90,7 @@ namespace Isotope.Components.Tiling
 
 		protected void KilledPlayer()
 		{
-			EventManager.Global.Fire(EventName.OnExpression, new Expression { Emoticon = "Evil", Offset = Constants.Characters.AttackEmoticonOffset, Target = gameObject });
+			EventManager.Global.Fire(Events.Emoticons.Express, new Expression { Emoticon = "Evil", Offset = Constants.Characters.AttackEmoticonOffset, Target = gameObject });
 		}
 
 		protected void ShootAtPlayer(Player player, Vector3 delta)
@@ -205,14 +205,14 @@ namespace Isotope.Components.Tiling
 
 		/// <summary>
 		/// While _shooting is true, further calls end at once. Timeline: ShootDelay, spawn, the
-		/// rest of InteractDuration, OnTowerShootEnd, ShootInterval, then the gate reopens.
+		/// rest of InteractDuration, InteractFinish, ShootInterval, then the gate reopens.
 		/// </summary>
 		protected IEnumerator Shoot(Vector3 target)
 		{
 			if (!(_shooting))
 			{
 				_shooting = true;
-				LocalEventManager.Fire(EventName.OnTowerShoot);
+				LocalEventManager.Fire(Events.Tiles.Interact);
 				yield return ShootDelay;
 				var projectile = ComponentManager.Instance.GetPooledComponent<Poolable>(TileAsset.TowerTileAsset.Projectile);
 				(projectile as Collidable).Owner = this;
@@ -223,9 +223,9 @@ namespace Isotope.Components.Tiling
 					// the value passed in.
 					target = PlayerPosition;
 				}
-				projectile.LocalEventManager.Fire(EventName.OnMoveProjectile, target);
+				projectile.LocalEventManager.Fire(Events.Projectile.Launch, target);
 				yield return InteractDuration;
-				LocalEventManager.Fire(EventName.OnTowerShootEnd);
+				LocalEventManager.Fire(Events.Tiles.InteractFinish);
 				yield return ShootInterval;
 				_shooting = false;
 			}

@@ -1,4 +1,5 @@
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using UnityEngine;
 
 namespace Isotope.Components.Touch
@@ -27,35 +28,35 @@ namespace Isotope.Components.Touch
             {
                 if (vertical > 0.0f)
                 {
-                    EventManager.Global.Fire(EventName.OnKeyUp);
+                    EventManager.Global.Fire(Events.Keys.Up);
                 }
                 else if (vertical < 0.0f)
                 {
-                    EventManager.Global.Fire(EventName.OnKeyDown);
+                    EventManager.Global.Fire(Events.Keys.Down);
                 }
             } 
             else if (_horizontal == 0.0f && (Mathf.Abs(vertical) <= Mathf.Abs(horizontal)))
             {
                 if (horizontal < 0.0f)
                 {
-                    EventManager.Global.Fire(EventName.OnKeyLeft);
+                    EventManager.Global.Fire(Events.Keys.Left);
                 }
                 else if (horizontal > 0.0f)
                 {
-                    EventManager.Global.Fire(EventName.OnKeyRight);
+                    EventManager.Global.Fire(Events.Keys.Right);
                 }
             }
             if (Input.GetButtonUp("Menu"))
             {
-                EventManager.Global.Fire(EventName.OnKeyM);
+                EventManager.Global.Fire(Events.Keys.Menu);
             }
             if (Input.GetButtonUp("Pause"))
             {
-                EventManager.Global.Fire(EventName.OnKeyP);
+                EventManager.Global.Fire(Events.Keys.Pause);
             }
             if (Input.GetButtonUp("Submit"))
             {
-                EventManager.Global.Fire(EventName.OnKeySpace);
+                EventManager.Global.Fire(Events.Keys.Submit);
             }
             // Stored last so the next frame compares against this frame's values.
             _horizontal = horizontal;
