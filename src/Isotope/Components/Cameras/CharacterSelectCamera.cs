@@ -1,20 +1,21 @@
 namespace Isotope.Components.Cameras
 {
+    using Helpers;
     using Managers;
 
     /// <summary>
     /// Turns the camera on while the character picker or a gift reveal is shown, and off when the
-    /// picker closes or a gift starts. Every other event goes to MainCamera.
+    /// picker closes or a gift reveal ends. Every other event goes to MainCamera.
     /// </summary>
     public class CharacterSelectCamera : MainCamera
     {
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.GiftAugmentComplete,
-            EventName.GiftAugmentStart,
-            EventName.OpenCharacterSelection,
-            EventName.CloseCharacterSelection_
+            Events.Gift.Reveal,
+            Events.Gift.RevealFinish,
+            Events.UI.ShowCharacterSelect,
+            Events.UI.HideCharacterSelect
         };
 
         #endregion
@@ -31,12 +32,12 @@ namespace Isotope.Components.Cameras
         {
             switch (eventName)
             {
-                case EventName.GiftAugmentComplete:
-                case EventName.OpenCharacterSelection:
+                case Events.Gift.Reveal:
+                case Events.UI.ShowCharacterSelect:
                     Camera.enabled = true;
                     break;
-                case EventName.GiftAugmentStart:
-                case EventName.CloseCharacterSelection_:
+                case Events.Gift.RevealFinish:
+                case Events.UI.HideCharacterSelect:
                     Camera.enabled = false;
                     break;
                 default:

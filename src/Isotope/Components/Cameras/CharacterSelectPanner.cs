@@ -18,9 +18,9 @@ namespace Isotope.Components.Cameras
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.OpenCharacterSelection,
-            EventName.CloseCharacterSelection_,
-            EventName.PanCameraToX
+            Events.UI.ShowCharacterSelect,
+            Events.UI.HideCharacterSelect,
+            Events.UI.ShowCharacterIndex
         };
 
         /// <summary>
@@ -28,10 +28,10 @@ namespace Isotope.Components.Cameras
         /// it.
         /// </summary>
         private static int[] GestureEventTypes = {
-            EventName.GestureTouchMove,
-            EventName.GestureTouchEnd,
-            EventName.GestureSwipeLeft,
-            EventName.GestureSwipeRight
+            Events.Gestures.TouchMove,
+            Events.Gestures.TouchEnd,
+            Events.Keys.Left,
+            Events.Keys.Right
         };
 
         #endregion
@@ -54,27 +54,27 @@ namespace Isotope.Components.Cameras
         {
             switch (eventName)
             {
-                case EventName.OpenCharacterSelection:
+                case Events.UI.ShowCharacterSelect:
                     ActivateGestures();
                     break;
-                case EventName.CloseCharacterSelection_:
+                case Events.UI.HideCharacterSelect:
                     DeactivateGestures();
                     break;
-                case EventName.GestureSwipeLeft:
+                case Events.Keys.Left:
                     if (CharacterSelectOverlay.Instance.CanScroll)
                         StartCoroutine(Slide(Clamp(transform.localPosition.x - 1f)));
                     break;
-                case EventName.GestureSwipeRight:
+                case Events.Keys.Right:
                     if (CharacterSelectOverlay.Instance.CanScroll)
                         StartCoroutine(Slide(Clamp(transform.localPosition.x + 1f)));
                     break;
-                case EventName.GestureTouchMove:
+                case Events.Gestures.TouchMove:
                     OnTouchMove((SwipeGestureData)data);
                     break;
-                case EventName.GestureTouchEnd:
+                case Events.Gestures.TouchEnd:
                     StartCoroutine(OnTouchEnd());
                     break;
-                case EventName.PanCameraToX:
+                case Events.UI.ShowCharacterIndex:
                     SetPosition(transform.localPosition.X((int)data));
                     break;
             }
@@ -90,12 +90,12 @@ namespace Isotope.Components.Cameras
         /// </summary>
         public void SelectCharacter()
         {
-            EventManager.Global.Fire(EventName.SelectCharacter, CharacterManager.Instance.CharacterAssets[_index]);
+            EventManager.Global.Fire(Events.UI.SelectCharacter, CharacterManager.Instance.CharacterAssets[_index]);
         }
 
         public void BuyCharacter()
         {
-            EventManager.Global.Fire(EventName.BuyCharacter, CharacterManager.Instance.CharacterAssets[_index]);
+            EventManager.Global.Fire(Events.UI.BuyCharacter, CharacterManager.Instance.CharacterAssets[_index]);
         }
 
         #endregion
@@ -109,7 +109,7 @@ namespace Isotope.Components.Cameras
 
         protected void DeactivateGestures()
         {
-            EventManager.Global.Unsubscribe(this, new int[] { EventName.GestureTouchMove, EventName.GestureTouchEnd, EventName.GestureSwipeLeft, EventName.GestureSwipeRight });
+            EventManager.Global.Unsubscribe(this, new int[] { Events.Gestures.TouchMove, Events.Gestures.TouchEnd, Events.Keys.Left, Events.Keys.Right });
         }
 
         protected void OnTouchMove(SwipeGestureData moveData)
@@ -205,7 +205,7 @@ namespace Isotope.Components.Cameras
             if (index != _index)
             {
                 _index = index;
-                EventManager.Global.Fire(EventName.SelectCharacterPreview, CharacterManager.Instance.CharacterAssets[_index]);
+                EventManager.Global.Fire(Events.UI.HighlightCharacter, CharacterManager.Instance.CharacterAssets[_index]);
             }
             transform.localPosition = position.X(Mathf.Clamp(position.x, 0f, CharacterManager.Instance.CharacterAssets.Count - 1f));
             // Velocity is measured from this frame's movement and feeds the fling in OnTouchEnd.

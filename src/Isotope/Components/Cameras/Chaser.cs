@@ -34,14 +34,14 @@ namespace Isotope.Components.Cameras
         #region private static variables
 
         private static int[] EventTypes = {
-            EventName.Restart,
-            EventName.RevivalCharacterMoveStarted,
-            EventName.TileManager_PlayerBored,
-            EventName.TileManager_TileFound,
-            EventName.ChangeTiles,
-            EventName.RevivalCharacterMoveComplete,
-            EventName.Tile_CameraTransformTarget,
-            EventName.RemoveRevivalCharacter
+            Events.Game.Reset,
+            Events.Camera.SnapTo,
+            Events.Game.Load,
+            Events.Game.Start,
+            Events.Game.Continue,
+            Events.Camera.ResumeChase,
+            Events.Camera.TiltToPoint,
+            Events.Camera.ResetTilt
         };
 
         #endregion
@@ -65,33 +65,33 @@ namespace Isotope.Components.Cameras
         {
             switch (eventName)
             {
-                case EventName.Restart:
+                case Events.Game.Reset:
                     StopChase();
                     break;
-                case EventName.TileManager_PlayerBored:
+                case Events.Game.Load:
                     transform.position = new Vector3(2.5f, 0f, -0.5f);
                     ShouldTiltToPoint = false;
                     break;
-                case EventName.ChangeTiles:
+                case Events.Game.Continue:
                     transform.position = Helpers.Constants.Tiles.StartAnchorPoint;
-                    EventManager.Global.Fire(EventName.TileManager_MoveTiles, -68f);
+                    EventManager.Global.Fire(Events.Camera.ZoomTo, -68f);
                     break;
-                case EventName.RevivalCharacterMoveComplete:
-                case EventName.TileManager_TileFound:
+                case Events.Camera.ResumeChase:
+                case Events.Game.Start:
                     StopChase();
                     // The old chase is stopped first, so only one chase coroutine runs at a time.
                     ChaseCoroutine = StartCoroutine(ChaseTarget());
                     break;
-                case EventName.RevivalCharacterMoveStarted:
+                case Events.Camera.SnapTo:
                     StopChase();
                     // SnapTo is not stored in ChaseCoroutine, so StopChase cannot end it; it
                     // always runs its full 0.3 s.
                     StartCoroutine(SnapTo((Vector3)data));
                     break;
-                case EventName.RemoveRevivalCharacter:
+                case Events.Camera.ResetTilt:
                     ShouldTiltToPoint = false;
                     break;
-                case EventName.Tile_CameraTransformTarget:
+                case Events.Camera.TiltToPoint:
                     ShouldTiltToPoint = true;
                     TiltPoint = (Vector3)data;
                     break;

@@ -8,9 +8,9 @@ namespace Isotope.Components.Cameras
     {
         private static int[] EventTypes =
         {
-            Events.PauseGame,
-            Events.ResumeGame,
-            Events.CameraZoom
+            Events.Game.Pause,
+            Events.Game.Resume,
+            Events.Camera.ZoomTo
         };
 
         public override void SubscribeEvents()
@@ -24,15 +24,15 @@ namespace Isotope.Components.Cameras
         {
             switch (eventName)
             {
-                case Events.PauseGame:
+                case Events.Game.Pause:
                     Camera.enabled = false;
                     break;
 
-                case Events.ResumeGame:
+                case Events.Game.Resume:
                     Camera.enabled = true;
                     break;
 
-                case Events.CameraZoom:
+                case Events.Camera.ZoomTo:
                     // data must be a boxed float or the cast throws.
                     StartCoroutine(ZoomTo((float) data, 0.3f));
                     break;

@@ -11,7 +11,7 @@ namespace Isotope.Components.Cameras
 	{
 		private static int[] EventTypes =
 		{
-			Events.PlayerDied
+			Events.Player.PlayerDeath
 		};
 
 		protected RenderTexture landscapeRenderTexture;
@@ -62,7 +62,7 @@ namespace Isotope.Components.Cameras
 		{
 			switch (eventName)
 			{
-				case Events.PlayerDied:
+				case Events.Player.PlayerDeath:
 					// data is a boxed int holding the DeathType value.
 					StartCoroutine(CaptureDeath((DeathType)(int)data));
 					break;
@@ -119,7 +119,7 @@ namespace Isotope.Components.Cameras
 			RenderTexture.active = null;
 			Camera.main.targetTexture = null;
 
-		    EventManager.Global.Fire(Events.KillFrameReady, texture);
+		    EventManager.Global.Fire(Events.Player.DeathShot, texture);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Isotope.Components.Cameras
     {
         private static int[] EventTypes =
         {
-            Events.AppSizeChanged
+            Events.UI.AspectRatio
         };
 
         protected float PortraitFoV;
@@ -49,7 +49,7 @@ namespace Isotope.Components.Cameras
         {
             switch (eventName)
             {
-                case Events.AppSizeChanged:
+                case Events.UI.AspectRatio:
                     SetZoom((float) data);
                     break;
             }

@@ -39,7 +39,7 @@ namespace Isotope.Components.UI
         private IEnumerator GlowArtifactsCoroutine;
         private bool expanded = false;
 
-        private static int[] EventTypes = { EventName.OnCollect, EventName.OnGameReset };
+        private static int[] EventTypes = { Events.Collectable.Collect, Events.Game.Reset };
 
         protected override void Awake()
         {
@@ -77,10 +77,10 @@ namespace Isotope.Components.UI
         {
             switch (eventName)
             {
-                case EventName.OnCollect:
+                case Events.Collectable.Collect:
                     Collect(data as Collectable);
                     break;
-                case EventName.OnGameReset:
+                case Events.Game.Reset:
                     GameReset();
                     break;
             }
@@ -189,7 +189,7 @@ namespace Isotope.Components.UI
                 yield return null;
             }
 
-            // Collapsing here fires OnDisableInteraction to match the enable sent on expansion.
+            // Collapsing here fires CollapseArtifact to match the enable sent on expansion.
             if (expanded)
             {
                 CollapseArtifact();
@@ -232,7 +232,7 @@ namespace Isotope.Components.UI
         /// </summary>
         private IEnumerator ExpandArtifact()
         {
-            EventManager.Global.Fire(EventName.OnEnableInteraction);
+            EventManager.Global.Fire(Events.UI.ExpandArtifact);
             expanded = true;
             var time = 0.0f;
             while (time < ExpandArtifactDuration)
@@ -264,13 +264,13 @@ namespace Isotope.Components.UI
             ArtifactRect.anchorMax = new Vector2(0f, 1f);
             ScalerContainer.transform.localScale = Vector3.one;
             // Disable fires only if expansion fired enable, keeping the two events paired.
-            if (expanded) EventManager.Global.Fire(EventName.OnDisableInteraction);
+            if (expanded) EventManager.Global.Fire(Events.UI.CollapseArtifact);
             expanded = false;
         }
 
         private IEnumerator HideComplete()
         {
-            EventManager.Global.Unsubscribe(this, EventName.OnPause);
+            EventManager.Global.Unsubscribe(this, Events.Game.Pause);
             var time = 0.0f;
             while (time < ExpandArtifactDuration)
             {

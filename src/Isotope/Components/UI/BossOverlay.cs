@@ -25,7 +25,7 @@ namespace Isotope.Components.UI
         private Image LifeBarInnerImage;
         private BossAsset BossAsset;
 
-        private static int[] EventTypes = { EventName.OnSpawnBoss, EventName.OnDefeatBoss, EventName.OnHitBoss, EventName.OnGameReset };
+        private static int[] EventTypes = { Events.Game.SpawnBoss, Events.Player.DefeatedBoss, Events.Player.HitBoss, Events.Game.Reset };
 
         protected override void Awake()
         {
@@ -45,16 +45,16 @@ namespace Isotope.Components.UI
         {
             switch (eventName)
             {
-                case EventName.OnSpawnBoss:
+                case Events.Game.SpawnBoss:
                     SpawnBoss(data as SpawnBoss);
                     break;
-                case EventName.OnGameReset:
+                case Events.Game.Reset:
                     SnapOut();
                     break;
-                case EventName.OnDefeatBoss:
+                case Events.Player.DefeatedBoss:
                     StartCoroutine(DefeatBoss());
                     break;
-                case EventName.OnHitBoss:
+                case Events.Player.HitBoss:
                     // The payload is unboxed, so it must be a boxed int holding the boss's
                     // remaining hitpoints.
                     HitBoss((int)data);
@@ -88,7 +88,7 @@ namespace Isotope.Components.UI
         private void HitBoss(int hitpoints)
         {
             // The float cast avoids integer division, which would give 0 until full. For example,
-            // 30 of 120 gives 0.25. BossAsset must already be set by OnSpawnBoss.
+            // 30 of 120 gives 0.25. BossAsset must already be set by SpawnBoss.
             SetLifeBar((float)hitpoints / BossAsset.Hitpoints);
         }
 

@@ -46,19 +46,19 @@ namespace Isotope.Components.UI
 		
 		private static int[] EventTypes =
 		{
-			EventType.CHARACTER_HIGHLIGHTED,
-			EventType.CHARACTER_SELECTED,
-			EventType.CHARACTER_SPAWNED,
-			EventType.NET_STARTED,
-			EventType.NET_STOPPED,
-			EventType.PURCHASE_STARTED,
-			EventType.PURCHASE_COMPLETED,
-			EventType.PURCHASE_FAILED,
-			EventType.RESTORE_STARTED,
-			EventType.RESTORE_FAILED,
-			EventType.RESTORE_COMPLETED,
-			EventType.INPUT_RIGHT,
-			EventType.WILL_CANCEL
+			Events.UI.HighlightCharacter,
+			Events.UI.ShowCharacterSelect,
+			Events.UI.HideCharacterSelect,
+			Events.Gift.Reveal,
+			Events.Gift.RevealFinish,
+			Events.IAP.StartPurchase,
+			Events.IAP.CompletePurchase,
+			Events.IAP.FailPurchase,
+			Events.IAP.StartRestore,
+			Events.IAP.FailRestore,
+			Events.IAP.CompleteRestore,
+			Events.Keys.Menu,
+			Events.Keys.Submit
 		};
 
 		/// <summary>
@@ -158,11 +158,11 @@ namespace Isotope.Components.UI
 		{
 			switch (eventName)
 			{
-				case EventType.CHARACTER_HIGHLIGHTED:
+				case Events.UI.HighlightCharacter:
 					HighlightCharacter(data as CharacterAsset);
 					break;
 				// Online play shows the win labels and hides every character-choice control.
-				case EventType.NET_STARTED:
+				case Events.Gift.Reveal:
 					Container.transform.SetParent(ContainerParent, false);
 					WinLabel.transform.SetParent(Container.transform, false);
 					WinNameLabel.transform.SetParent(Container.transform, false);
@@ -172,7 +172,7 @@ namespace Isotope.Components.UI
 					RestoreObject.transform.SetParent(UIHider.Instance.transform, false);
 					TopUpObject.transform.SetParent(UIHider.Instance.transform, false);
 					break;
-				case EventType.CHARACTER_SELECTED:
+				case Events.UI.ShowCharacterSelect:
 					Container.transform.SetParent(ContainerParent, false);
 					WinLabel.transform.SetParent(UIHider.Instance.transform, false);
 					WinNameLabel.transform.SetParent(UIHider.Instance.transform, false);
@@ -182,43 +182,43 @@ namespace Isotope.Components.UI
 					ShowRestoreIfAvailable();
 					ShowTopUpIfAvailable();
 					break;
-				case EventType.CHARACTER_SPAWNED:
-				case EventType.NET_STOPPED:
+				case Events.UI.HideCharacterSelect:
+				case Events.Gift.RevealFinish:
 					Container.transform.SetParent(UIHider.Instance.transform, false);
 					EventSystem.current.SetSelectedGameObject(null);
 					break;
-				case EventType.PURCHASE_STARTED:
+				case Events.IAP.StartPurchase:
 					PurchasingInteractable = false;
 					ShowPurchasing();
 					PurchasingText.text = "Purchasing...";
 					break;
-				case EventType.PURCHASE_COMPLETED:
-				case EventType.RESTORE_COMPLETED:
+				case Events.IAP.CompletePurchase:
+				case Events.IAP.CompleteRestore:
 					HidePurchasing();
 					break;
-				case EventType.PURCHASE_FAILED:
+				case Events.IAP.FailPurchase:
 					// The payload must be a boxed PurchaseFailureReason; any other type throws
 					// when unboxed.
 					FailPurchase((PurchaseFailureReason)data);
 					break;
-				case EventType.RESTORE_STARTED:
+				case Events.IAP.StartRestore:
 					PurchasingInteractable = false;
 					ShowPurchasing();
 					PurchasingText.text = "Restoring...";
 					break;
-				// Depends on RESTORE_STARTED having shown the panel. This only changes its text
+				// Depends on StartRestore having shown the panel. This only changes its text
 				// and makes it dismissable.
-				case EventType.RESTORE_FAILED:
+				case Events.IAP.FailRestore:
 					PurchasingText.text = "Restore failed :(\n\nPlease try again";
 					PurchasingInteractable = true;
 					break;
-				case EventType.WILL_CANCEL:
+				case Events.Keys.Submit:
 					if (PurchasingInteractable)
 						HidePurchasing();
 					break;
 				// A dismissable panel takes the input first. The picker closes only when no panel
 				// is dismissable, no top-up overlay shows and the phase is CharacterSelect.
-				case EventType.INPUT_RIGHT:
+				case Events.Keys.Menu:
 					if (PurchasingInteractable)
 						HidePurchasing();
 					else if (!TopUpOverlay.Instance.IsShowing && GameManager.Instance.GamePhase == GamePhase.CharacterSelect)

@@ -8,8 +8,8 @@ using System.Collections;
 namespace Isotope.Components.UI
 {
 	/// <summary>
-	/// Full-screen cover with a sliding logo and a load progress bar. FADE_OUT covers the screen
-	/// and FADE_IN uncovers it.
+	/// Full-screen cover with a sliding logo and a load progress bar. UI.FadeIn covers the screen
+	/// and UI.FadeOut uncovers it.
 	/// </summary>
 	public class Fader : BaseComponent
 	{
@@ -30,8 +30,8 @@ namespace Isotope.Components.UI
 
 		private static int[] EventTypes =
 		{
-			EventType.FADE_IN,
-			EventType.FADE_OUT
+			Events.UI.FadeOut,
+			Events.UI.FadeIn
 		};
 		
 		protected override void Awake()
@@ -42,7 +42,7 @@ namespace Isotope.Components.UI
 			_image.rectTransform.sizeDelta = new Vector2(10f, 10f);
 			_image.rectTransform.anchorMax = Vector2.one;
 			// Starts opaque with the logo and progress shown, so the screen stays covered until
-			// the first FADE_IN.
+			// the first UI.FadeOut.
 			_image.canvasRenderer.SetAlpha(1f);
 			_logo = LogoObject.GetComponent<Image>();
 			_progressText = ProgressTextObject.GetComponent<Text>();
@@ -62,10 +62,10 @@ namespace Isotope.Components.UI
 		{
 			switch (eventName)
 			{
-				case EventType.FADE_IN:
+				case Events.UI.FadeOut:
 					StartCoroutine(FadeIn());
 					break;
-				case EventType.FADE_OUT:
+				case Events.UI.FadeIn:
 					// Missing data means no logo. A non-bool payload throws on the cast.
 					StartCoroutine(FadeOut(data != null ? (bool) data : false));
 					break;
@@ -81,7 +81,7 @@ namespace Isotope.Components.UI
 
 		private IEnumerator FadeIn()
 		{
-			// Only the first FADE_IN completes and collapses the progress bar before uncovering.
+			// Only the first UI.FadeOut completes and collapses the progress bar before uncovering.
 			if (_firstLoad)
 			{
 				_firstLoad = false;

@@ -1,4 +1,5 @@
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,14 +26,14 @@ namespace Isotope.Components.UI
 		
 		private static int[] EventTypes =
 		{
-			EventType.CHARACTER_SELECTED,
-			EventType.CHARACTER_SPAWNED,
-			EventType.NET_STARTED,
-			EventType.NET_STOPPED,
-			EventType.GAME_ENDED,
-			EventType.ADVENTURE_COMPLETE,
-			EventType.GAME_RESTARTED,
-			EventType.CHANGE_GAME_MODE
+			Events.UI.ShowCharacterSelect,
+			Events.UI.HideCharacterSelect,
+			Events.Gift.Reveal,
+			Events.Gift.RevealFinish,
+			Events.Game.Start,
+			Events.Game.Continue,
+			Events.Game.Home,
+			Events.Game.ChangeGameMode
 		};
 		
 		protected override void Awake()
@@ -73,32 +74,32 @@ namespace Isotope.Components.UI
 			{
 				// Buttons and coins hide during character choice and online play. They return on
 				// spawn or when online play stops.
-				case EventType.CHARACTER_SELECTED:
+				case Events.UI.ShowCharacterSelect:
 					ButtonContainer.transform.SetParent(UIHider.Instance.transform, false);
 					CoinContainer.transform.SetParent(UIHider.Instance.transform, false);
 					break;
-				case EventType.NET_STARTED:
+				case Events.Gift.Reveal:
 					ButtonContainer.transform.SetParent(UIHider.Instance.transform, false);
 					CoinContainer.transform.SetParent(UIHider.Instance.transform, false);
 					break;
-				case EventType.NET_STOPPED:
-				case EventType.CHARACTER_SPAWNED:
+				case Events.Gift.RevealFinish:
+				case Events.UI.HideCharacterSelect:
 					ButtonContainer.transform.SetParent(ButtonParent, false);
 					CoinContainer.transform.SetParent(CoinParent, false);
 					break;
 				// A restart hides the score and brings back the mode button with a fresh label;
 				// game end does the reverse.
-				case EventType.GAME_RESTARTED:
+				case Events.Game.Home:
 					ScoreContainer.transform.SetParent(UIHider.Instance.transform, false);
 					ModeButtonObject.transform.SetParent(ModeButtonParent, false);
 					UpdateGameMode();
 					break;
-				case EventType.GAME_ENDED:
-				case EventType.ADVENTURE_COMPLETE:
+				case Events.Game.Start:
+				case Events.Game.Continue:
 					ScoreContainer.transform.SetParent(ScoreParent, false);
 					ModeButtonObject.transform.SetParent(UIHider.Instance.transform, false);
 					break;
-				case EventType.CHANGE_GAME_MODE:
+				case Events.Game.ChangeGameMode:
 					UpdateGameMode();
 					break;
 			}

@@ -34,7 +34,7 @@ namespace Isotope.Components.UI
 		
 		private static int[] EventTypes =
 		{
-			EventType.SHOW_LEVEL_SELECT
+			Events.UI.OpenLevelSelect
 		};
 
 		public override void SubscribeEvents()
@@ -46,7 +46,7 @@ namespace Isotope.Components.UI
 		{
 			switch (eventName)
 			{
-				case EventType.SHOW_LEVEL_SELECT:
+				case Events.UI.OpenLevelSelect:
 					Open();
 					break;
 			}
@@ -187,13 +187,13 @@ namespace Isotope.Components.UI
 						GameManager.Instance.ToggleGameMode();
 				
 					// Deduct coins
-					EventManager.Global.Fire(EventType.CHANGE_COINS, -1 * cost);
+					EventManager.Global.Fire(Events.Game.ModifyGold, -1 * cost);
 
 					// Start adventure
-					EventManager.Global.Fire(EventType.ADVENTURE_STARTED);
+					EventManager.Global.Fire(Events.UI.SelectLevel);
 
 					// Go to boss level
-					EventManager.Global.Fire(EventType.SELECT_ADVENTURE_LEVEL, (layoutAsset.StartLevel + 1) * 3);
+					EventManager.Global.Fire(Events.Game.Retry, (layoutAsset.StartLevel + 1) * 3);
 				}
 				
 				Close();
@@ -202,8 +202,8 @@ namespace Isotope.Components.UI
 		
 		public void OnCancel()
 		{
-			// Fired before closing, so cancelling leads to the top-up offer.
-			EventManager.Global.Fire(EventType.WILL_SHOW_TOP_UP);
+			// Fired before closing, so cancelling releases the player.
+			EventManager.Global.Fire(Events.UI.CloseLevelSelect);
 			Close();
 		}
 	}

@@ -17,9 +17,9 @@ namespace Isotope.Components.UI
     {
         private static readonly int[] EventTypes =
         {
-            EventType.GameNewHighScore,
-            EventType.GameBossDefeated,
-            EventType.CharacterHasRare
+            Events.Game.NewTopScore,
+            Events.Player.DefeatedBoss,
+            Events.Game.SpawnBoss
         };
 
         public GameObject TextObject;
@@ -54,15 +54,15 @@ namespace Isotope.Components.UI
         {
             switch(eventName)
             {
-                case EventType.GameNewHighScore:
+                case Events.Game.NewTopScore:
                     ShowMessage("New\nTop Score!", Color.white);
                     break;
-                case EventType.GameBossDefeated:
+                case Events.Player.DefeatedBoss:
                     // data must be a Boss here. Any other value makes the cast yield null and
                     // throws.
                     ShowMessage((data as Boss).BossAsset.Character.Name + "\nDefeated!", Color.white);
                     break;
-                case EventType.CharacterHasRare:
+                case Events.Game.SpawnBoss:
                     ShowMessage("Beware!!", Colors.Red);
                     break;
             }
@@ -87,7 +87,7 @@ namespace Isotope.Components.UI
         protected IEnumerator DoShowMessage(string message, Color color)
         {
             // Fired for every banner, the warning included.
-            EventManager.Global.Fire(EventType.LevelCelebrate);
+            EventManager.Global.Fire(Events.UI.ShowMessage);
 
             var fadedColor = new Color(color.r, color.g, color.b, 0);
 

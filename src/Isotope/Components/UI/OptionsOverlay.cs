@@ -1,4 +1,5 @@
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,10 +14,10 @@ namespace Isotope.Components.UI
     {
         private static readonly int[] EventTypes =
         {
-            EventType.GamePlay,
-            EventType.GameDied,
-            EventType.GameLoaded,
-            EventType.KeyPressed
+            Events.Game.Start,
+            Events.Game.Continue,
+            Events.Game.Clean,
+            Events.Keys.Menu
         };
 
         public GameObject OptionsOverlayObject;
@@ -81,24 +82,24 @@ namespace Isotope.Components.UI
         {
             switch(eventName)
             {
-                case EventType.GamePlay:
-                case EventType.GameDied:
+                case Events.Game.Start:
+                case Events.Game.Continue:
                     OptionsOverlayObject.transform.SetParent(UIHider.Instance.transform, false);
                     // The button uses the default SetParent, which keeps its world position,
                     // unlike the panel moves.
                     OptionsButtonObject.transform.SetParent(UIHider.Instance.transform);
                     break;
-                case EventType.GameLoaded:
+                case Events.Game.Clean:
                     OptionsButtonObject.transform.SetParent(OptionsButtonParent);
                     break;
-                case EventType.KeyPressed:
-                    // Any KeyPressed event toggles the panel; the key in data is not checked. It
+                case Events.Keys.Menu:
+                    // Any Keys.Menu event toggles the panel; the key in data is not checked. It
                     // only works on the home phase while level select is closed.
                     if(GameManager.Instance.GamePhase == GamePhase.Home && !LevelSelectOverlay.Instance.IsOpen)
                     {
                         if(Showing)
                         {
-                            // Closing by key goes through OnSave so MenuClosed is still fired.
+                            // Closing by key goes through OnSave so HideOptions is still fired.
                             OnSave();
                         }
                         else
@@ -116,48 +117,48 @@ namespace Isotope.Components.UI
             // Gives the first toggle focus so navigation starts there.
             RecordToggle.Select();
             Showing = true;
-            EventManager.Global.Fire(EventType.MenuOpened);
+            EventManager.Global.Fire(Events.UI.ShowOptions);
         }
 
         public void OnRecordToggle()
         {
             LocalDataHelper.AutoRecord = RecordToggle.isOn;
-            EventManager.Global.Fire(EventType.OptionsAutoRecordChanged);
+            EventManager.Global.Fire(Events.Options.AutoRecord);
         }
 
         public void OnSoundToggle()
         {
             LocalDataHelper.Sound = SoundToggle.isOn;
-            EventManager.Global.Fire(EventType.OptionsSoundChanged);
+            EventManager.Global.Fire(Events.Options.Sound);
         }
 
         public void OnMusicToggle()
         {
             LocalDataHelper.Music = MusicToggle.isOn;
-            EventManager.Global.Fire(EventType.OptionsMusicChanged);
+            EventManager.Global.Fire(Events.Options.Music);
         }
 
         public void OnBatteryToggle()
         {
             LocalDataHelper.BatterySaver = BatteryToggle.isOn;
-            EventManager.Global.Fire(EventType.OptionsBatteryChanged);
+            EventManager.Global.Fire(Events.Options.BatterySaver);
         }
 
         public void OnReminderToggle()
         {
             LocalDataHelper.Reminders = RemindersToggle.isOn;
-            EventManager.Global.Fire(EventType.OptionsReminderChanged);
+            EventManager.Global.Fire(Events.Options.Reminders);
         }
 
         /// <summary>
         /// Nothing is written here, because every toggle has already saved its value. This only
-        /// hides the panel and fires MenuClosed.
+        /// hides the panel and fires HideOptions.
         /// </summary>
         public void OnSave()
         {
             OptionsOverlayObject.transform.SetParent(UIHider.Instance.transform, false);
             Showing = false;
-            EventManager.Global.Fire(EventType.MenuClosed);
+            EventManager.Global.Fire(Events.UI.HideOptions);
         }
     }
 }

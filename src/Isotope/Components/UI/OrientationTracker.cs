@@ -1,6 +1,7 @@
 using System.Collections;
 using Isotope.Components.Managers;
 using Wait = Isotope.Helpers.Constants.Wait;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
@@ -34,7 +35,7 @@ namespace Isotope.Components.UI
                 if(_lastAspect != aspect)
                 {
                     _lastAspect = aspect;
-                    EventManager.Global.Fire(EventType.CameraAspectChanged, _lastAspect);
+                    EventManager.Global.Fire(Events.UI.AspectRatio, _lastAspect);
                 }
 
                 yield return Wait.Tenth;

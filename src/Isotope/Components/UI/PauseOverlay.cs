@@ -1,5 +1,6 @@
 using System.Collections;
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,11 +15,11 @@ namespace Isotope.Components.UI
     {
         private static readonly int[] EventTypes = 
         { 
-            EventType.GamePlay,
-            EventType.GamePause,
-            EventType.GameResume,
-            EventType.GameLoaded,
-            EventType.GameDied
+            Events.Game.Start,
+            Events.Game.Pause,
+            Events.Game.Resume,
+            Events.Game.Clean,
+            Events.Game.Continue
         };
 
         public GameObject CountTextObject;
@@ -60,19 +61,19 @@ namespace Isotope.Components.UI
         {
             switch(eventName)
             {
-                case EventType.GamePause:
+                case Events.Game.Pause:
                     // data must be a bool that marks a manual pause; any other value throws on the
                     // cast.
                     Pause((bool)data);
                     break;
-                case EventType.GameResume:
+                case Events.Game.Resume:
                     Resume((bool)data);
                     break;
-                case EventType.GamePlay:
-                case EventType.GameDied:
+                case Events.Game.Start:
+                case Events.Game.Continue:
                     PauseButtonObject.transform.SetParent(PauseButtonParent, false);
                     break;
-                case EventType.GameLoaded:
+                case Events.Game.Clean:
                     PauseButtonObject.transform.SetParent(UIHider.Instance.transform, false);
                     break;
             }
@@ -112,9 +113,9 @@ namespace Isotope.Components.UI
             while(_resumeCount < _countdown.Length)
             {
                 CountText.text = _countdown[_resumeCount];
-                EventManager.Global.Fire(EventType.ButtonTouched);
+                EventManager.Global.Fire(Events.UI.TickTock);
                 // Each digit is held about one real second, so three digits take about 3 s before
-                // GameFinishResume.
+                // Game.Play.
                 while(Time.realtimeSinceStartup - _resumeTime < 1)
                 {
                     yield return null;
@@ -124,7 +125,7 @@ namespace Isotope.Components.UI
             }
                 
             PauseOverlayObject.transform.SetParent(UIHider.Instance.transform, false);
-            EventManager.Global.Fire(EventType.GameFinishResume);
+            EventManager.Global.Fire(Events.Game.Play);
         }
     }
 }

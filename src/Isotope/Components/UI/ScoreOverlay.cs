@@ -41,15 +41,15 @@ namespace Isotope.Components.UI
 
         private static readonly int[] EventTypes = 
         { 
-            EventType.BillingPurchased,
-            EventType.GameFinishLevel,
-            EventType.GameFinishedIntro,
-            EventType.GameMilestone,
-            EventType.GamePlay,
-            EventType.GameStageStart,
-            EventType.GameStageStarting,
-            EventType.GameLoaded,
-            EventType.GameDied
+            Events.IAP.CompletePurchase,
+            Events.Game.ModifyGold,
+            Events.Tutorial.FinishTutorial,
+            Events.Collectable.Collect,
+            Events.Game.Start,
+            Events.UI.CollapseArtifact,
+            Events.UI.ExpandArtifact,
+            Events.Game.Clean,
+            Events.Game.Continue
         };
 
         protected override void Awake()
@@ -74,10 +74,10 @@ namespace Isotope.Components.UI
         {
             switch(eventName)
             {
-                case EventType.GamePlay:
+                case Events.Game.Start:
                     SetTopScore(SocialManager.Instance.TopScore);
                     break;
-                case EventType.GameLoaded:
+                case Events.Game.Clean:
                     // Cleared before SetScore(0) so the new run can announce a top score once
                     // again.
                     TopScoreBeaten = false;
@@ -86,11 +86,11 @@ namespace Isotope.Components.UI
                     TopScoreText.color = Color.white;
                     TopText.color = Color.white;
                     break;
-                case EventType.GameMilestone:
+                case Events.Collectable.Collect:
                     // data must be a Collectable. Only artifacts add a point, one per milestone.
                     Collect(data as Collectable);
                     break;
-                case EventType.GameFinishLevel:
+                case Events.Game.ModifyGold:
                     // data is the gold earned for the level and is added to the current total.
                     // Example: Gold 200 and 35 earned show and save 235, and the label at the
                     // player shows 35.
@@ -98,18 +98,18 @@ namespace Isotope.Components.UI
                     AnimateGold(Gold + gold);
                     SpawnGoldLabel(gold);
                     break;
-                case EventType.BillingPurchased:
+                case Events.IAP.CompletePurchase:
                     SetGold(LocalDataHelper.Gold);
                     break;
-                case EventType.GameStageStarting:
-                    // HideScore leaves the three texts clear. ShowScore or GameLoaded returns them
+                case Events.UI.ExpandArtifact:
+                    // HideScore leaves the three texts clear. ShowScore or Game.Clean returns them
                     // to white.
                     StartCoroutine(HideScore());
                     break;
-                case EventType.GameStageStart:
+                case Events.UI.CollapseArtifact:
                     StartCoroutine(ShowScore());
                     break;
-                case EventType.GameDied:
+                case Events.Game.Continue:
                     SetTopScore(SocialManager.Instance.TopScore);
                     // The stored top is loaded first, so the final score is compared against it. A
                     // death score above it still raises the top.
@@ -154,7 +154,7 @@ namespace Isotope.Components.UI
             if(collectable.CollectableType == CollectableType.Artifact)
             {
                 SetScore(Score + 1);
-                EventManager.Global.Fire(EventType.GameScoreChanged, Score);
+                EventManager.Global.Fire(Events.Game.UpdateScore, Score);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Isotope.Components.UI
             // The share text always mirrors the on-screen score.
             ShareScoreText.text = ScoreText.text = ScoreString;
 
-            // Raises and persists the top as soon as the score passes it. GameNewHighScore fires
+            // Raises and persists the top as soon as the score passes it. NewTopScore fires
             // only on the first crossing per run. Example: with top 10, scores 11 and then 12 fire
             // it only at 11.
             if(Score > TopScore)
@@ -216,7 +216,7 @@ namespace Isotope.Components.UI
 
                 if(!TopScoreBeaten)
                 {
-                    EventManager.Global.Fire(EventType.GameNewHighScore);
+                    EventManager.Global.Fire(Events.Game.NewTopScore);
                 }
 
                 TopScoreBeaten = true;

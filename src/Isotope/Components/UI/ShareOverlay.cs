@@ -25,11 +25,11 @@ namespace Isotope.Components.UI
 
         private static readonly int[] EventTypes =
         {
-            EventName.TargetAcquired,
-            EventName.ShareOverlayShow,
-            EventName.ShareOverlayHide,
-            EventName.ShareOverlayLayout,
-            EventName.RetryAd
+            Events.Player.DeathShot,
+            Events.UI.ShowSummary,
+            Events.Game.Load,
+            Events.UI.AspectRatio,
+            Events.Ads.RetryAdFinish
         };
 
         #endregion
@@ -67,7 +67,7 @@ namespace Isotope.Components.UI
         }
 
         /// <summary>
-        /// The score rounded down to a multiple of 3, which is also what RetryMenu receives. For
+        /// The score rounded down to a multiple of 3, which is also what Game.Retry receives. For
         /// example, 17 gives 15.
         /// </summary>
         private int RetryScore
@@ -203,22 +203,22 @@ namespace Isotope.Components.UI
         {
             switch (eventName)
             {
-                case EventName.TargetAcquired:
+                case Events.Player.DeathShot:
                     // A new capture arrived, so the next Share rewrites the PNG.
                     TextureLoaded = false;
                     RenderTexture = data as RenderTexture;
                     break;
-                case EventName.ShareOverlayShow:
+                case Events.UI.ShowSummary:
                     ShowSummary();
                     break;
-                case EventName.ShareOverlayHide:
+                case Events.Game.Load:
                     HideSummary();
                     break;
-                case EventName.ShareOverlayLayout:
+                case Events.UI.AspectRatio:
                     // Data must be a boxed float, or the unboxing cast throws.
                     Layout((float) data);
                     break;
-                case EventName.RetryAd:
+                case Events.Ads.RetryAdFinish:
                     FinishAndRetry();
                     break;
             }
@@ -230,20 +230,20 @@ namespace Isotope.Components.UI
         {
             EventSystem.current.SetSelectedGameObject(null);
             
-            EventManager.Global.Fire(EventName.RetryMenu, RetryScore);
+            EventManager.Global.Fire(Events.Game.Retry, RetryScore);
         }
 
         public void Continue()
         {
             EventSystem.current.SetSelectedGameObject(null);
-            EventManager.Global.Fire(EventName.ShowMenu);
+            EventManager.Global.Fire(Events.UI.HideSummary);
         }
 
         public void Retry()
         {
             // Gold is charged before the retry fires, at a cost recomputed from the current score.
             EventManager.Global.Fire(
-                EventName.GoldUpdated, 
+                Events.Game.ModifyGold, 
                 -1 * RetryCost);
 
             FinishAndRetry();
@@ -251,7 +251,7 @@ namespace Isotope.Components.UI
 
         public void Share()
         {
-            EventManager.Global.Fire(EventName.UserInputShare);
+            EventManager.Global.Fire(Events.UI.SharePhoto);
             // Must run before ShareImage so the file at ImagePath holds the current capture.
             SaveDeathShot();
 
@@ -268,7 +268,7 @@ namespace Isotope.Components.UI
 
         public void Rate()
         {
-            EventManager.Global.Fire(EventName.UserInputRate);
+            EventManager.Global.Fire(Events.UI.Rate);
             // RateUrl is null outside Android and iOS. The button is only offered where
             // RateSupported is true.
             Application.OpenURL(RateUrl);
@@ -278,7 +278,7 @@ namespace Isotope.Components.UI
 
         public void RetryAd()
         {
-            EventManager.Global.Fire(EventName.WatchAd);
+            EventManager.Global.Fire(Events.Ads.RetryAdLoad);
         }
 
         protected void ShowSummary()
@@ -505,7 +505,7 @@ namespace Isotope.Components.UI
             yield return Wait.UIAnimation;
 
             // Continue gets focus only after every slide-in has had time to finish.
-            EventManager.Global.Fire(EventName.ShareOverlayActivated);
+            EventManager.Global.Fire(Events.UI.ShowSummaryComplete);
             ContinueButton.Select();
         }
 
@@ -526,7 +526,7 @@ namespace Isotope.Components.UI
 
         protected void LoadDeathShot()
         {
-            // Needs a render texture from TargetAcquired first. Without one, reading its width
+            // Needs a render texture from DeathShot first. Without one, reading its width
             // throws.
             RawImage.texture = RenderTexture;
 

@@ -1,10 +1,11 @@
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using UnityEngine;
 
 namespace Isotope.Components.UI
 {
     /// <summary>
-    /// Event 10017 shows TopScore. Any PlayStateChange hides it, whatever the new state.
+    /// Event 10017 shows TopScore. Any Game.Clean hides it, whatever the new state.
     /// </summary>
     public class ShareUI : BaseComponent
     {
@@ -13,7 +14,7 @@ namespace Isotope.Components.UI
         private static readonly int[] EventTypes =
         {
             10017,
-            EventName.PlayStateChange
+            Events.Game.Clean
         };
         #endregion
 
@@ -34,7 +35,7 @@ namespace Isotope.Components.UI
                 case 10017:
                     TopScore.SetActive(true);
                     break;
-                case EventName.PlayStateChange:
+                case Events.Game.Clean:
                     TopScore.SetActive(false);
                     break;
             }

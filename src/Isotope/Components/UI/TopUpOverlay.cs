@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,7 +14,7 @@ namespace Isotope.Components.UI
 
         private static readonly int[] EventTypes =
         {
-            EventName.AssetPurchased
+            Events.IAP.CompletePurchase
         };
         #endregion
 
@@ -49,7 +50,7 @@ namespace Isotope.Components.UI
         {
             switch (eventName)
             {
-                case EventName.AssetPurchased:
+                case Events.IAP.CompletePurchase:
                     // Only consumable purchases change the coin count shown here.
                     if (data is ConsumableAsset)
                     {
