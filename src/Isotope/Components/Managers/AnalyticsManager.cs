@@ -41,6 +41,7 @@ namespace Isotope.Components.Managers
         private static int[] EventTypes = {
             Events.Player.PlayerDeath,
             Events.Game.HomeLeft,
+            Events.Game.LevelUp,
             Events.Game.Retry,
             Events.Player.DefeatedBoss,
             Events.Game.SpawnBoss,
