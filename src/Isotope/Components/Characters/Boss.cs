@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using Isotope.Data.Assets;
-using Isotope.Data.EventData.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Components.Projectiles;

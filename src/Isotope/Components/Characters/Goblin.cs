@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using Isotope.Components.Managers;
 using Isotope.Data.EventData.Emoticons;
-using Isotope.Data.EventData.Sound;
 using Isotope.Helpers;
 using Isotope.Components.Pooling;
 using Isotope.Components.Projectiles;

@@ -2,7 +2,6 @@ using System.Collections;
 
 using UnityEngine;
 using Isotope.Components.Tiling;
-using Isotope.Data.EventData.Sound;
 using Isotope.Components.Managers;
 using Isotope.Components.Sound;
 

@@ -4,8 +4,6 @@ using UnityEngine;
 using Isotope.Components.Managers;
 using Isotope.Components.Projectiles;
 using Isotope.Data.EventData.Emoticons;
-using Isotope.Data.EventData.LocalData;
-using Isotope.Data.EventData.Sound;
 using Isotope.Data.EventData.Tiling;
 using Isotope.Helpers;
 using Isotope.Helpers.Enums;

@@ -6,7 +6,6 @@ using Isotope.Components.PowerUps;
 using Isotope.Components.Tiling;
 using Isotope.Data.Assets;
 using Isotope.Data.EventData.Gesture;
-using Isotope.Data.EventData.KeyboardInput;
 using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using Isotope.Components.Collectables;

@@ -3,7 +3,6 @@ namespace Isotope.Components.Emoticons
     using System.Collections;
     using System.Collections.Generic;
     using Animator;
-    using Data.Enums.Characters;
     using Helpers.Enums;
     using Spine;
     using UnityEngine;

@@ -1,6 +1,5 @@
 using Isotope.Components.Collectables;
 using Isotope.Components.Managers;
-using Isotope.Data.Outcomes;
 using Isotope.Helpers;
 using System.Collections;
 using System.Collections.Generic;
