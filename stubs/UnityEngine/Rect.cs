@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.Rect: a rectangle from its corner with the least x and y, and its size.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public float xMin { get { return x; } }
+        public float yMin { get { return y; } }
+        public float xMax { get { return x + width; } }
+        public float yMax { get { return y + height; } }
+
+        /// <summary>As in Unity: the lower edges are inside, the upper edges are not.</summary>
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+    }
+}
