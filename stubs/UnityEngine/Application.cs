@@ -46,6 +46,12 @@ namespace UnityEngine
         {
             Debug.Log("[Application] open " + url);
         }
+
+        /// <summary>Nothing is drawn here, so no file is written; it prints what was asked.</summary>
+        public static void CaptureScreenshot(string filename)
+        {
+            Debug.Log("[Application] screenshot " + filename + " (" + Screen.width + "x" + Screen.height + ")");
+        }
     }
 
     public static class Screen

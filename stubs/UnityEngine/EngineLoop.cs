@@ -71,6 +71,7 @@ namespace UnityEngine
                         Call(behaviour.Messages.FixedUpdate);
                     }
                 }
+                Physics.Step(Time.fixedDeltaTime);
                 Coroutine.Resume(Coroutine.WaitKind.Fixed);
                 Time.EndFixedStep();
             }
