@@ -19,7 +19,7 @@ namespace UnityEngine
 
         internal static int FixedStepCount;
 
-        /// <summary>Throws every object away and starts the clock, input, prefs and random again.</summary>
+        /// <summary>Throws every object away and starts the clock, input, prefs, random and the SDK stand-ins again.</summary>
         public static void Reset()
         {
             foreach (var gameObject in Objects.ToArray())
@@ -36,6 +36,10 @@ namespace UnityEngine
             Errors.Clear();
             Coroutine.StopAllEverywhere();
             SceneManagement.SceneManager.ResetLoading();
+            Social.ResetState();
+            Purchasing.UnityPurchasing.ResetState();
+            Advertisements.Advertisement.ResetState();
+            global::Everyplay.ResetState();
             FixedStepCount = 0;
             Time.ResetClock();
             Input.ResetState();
@@ -57,6 +61,7 @@ namespace UnityEngine
         {
             Time.BeginFrame(FrameStep);
             SceneManagement.SceneManager.StepLoading();
+            Advertisements.Advertisement.Step();
 
             CallStarts();
 
