@@ -21,8 +21,23 @@ namespace UnityEngine
         LeftArrow = 276
     }
 
+    /// <summary>A finger on a touch screen. This desktop player has none.</summary>
+    public struct Touch
+    {
+        public Vector2 position;
+    }
+
     public static class Input
     {
+        private static readonly List<Touch> Touches = new List<Touch>();
+
+        public static int touchCount { get { return Touches.Count; } }
+
+        public static Touch GetTouch(int index)
+        {
+            return Touches[index];
+        }
+
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         private static readonly HashSet<string> Buttons = new HashSet<string>();
         private static readonly HashSet<string> PreviousButtons = new HashSet<string>();

@@ -7,6 +7,7 @@ using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Data.Assets;
 using Isotope.Helpers;
+using Isotope.Helpers.Enums;
 
 namespace Isotope.Components.Characters
 {

@@ -7,7 +7,6 @@ using Isotope.Helpers;
 using Isotope.Components.Pooling;
 using Isotope.Components.Projectiles;
 using Isotope.Helpers.Enums;
-using Isotope.Components.Sound;
 
 namespace Isotope.Components.Characters
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using Isotope.Components.Tiling;
 using Isotope.Components.Managers;
-using Isotope.Components.Sound;
 
 namespace Isotope.Components.Characters
 {

@@ -8,7 +8,6 @@ using Isotope.Data.EventData.Tiling;
 using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using Isotope.Components.Tiling;
-using Isotope.Components.Sound;
 
 namespace Isotope.Components.Characters
 {

@@ -43,7 +43,7 @@ namespace Isotope.Components.Characters
             {
                 // Input is accepted only when the player is not locked, the game is unpaused and
                 // the hero is alive.
-                return _lockPlayer == false && GameManager.Instance.PauseState == PauseState.UNPAUSED && Player.IsAlive == true;
+                return _lockPlayer == false && GameManager.Instance.PauseState == PauseState.Playing && Player.IsAlive == true;
             }
         }
 

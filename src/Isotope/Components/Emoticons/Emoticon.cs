@@ -1,3 +1,4 @@
+using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
 using Isotope.Data.EventData.Emoticons;
 using Isotope.Helpers;

@@ -7,6 +7,7 @@ namespace Isotope.Components.Managers
     using Helpers;
     using Helpers.Enums;
     using Tiling;
+    using Achievements = Helpers.Enums.Achievements;
     using UnityEngine;
     using UnityEngine.SocialPlatforms;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 
 using Tiles = Isotope.Helpers.Constants.Tiles;
 using Isotope.Data.Assets;
+using Spine.Unity;
 
 namespace Isotope.Components.Tiling
 {

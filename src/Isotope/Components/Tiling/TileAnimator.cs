@@ -1,4 +1,5 @@
 using Spine;
+using Spine.Unity;
 using Isotope.Components.Animator;
 using Isotope.Components.Managers;
 using Isotope.Components.Pooling;

@@ -1,3 +1,4 @@
+using Isotope.Components.Managers;
 using Isotope.Data.Assets;
 using Isotope.Data.EventData.Tiling;
 using Isotope.Helpers;
