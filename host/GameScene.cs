@@ -1,13 +1,25 @@
+using System.Collections.Generic;
 using Isotope.Components;
+using Isotope.Components.Cameras;
+using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Pooling;
+using Isotope.Components.Tiling;
+using Isotope.Components.Touch;
+using Isotope.Components.UI;
+using Isotope.Components.World;
+using Isotope.Data.Assets;
+using Isotope.Managers;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace IsotopeHost
 {
     /// <summary>
-    /// Scene 1: the game. The global EventManager comes first so it wakes first; each area adds
-    /// its objects here.
+    /// Scene 1: the game. The global EventManager comes first so it wakes first; then the
+    /// managers, the hero, the cameras and the UI canvas. Each area adds its objects in a file of
+    /// its own.
     /// </summary>
     public static partial class GameScene
     {
@@ -21,15 +33,146 @@ namespace IsotopeHost
             var pool = scene.Root("ComponentManager");
             var prefabs = SceneBuilder.Child(pool, "Prefabs");
             prefabs.SetActive(false);
-            SceneBuilder.Add<ComponentManager>(pool, manager => manager.Prefabs = Prefabs(prefabs));
+            var poolables = new List<Poolable>();
+            Prefabs.Core(prefabs, poolables);
+            SceneBuilder.Add<ComponentManager>(pool, manager => manager.Prefabs = poolables.ToArray());
+
+            SceneBuilder.Add<TileManager>(scene.Root("TileManager"), tiles => tiles.World = GameAssets.World);
+            SceneBuilder.Add<WorldManager>(scene.Root("WorldManager"), world => world.WorldTheme = GameAssets.Theme);
+            SceneBuilder.Add<CollectableManager>(scene.Root("CollectableManager"), collectables => collectables.FireFlies = new List<FireFlyAsset>());
+            SceneBuilder.Add<MonsterManager>(scene.Root("MonsterManager"));
+            SceneBuilder.Add<CharacterManager>(scene.Root("CharacterManager"), characters =>
+            {
+                characters.CharacterAssets = new List<CharacterAsset>(GameAssets.Characters);
+                characters.ConsumableAssets = new List<ConsumableAsset>();
+            });
+            SceneBuilder.Add<AdsManager>(scene.Root("AdsManager"));
+            SceneBuilder.Add<SocialManager>(scene.Root("SocialManager"));
+
+            var input = scene.Root("Input");
+            SceneBuilder.Add<KeyManager>(input);
+            SceneBuilder.Add<TouchManager>(input);
+
+            var player = Player(scene.Root("Player"));
+            Cameras(scene.Root("Chaser"), player);
+            Canvas(scene.UIRoot("Canvas"));
 
             scene.Activate();
         }
 
-        /// <summary>The pooled prefabs, one per PoolableType that the game asks for.</summary>
-        private static Poolable[] Prefabs(GameObject parent)
+        private static GameObject Player(GameObject player)
         {
-            return new Poolable[0];
+            SceneBuilder.Add<EventManager>(player);
+            var sprite = SceneBuilder.Child(player, "Sprite");
+            var skeleton = Art.SkeletonObject(sprite, GameAssets.CharacterArt);
+            var shadow = SceneBuilder.Child(player, "Shadow");
+            SceneBuilder.Add<SpriteRenderer>(shadow);
+            SceneBuilder.Add<Rigidbody>(player, body => body.isKinematic = true);
+            SceneBuilder.Add<BoxCollider>(player, box =>
+            {
+                box.size = new Vector3(0.4f, 1f, 0.4f);
+                box.center = new Vector3(0f, 0.5f, 0f);
+            });
+            SceneBuilder.Add<Player>(player, hero =>
+            {
+                hero.SpriteObject = sprite;
+                hero.JumpDuration = 0.25f;
+            });
+            SceneBuilder.Add<PlayerController>(player);
+            SceneBuilder.Add<CharacterAnimator>(player, animator => animator.SkeletonAnimationObject = skeleton);
+            SceneBuilder.Add<Shadow>(player, s =>
+            {
+                s.Sprite = shadow;
+                s.DefaultShadow = new Color(0f, 0f, 0f, 0.5f);
+                s.LightShadow = new Color(0f, 0f, 0f, 0.25f);
+                s.DefaultScale = 1f;
+                s.SmallScale = 0.6f;
+            });
+            return player;
+        }
+
+        private static void Cameras(GameObject chaser, GameObject player)
+        {
+            SceneBuilder.Add<Chaser>(chaser, c =>
+            {
+                c.Target = player;
+                c.MaxSpeed = 8f;
+                c.Acceleration = 40f;
+                c.MaxTiltSpeed = 4f;
+                c.TiltAcceleration = 20f;
+                c.MaxTiltOffset = 2f;
+                c.OverTiltOffset = 4f;
+            });
+            var gameCamera = SceneBuilder.Child(chaser, "GameCamera");
+            gameCamera.tag = "MainCamera";
+            gameCamera.transform.localPosition = new Vector3(0f, 0f, -60f);
+            SceneBuilder.Add<Camera>(gameCamera, camera => camera.fieldOfView = 10f);
+            SceneBuilder.Add<GameCamera>(gameCamera);
+        }
+
+        private static void Canvas(GameObject canvas)
+        {
+            SceneBuilder.Add<EventSystem>(SceneBuilder.Child(canvas, "EventSystem"));
+            var hider = SceneBuilder.Child(canvas, "UIHider", true);
+            SceneBuilder.Add<UIHider>(hider);
+
+            var overlay = SceneBuilder.Child(canvas, "ScoreOverlay", true);
+            var score = Label(overlay, "Score", "0");
+            var top = Label(overlay, "Top", "TOP");
+            var topScore = Label(overlay, "TopScore", "0");
+            var gold = Label(overlay, "Gold", "0©");
+            var shareScore = Label(hider, "ShareScore", "0");
+            SceneBuilder.Add<ScoreOverlay>(overlay, o =>
+            {
+                o.ScoreObject = score;
+                o.TopObject = top;
+                o.TopScoreObject = topScore;
+                o.GoldObject = gold;
+                o.ShareScoreObject = shareScore;
+            });
+
+            var artifacts = SceneBuilder.Child(canvas, "ArtifactUI", true);
+            var container = SceneBuilder.Child(artifacts, "ArtifactContainer", true);
+            var scaler = SceneBuilder.Child(container, "Scaler", true);
+            var scale = SceneBuilder.Child(scaler, "Scale", true);
+            var fronts = new List<GameObject>();
+            var backs = new List<GameObject>();
+            for (var i = 1; i <= 3; i++)
+            {
+                backs.Add(Picture(scale, "ArtifactBack" + i));
+                fronts.Add(Picture(scale, "Artifact" + i));
+            }
+            var glow = Picture(scale, "ArtifactGlow");
+            var complete = SceneBuilder.Child(artifacts, "ArtifactsComplete", true);
+            SceneBuilder.Add<ArtifactUI>(artifacts, a =>
+            {
+                a.ArtifactContainer = container;
+                a.ScalerContainer = scaler;
+                a.ScaleObject = scale;
+                a.Artifacts = fronts;
+                a.BackArtifacts = backs;
+                a.GlowObject = glow;
+                a.CompleteObject = complete;
+                a.ExpandArtifactScale = new Vector3(1.5f, 1.5f, 1f);
+                a.ExpandArtifactDuration = 0.3f;
+                a.ArtifactStartSize = new Vector2(60f, 60f);
+                a.ArtifactEndSize = new Vector2(120f, 120f);
+                a.ArtifactLandscapeEndSize = new Vector2(100f, 100f);
+            });
+        }
+
+        public static GameObject Label(GameObject parent, string name, string text)
+        {
+            var label = SceneBuilder.Child(parent, name, true);
+            SceneBuilder.Add<Text>(label, t => t.text = text);
+            return label;
+        }
+
+        public static GameObject Picture(GameObject parent, string name)
+        {
+            var picture = SceneBuilder.Child(parent, name, true);
+            SceneBuilder.Add<Image>(picture);
+            return picture;
         }
     }
 }

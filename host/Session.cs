@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -18,7 +19,7 @@ namespace IsotopeHost
         /// <summary>Game time that runs after every command but wait.</summary>
         public const float CommandTime = 0.5f;
 
-        private readonly Dictionary<Text, string> _texts = new Dictionary<Text, string>();
+        private readonly Dictionary<UnityEngine.Object, string> _texts = new Dictionary<UnityEngine.Object, string>();
 
         public bool Quit { get; private set; }
 
@@ -36,6 +37,11 @@ namespace IsotopeHost
 
             var session = new Session();
             for (var frame = 0; frame < 600 && SceneManager.GetActiveScene().buildIndex != 1; frame++)
+            {
+                session.Frame();
+            }
+            // The start-up ends when the hero has dropped onto the home board.
+            for (var frame = 0; frame < 600 && !(Player.Local && Player.Local.IsAlive); frame++)
             {
                 session.Frame();
             }
@@ -196,22 +202,39 @@ namespace IsotopeHost
 
         private void Look()
         {
-            var game = GameManager.Instance;
-            Console.WriteLine(game ? "phase: " + game.GamePhase + ", mode: " + game.GameMode + ", " + game.PauseState : "phase: loading");
+            Console.WriteLine(IsotopeHost.Look.Describe());
         }
 
+        /// <summary>
+        /// Prints what a player sees change: UI texts and the labels over the board, skipping
+        /// parts parked off-screen.
+        /// </summary>
         private void ReportTexts()
         {
             foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
             {
-                string last;
-                if (!_texts.TryGetValue(text, out last) || last != text.text)
+                Report(text, text.text);
+            }
+            foreach (var label in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+            {
+                Report(label, label.text);
+            }
+        }
+
+        private void Report(Component component, string text)
+        {
+            if (IsotopeHost.Look.Hidden(component.transform))
+            {
+                _texts.Remove(component);
+                return;
+            }
+            string last;
+            if (!_texts.TryGetValue(component, out last) || last != text)
+            {
+                _texts[component] = text;
+                if (last != null || !string.IsNullOrEmpty(text))
                 {
-                    _texts[text] = text.text;
-                    if (last != null || !string.IsNullOrEmpty(text.text))
-                    {
-                        Console.WriteLine(text.name + ": " + text.text);
-                    }
+                    Console.WriteLine(component.name + ": " + text);
                 }
             }
         }

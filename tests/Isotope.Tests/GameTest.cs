@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Isotope.Components;
+using Isotope.Components.Characters;
+using Isotope.Components.Managers;
+using Isotope.Components.Tiling;
+using Isotope.Helpers.Enums;
 using IsotopeHost;
 using UnityEngine;
 using Xunit;
@@ -10,17 +16,28 @@ namespace Isotope.Tests
 {
     /// <summary>
     /// Each test starts the program afresh, as the host does, with its saves in a folder of its own
-    /// and a seeded Random.
+    /// and a seeded Random, and plays it with the host's commands.
     /// </summary>
     public abstract class GameTest : IDisposable
     {
         protected readonly string DataPath;
         protected Session Session;
 
-        protected GameTest()
+        protected GameTest() : this(null)
+        {
+        }
+
+        /// <summary>prepare runs on the fresh saves before the program starts.</summary>
+        protected GameTest(Action prepare)
         {
             DataPath = Path.Combine(Path.GetTempPath(), "isotope-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable(Application.DataPathVariable, DataPath);
+            if (prepare != null)
+            {
+                EngineLoop.Reset();
+                prepare();
+                PlayerPrefs.Save();
+            }
             Session = Session.Boot(1);
         }
 
@@ -35,6 +52,118 @@ namespace Isotope.Tests
             foreach (var command in commands)
             {
                 Session.Execute(command);
+            }
+        }
+
+        protected static Player Hero { get { return Player.Local; } }
+
+        protected static Vector2Int HeroCell { get { return Look.Cell(Hero.transform.position); } }
+
+        /// <summary>The tiles resting on the board, by cell.</summary>
+        protected static Dictionary<Vector2Int, Tile> Board()
+        {
+            var board = new Dictionary<Vector2Int, Tile>();
+            foreach (var tile in UnityEngine.Object.FindObjectsOfType<Tile>())
+            {
+                if (tile.TileAsset != null && Math.Abs(tile.transform.position.y) < 0.01f)
+                {
+                    board[Look.Cell(tile.transform.position)] = tile;
+                }
+            }
+            return board;
+        }
+
+        private static readonly string[] Directions = { "up", "right", "down", "left" };
+        private static readonly int[,] Steps = { { 0, 1 }, { 1, 0 }, { 0, -1 }, { -1, 0 } };
+
+        /// <summary>
+        /// Hops tile by tile toward the nearest cell that meets the goal, over tiles a hero can
+        /// stand on, planning again after every hop. False when no way is left.
+        /// </summary>
+        protected bool HopTo(Func<Vector2Int, bool> goal, int maxHops = 40)
+        {
+            for (var hop = 0; hop < maxHops; hop++)
+            {
+                if (!Hero.IsAlive)
+                {
+                    return false;
+                }
+                if (goal(HeroCell))
+                {
+                    return true;
+                }
+                var first = FirstStep(goal);
+                if (first < 0)
+                {
+                    return false;
+                }
+                Run(Directions[first]);
+            }
+            return goal(HeroCell);
+        }
+
+        protected bool HopTo(Vector2Int cell)
+        {
+            return HopTo(c => c.Equals(cell));
+        }
+
+        private int FirstStep(Func<Vector2Int, bool> goal)
+        {
+            var board = Board();
+            var start = HeroCell;
+            var firstStep = new Dictionary<Vector2Int, int> { { start, -1 } };
+            var queue = new Queue<Vector2Int>();
+            queue.Enqueue(start);
+            while (queue.Count > 0)
+            {
+                var cell = queue.Dequeue();
+                for (var d = 0; d < 4; d++)
+                {
+                    var next = new Vector2Int(cell.x + Steps[d, 0], cell.y + Steps[d, 1]);
+                    Tile tile;
+                    if (firstStep.ContainsKey(next) || !board.TryGetValue(next, out tile) || !Safe(tile))
+                    {
+                        continue;
+                    }
+                    firstStep[next] = cell.Equals(start) ? d : firstStep[cell];
+                    if (goal(next))
+                    {
+                        return firstStep[next];
+                    }
+                    queue.Enqueue(next);
+                }
+            }
+            return -1;
+        }
+
+        private static bool Safe(Tile tile)
+        {
+            var type = tile.TileAsset.TileType;
+            return tile.TileAsset.IsTraversable && type != TileType.Lethal && type != TileType.Tower;
+        }
+
+        /// <summary>From the home board onto the first grid, which starts the run.</summary>
+        protected void StartRun()
+        {
+            Assert.True(HopTo(cell => Board().ContainsKey(cell) && Board()[cell].TileAsset.TileType == TileType.Basic));
+            Assert.Equal(GamePhase.Started, GameManager.Instance.GamePhase);
+        }
+
+        /// <summary>Records the global events of the given ids, with their data.</summary>
+        protected static List<KeyValuePair<int, object>> Listen(params int[] events)
+        {
+            var listener = new GameObject("TestListener").AddComponent<Listener>();
+            EventManager.Global.Subscribe(listener, events);
+            return listener.Heard;
+        }
+
+        private class Listener : BaseComponent
+        {
+            public readonly List<KeyValuePair<int, object>> Heard = new List<KeyValuePair<int, object>>();
+
+            public override void OnEvent(int eventName, object data)
+            {
+                Heard.Add(new KeyValuePair<int, object>(eventName, data));
             }
         }
 

@@ -63,9 +63,17 @@ namespace Isotope.Components
 
         /// <summary>
         /// Takes an object back: it is parked inactive under this object at the pooled position.
+        /// Pooled objects riding on it (a pickup on a tile) go back to their own pools first.
         /// </summary>
         public void Deactivate(Poolable poolable)
         {
+            foreach (var rider in poolable.GetComponentsInChildren<Poolable>(true))
+            {
+                if (rider != poolable && !rider.Pooled)
+                {
+                    rider.Deactivate();
+                }
+            }
             poolable.gameObject.SetActive(false);
             poolable.transform.SetParent(transform, false);
             poolable.transform.position = Helpers.Constants.Poolable.PooledPosition;

@@ -38,7 +38,10 @@ namespace Isotope.Components.Collectables
                     this.ArtifactIndex = (int)data;
                     break;
                 case Events.Collectable.CollectArtifact:
-                    this.UpdateHint();
+                    if (!this.Pooled)
+                    {
+                        this.UpdateHint();
+                    }
                     break;
             }
         }

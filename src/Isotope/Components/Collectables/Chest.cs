@@ -64,11 +64,13 @@ namespace Isotope.Components.Collectables
 
         public override void SubscribeEvents()
         {
+            base.SubscribeEvents();
             EventManager.Global.Subscribe(this, EventTypes);
         }
 
         public override void OnEvent(int eventName, object data)
         {
+            base.OnEvent(eventName, data);
             switch (eventName)
             {
                 case Events.UI.TickTock:

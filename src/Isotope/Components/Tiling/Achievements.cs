@@ -57,6 +57,10 @@ namespace Isotope.Components.Tiling
             {
                 LocalEventManager.Subscribe(this, ActiveEventTypes);
             }
+            else
+            {
+                LocalEventManager.Unsubscribe(this, ActiveEventTypes);
+            }
         }
     }
 }

@@ -102,6 +102,7 @@ namespace Isotope.Components.Tiling
             {
                 _artifacts[i].Deactivate();
             }
+            _artifacts.Clear();
             StopFireflies();
         }
 

@@ -90,6 +90,11 @@ namespace Isotope.Components.Tiling
 				EventManager.Global.Subscribe(this, ActiveGlobalEventTypes);
 				ShowTip();
 			}
+			else
+			{
+				LocalEventManager.Unsubscribe(this, ActiveEventTypes);
+				EventManager.Global.Unsubscribe(this, ActiveGlobalEventTypes);
+			}
 		}
 		
 		private void ClearTip()

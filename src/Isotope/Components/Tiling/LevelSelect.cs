@@ -40,9 +40,9 @@ namespace Isotope.Components.Tiling {
 
         protected void SetTileAsset(TileAsset tileAsset) {
             if (tileAsset.TileType == TileType.LevelSelect) {
-                // Nothing unsubscribes here, so a pooled tile reused with another type still
-                // reacts to Interact.
                 LocalEventManager.Subscribe(this, ActiveEventTypes);
+            } else {
+                LocalEventManager.Unsubscribe(this, ActiveEventTypes);
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Isotope.Components.Tiling {
     };
 
         /// <summary>
-        /// Subscribed only for TV tiles. Nothing unsubscribes them on reuse.
+        /// Subscribed only for TV tiles, and dropped when the tile is reused as another type.
         /// </summary>
         private static int[] ActiveEventTypes = new int[] {
         Events.Tiles.Interact
@@ -55,6 +55,9 @@ namespace Isotope.Components.Tiling {
             if (TileAsset.TileType == TileType.TV) {
                 LocalEventManager.Subscribe(this, ActiveEventTypes);
                 EventManager.Global.Subscribe(this, ActiveGlobalEventTypes);
+            } else {
+                LocalEventManager.Unsubscribe(this, ActiveEventTypes);
+                EventManager.Global.Unsubscribe(this, ActiveGlobalEventTypes);
             }
         }
     }

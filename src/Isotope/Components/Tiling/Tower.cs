@@ -256,6 +256,10 @@ namespace Isotope.Components.Tiling
                 EventManager.Global.Subscribe(this, ActiveEventTypes);
                 ShowHint();
 			}
+			else
+			{
+				EventManager.Global.Unsubscribe(this, ActiveEventTypes);
+			}
 		}
 
         private void ShowHint()

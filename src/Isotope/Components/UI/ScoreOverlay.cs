@@ -63,6 +63,7 @@ namespace Isotope.Components.UI
             TopText = TopObject.GetComponent<Text>();
             GoldText = GoldObject.GetComponent<Text>();
             ShareScoreText = ShareScoreObject.GetComponent<Text>();
+            SetGold(LocalDataHelper.Gold);
         }
 
         public override void SubscribeEvents()
