@@ -35,7 +35,7 @@ namespace IsotopeHost
             prefabs.SetActive(false);
             var poolables = new List<Poolable>();
             Prefabs.Core(prefabs, poolables);
-            SceneBuilder.Add<ComponentManager>(pool, manager => manager.Prefabs = poolables.ToArray());
+            var componentManager = SceneBuilder.Add<ComponentManager>(pool);
 
             SceneBuilder.Add<TileManager>(scene.Root("TileManager"), tiles => tiles.World = GameAssets.World);
             SceneBuilder.Add<WorldManager>(scene.Root("WorldManager"), world => world.WorldTheme = GameAssets.Theme);
@@ -53,12 +53,46 @@ namespace IsotopeHost
             SceneBuilder.Add<KeyManager>(input);
             SceneBuilder.Add<TouchManager>(input);
 
-            var player = Player(scene.Root("Player"));
-            Cameras(scene.Root("Chaser"), player);
-            Canvas(scene.UIRoot("Canvas"));
+            var parts = new SceneParts
+            {
+                Scene = scene,
+                Prefabs = prefabs,
+                Poolables = poolables,
+                Player = Player(scene.Root("Player")),
+                Chaser = scene.Root("Chaser"),
+                Canvas = scene.UIRoot("Canvas")
+            };
+            Cameras(parts.Chaser, parts.Player);
+            parts.Hider = Canvas(parts.Canvas);
 
+            AddHazards(parts);
+            AddMenus(parts);
+            AddCharacters(parts);
+
+            componentManager.Prefabs = poolables.ToArray();
             scene.Activate();
         }
+
+        /// <summary>What each area's additions to the scene hang on.</summary>
+        public class SceneParts
+        {
+            public SceneBuilder Scene;
+            public GameObject Prefabs;
+            public List<Poolable> Poolables;
+            public GameObject Player;
+            public GameObject Chaser;
+            public GameObject Canvas;
+            public GameObject Hider;
+        }
+
+        /// <summary>Lethal tiles, towers, projectiles, dragons, goblins, bosses, power-ups, emoticons, kill cam.</summary>
+        static partial void AddHazards(SceneParts parts);
+
+        /// <summary>The end of a run and the menus: fader, summary, pause, options, level select, ads, recording, music.</summary>
+        static partial void AddMenus(SceneParts parts);
+
+        /// <summary>Characters and social: picker, purchases, lucky draw, leaderboard, achievements, ghosts, hints.</summary>
+        static partial void AddCharacters(SceneParts parts);
 
         private static GameObject Player(GameObject player)
         {
@@ -110,7 +144,7 @@ namespace IsotopeHost
             SceneBuilder.Add<GameCamera>(gameCamera);
         }
 
-        private static void Canvas(GameObject canvas)
+        private static GameObject Canvas(GameObject canvas)
         {
             SceneBuilder.Add<EventSystem>(SceneBuilder.Child(canvas, "EventSystem"));
             var hider = SceneBuilder.Child(canvas, "UIHider", true);
@@ -159,6 +193,7 @@ namespace IsotopeHost
                 a.ArtifactEndSize = new Vector2(120f, 120f);
                 a.ArtifactLandscapeEndSize = new Vector2(100f, 100f);
             });
+            return hider;
         }
 
         public static GameObject Label(GameObject parent, string name, string text)

@@ -33,8 +33,6 @@ namespace IsotopeHost
             { CollectableType.FireFly, 'f' }
         };
 
-        public const string Legend = "@ hero, _ tile, ~ crumbling, # rock, ! lethal, T tower, = home path, H house, G gift, V tv, L leaderboard, A achievements, S level select, * artifact, $ gold, C chest, f firefly";
-
         public static string Describe()
         {
             var text = new StringBuilder();
