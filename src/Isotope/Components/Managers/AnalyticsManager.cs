@@ -130,8 +130,7 @@ namespace Isotope.Components.Managers
                     break;
                 case Events.IAP.FailPurchase:
                     PrepareData();
-                    // The payload is read as a PurchaseProcessingResult.
-                    Data["Error"] = (PurchaseProcessingResult)data;
+                    Data["Error"] = (PurchaseFailureReason)data;
                     FireEvent("PurchaseFail");
                     break;
                 case Events.UI.SelectCharacter:

@@ -9,7 +9,7 @@ namespace Isotope.Components.UI
 {
 	/// <summary>
 	/// Full-screen cover with a sliding logo and a load progress bar. UI.FadeIn covers the screen
-	/// and UI.FadeOut uncovers it.
+	/// and UI.FadeOut, or the hero's spawn once a board has loaded, uncovers it.
 	/// </summary>
 	public class Fader : BaseComponent
 	{
@@ -31,7 +31,8 @@ namespace Isotope.Components.UI
 		private static int[] EventTypes =
 		{
 			Events.UI.FadeOut,
-			Events.UI.FadeIn
+			Events.UI.FadeIn,
+			Events.Game.SpawnPlayer
 		};
 		
 		protected override void Awake()
@@ -42,7 +43,7 @@ namespace Isotope.Components.UI
 			_image.rectTransform.sizeDelta = new Vector2(10f, 10f);
 			_image.rectTransform.anchorMax = Vector2.one;
 			// Starts opaque with the logo and progress shown, so the screen stays covered until
-			// the first UI.FadeOut.
+			// the home board has loaded.
 			_image.canvasRenderer.SetAlpha(1f);
 			_logo = LogoObject.GetComponent<Image>();
 			_progressText = ProgressTextObject.GetComponent<Text>();
@@ -63,6 +64,7 @@ namespace Isotope.Components.UI
 			switch (eventName)
 			{
 				case Events.UI.FadeOut:
+				case Events.Game.SpawnPlayer:
 					StartCoroutine(FadeIn());
 					break;
 				case Events.UI.FadeIn:
@@ -81,7 +83,7 @@ namespace Isotope.Components.UI
 
 		private IEnumerator FadeIn()
 		{
-			// Only the first UI.FadeOut completes and collapses the progress bar before uncovering.
+			// Only the first uncover completes and collapses the progress bar before uncovering.
 			if (_firstLoad)
 			{
 				_firstLoad = false;

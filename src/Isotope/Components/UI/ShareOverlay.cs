@@ -544,8 +544,8 @@ namespace Isotope.Components.UI
             }
             else
             {
-                rectTransform.anchorMin = new Vector2(0.0f, 2.0f*squareCorner);
-                rectTransform.anchorMax = new Vector2(1.0f, 1.0f - 2.0f*squareCorner);
+                rectTransform.anchorMin = new Vector2(0.0f, 0.5f - 0.5f/aspect);
+                rectTransform.anchorMax = new Vector2(1.0f, 0.5f + 0.5f/aspect);
             }
         }
 
