@@ -6,6 +6,7 @@ using Isotope.Components.Collectables;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
 using Isotope.Components.UI;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using UnityEngine;
 
@@ -111,12 +112,13 @@ namespace IsotopeHost
             return new Vector2Int((int)Math.Floor(position.x), (int)Math.Floor(position.z));
         }
 
-        /// <summary>Whether a UI part is parked off-screen under UIHider, where no player sees it.</summary>
+        /// <summary>Whether a UI part is parked off-screen (under UIHider, or moved there), where no player sees it.</summary>
         public static bool Hidden(Transform transform)
         {
             for (var current = transform; current != null; current = current.parent)
             {
-                if (UIHider.Instance && current == UIHider.Instance.transform)
+                var rect = current as RectTransform;
+                if ((UIHider.Instance && current == UIHider.Instance.transform) || (rect != null && rect.anchoredPosition == Constants.UI.Offscreen))
                 {
                     return true;
                 }

@@ -90,6 +90,24 @@ namespace IsotopeHost
                 case "swipe":
                     Swipe(argument);
                     break;
+                case "key":
+                    KeyCode key;
+                    if (!Enum.TryParse(argument, true, out key))
+                    {
+                        Console.WriteLine("key needs a key name, e.g. key Z");
+                        return;
+                    }
+                    Input.SetKey(key, true);
+                    Frame();
+                    Input.SetKey(key, false);
+                    break;
+                case "focus":
+                    EngineLoop.SendApplicationFocus(argument != "off");
+                    break;
+                case "background":
+                case "foreground":
+                    EngineLoop.SendApplicationPause(words[0] == "background");
+                    break;
                 case "click":
                     Click(argument);
                     break;
