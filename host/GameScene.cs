@@ -44,7 +44,7 @@ namespace IsotopeHost
             SceneBuilder.Add<CharacterManager>(scene.Root("CharacterManager"), characters =>
             {
                 characters.CharacterAssets = new List<CharacterAsset>(GameAssets.Characters);
-                characters.ConsumableAssets = new List<ConsumableAsset>();
+                characters.ConsumableAssets = new List<ConsumableAsset>(GameAssets.CoinPacks);
             });
             SceneBuilder.Add<AdsManager>(scene.Root("AdsManager"));
             SceneBuilder.Add<SocialManager>(scene.Root("SocialManager"));

@@ -26,7 +26,7 @@ namespace IsotopeHost
         /// <summary>Starts the program: scene 0, the loader, which loads scene 1, the game.</summary>
         public static Session Boot(int? seed = null)
         {
-            EngineLoop.Reset();
+            EngineLoop.Reset(true);
             if (seed.HasValue)
             {
                 UnityEngine.Random.InitState(seed.Value);
@@ -178,12 +178,12 @@ namespace IsotopeHost
             Frame();
         }
 
-        /// <summary>Clicks the Button, or flips the Toggle, on the active object of that name.</summary>
+        /// <summary>Clicks the Button, or flips the Toggle, on the active object of that name that a player sees.</summary>
         private void Click(string name)
         {
             foreach (var button in UnityEngine.Object.FindObjectsOfType<Button>())
             {
-                if (button.name == name && button.interactable)
+                if (button.name == name && button.interactable && !IsotopeHost.Look.Hidden(button.transform))
                 {
                     button.onClick.Invoke();
                     return;
@@ -191,7 +191,7 @@ namespace IsotopeHost
             }
             foreach (var toggle in UnityEngine.Object.FindObjectsOfType<Toggle>())
             {
-                if (toggle.name == name && toggle.interactable)
+                if (toggle.name == name && toggle.interactable && !IsotopeHost.Look.Hidden(toggle.transform))
                 {
                     toggle.isOn = !toggle.isOn;
                     return;

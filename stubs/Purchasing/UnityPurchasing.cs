@@ -1,5 +1,5 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing): the store is ready at once with the configured
-// products and the prices the host set (a product without a price is one the store does not know,
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the store is ready on the next frame, as the real
+// one answers later, with the configured products and the prices the host set (a product without a price is one the store does not know,
 // so it cannot be bought). Every purchase answers unpaid through OnPurchaseFailed and a restore finds
 // nothing; only a test's own call, UnityPurchasing.ApproveNextPurchase, makes one purchase go
 // through. It prints what the player would see.
@@ -113,8 +113,9 @@ namespace UnityEngine.Purchasing
     {
         private static readonly Dictionary<string, string> Prices = new Dictionary<string, string>();
         private static int _approvals;
+        private static Store _initializing;
 
-        /// <summary>Answers at once: OnInitialized with the configured products.</summary>
+        /// <summary>Answers on the next frame: OnInitialized with the configured products.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var products = new List<Product>();
@@ -124,8 +125,17 @@ namespace UnityEngine.Purchasing
                 Prices.TryGetValue(definition.id, out price);
                 products.Add(new Product(definition, new ProductMetadata(price), price != null));
             }
-            var store = new Store(listener, new ProductCollection(products));
-            listener.OnInitialized(store, store);
+            _initializing = new Store(listener, new ProductCollection(products));
+        }
+
+        internal static void Step()
+        {
+            var store = _initializing;
+            _initializing = null;
+            if (store != null)
+            {
+                store.Listener.OnInitialized(store, store);
+            }
         }
 
         /// <summary>Stand-in only: the price the store gives a product, as the player sees it (e.g. "$0.99").</summary>
@@ -144,17 +154,18 @@ namespace UnityEngine.Purchasing
         {
             Prices.Clear();
             _approvals = 0;
+            _initializing = null;
         }
 
         private sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
-            private readonly IStoreListener _listener;
-
             public Store(IStoreListener listener, ProductCollection products)
             {
-                _listener = listener;
+                Listener = listener;
                 this.products = products;
             }
+
+            public IStoreListener Listener { get; private set; }
 
             public ProductCollection products { get; private set; }
 
@@ -164,18 +175,18 @@ namespace UnityEngine.Purchasing
                 if (product == null || !product.availableToPurchase)
                 {
                     Debug.Log("[IAP] " + productId + " is not for sale");
-                    _listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
+                    Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
                     return;
                 }
                 if (_approvals == 0)
                 {
                     Debug.Log("[IAP] buy " + productId + " for " + product.metadata.localizedPriceString + ": payment declined");
-                    _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
                 }
                 _approvals--;
                 Debug.Log("[IAP] buy " + productId + " for " + product.metadata.localizedPriceString + ": paid");
-                _listener.ProcessPurchase(new PurchaseEventArgs(product));
+                Listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
 
             public T GetExtension<T>() where T : IStoreExtension

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Application, Screen and RuntimePlatform: a desktop player.
+// Stand-in for UnityEngine.Application, Screen and RuntimePlatform: a desktop player (a test may
+// make it a phone).
 using System;
 using System.IO;
 
@@ -23,8 +24,10 @@ namespace UnityEngine
 
         public static int targetFrameRate = -1;
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
+        private static RuntimePlatform _platform = RuntimePlatform.LinuxPlayer;
+
+        public static RuntimePlatform platform { get { return _platform; } }
+        public static bool isMobilePlatform { get { return _platform == RuntimePlatform.IPhonePlayer || _platform == RuntimePlatform.Android; } }
         public static bool isShowingSplashScreen { get { return false; } }
         public static string version { get { return "1.0"; } }
 
@@ -40,6 +43,17 @@ namespace UnityEngine
                 Directory.CreateDirectory(path);
                 return path;
             }
+        }
+
+        /// <summary>Stand-in only, for tests: the game runs as on that platform, restarts included.</summary>
+        public static void SetPlatform(RuntimePlatform platform)
+        {
+            _platform = platform;
+        }
+
+        internal static void ResetState()
+        {
+            _platform = RuntimePlatform.LinuxPlayer;
         }
 
         public static void OpenURL(string url)

@@ -19,8 +19,12 @@ namespace UnityEngine
 
         internal static int FixedStepCount;
 
-        /// <summary>Throws every object away and starts the clock, input, prefs, random and the SDK stand-ins again.</summary>
-        public static void Reset()
+        /// <summary>
+        /// Throws every object away and starts the clock, input, prefs, random and the SDK stand-ins
+        /// again. On a restart of the program on the same machine, the platform stays and the social
+        /// service keeps its scores and achievements.
+        /// </summary>
+        public static void Reset(bool restart = false)
         {
             foreach (var gameObject in Objects.ToArray())
             {
@@ -36,7 +40,15 @@ namespace UnityEngine
             Errors.Clear();
             Coroutine.StopAllEverywhere();
             SceneManagement.SceneManager.ResetLoading();
-            Social.ResetState();
+            if (restart)
+            {
+                Social.SignOut();
+            }
+            else
+            {
+                Social.ResetState();
+                Application.ResetState();
+            }
             Purchasing.UnityPurchasing.ResetState();
             Advertisements.Advertisement.ResetState();
             global::Everyplay.ResetState();
@@ -61,6 +73,7 @@ namespace UnityEngine
         {
             Time.BeginFrame(FrameStep);
             SceneManagement.SceneManager.StepLoading();
+            Purchasing.UnityPurchasing.Step();
             Advertisements.Advertisement.Step();
 
             CallStarts();

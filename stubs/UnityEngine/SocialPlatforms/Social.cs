@@ -1,6 +1,7 @@
 // Stand-in for Unity's social API (UnityEngine.Social and UnityEngine.SocialPlatforms), which
 // reaches Game Center or Google Play Games: the local user signs in at once; achievement progress
-// and leaderboard scores are kept in memory; the platform's screens print what a player would see.
+// and leaderboard scores are kept in memory, also over a restart of the program (they are the
+// service's); the platform's screens print what a player would see.
 // Other players' scores come in through Social.AddScore; those players are the local user's friends.
 using System;
 using System.Collections.Generic;
@@ -339,10 +340,16 @@ namespace UnityEngine
         /// <summary>Throws away the sign-in, progress, scores and players.</summary>
         internal static void ResetState()
         {
-            _localUser = new LocalUser();
+            SignOut();
             Progress.Clear();
             Boards.Clear();
             Players.Clear();
+        }
+
+        /// <summary>The program ends: the player must sign in again; the service keeps the rest.</summary>
+        internal static void SignOut()
+        {
+            _localUser = new LocalUser();
         }
 
         private static void Keep(string board, string userID, long score)

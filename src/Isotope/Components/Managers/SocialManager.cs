@@ -97,11 +97,11 @@ namespace Isotope.Components.Managers
                     break;
                 case Events.Social.LeaderboardStart:
                     Social.ShowLeaderboardUI();
-                    EventManager.Global.Fire(Events.Social.LeaderboardFinish);
+                    StartCoroutine(Closed(Events.Social.LeaderboardFinish));
                     break;
                 case Events.Social.AchievementsStart:
                     Social.ShowAchievementsUI();
-                    EventManager.Global.Fire(Events.Social.AchievementsFinish);
+                    StartCoroutine(Closed(Events.Social.AchievementsFinish));
                     break;
                 case Events.Game.Home:
                     if (Authenticated && DateTime.Now - _scoresLoaded > Constants.Social.LeaderboardReloadInterval)
@@ -127,6 +127,16 @@ namespace Isotope.Components.Managers
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The platform's screen closes after every listener has heard it open: a finish fired
+        /// within the start would come before the start to those after this one.
+        /// </summary>
+        private IEnumerator Closed(int finish)
+        {
+            yield return null;
+            EventManager.Global.Fire(finish);
         }
 
         private IEnumerator SignIn()
@@ -178,14 +188,21 @@ namespace Isotope.Components.Managers
             });
         }
 
+        /// <summary>
+        /// A new score makes a new GhostData: a tombstone standing for the old one keeps it, so
+        /// passing the old score still explodes it.
+        /// </summary>
         private void Keep(string userId, string userName, string leaderboard, int score)
         {
-            GhostData ghost;
-            if (!_ghosts.TryGetValue(userId, out ghost))
+            GhostData old;
+            _ghosts.TryGetValue(userId, out old);
+            var ghost = new GhostData { PlayerName = userName };
+            if (old != null)
             {
-                ghost = new GhostData { PlayerName = userName };
-                _ghosts.Add(userId, ghost);
+                ghost.TopChallengeScore = old.TopChallengeScore;
+                ghost.TopAdventureScore = old.TopAdventureScore;
             }
+            _ghosts[userId] = ghost;
             if (leaderboard == Constants.Social.iOSAdventureLeaderboardId)
             {
                 ghost.TopAdventureScore = score;

@@ -277,7 +277,7 @@ namespace Isotope.Components.UI
 			if (TopUpOverlay.Instance.IsReady)
 			{
 				TopUpObject.transform.SetParent(Container.transform, false);
-				SelectButton.navigation = BuyButton.navigation = new Navigation { selectOnUp = TopUpButton };
+				SelectButton.navigation = BuyButton.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = TopUpButton };
 			}
 			else
 				TopUpObject.transform.SetParent(UIHider.Instance.transform, false);
