@@ -1,8 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store is ready on the next frame, as the real
-// one answers later, with the configured products and the prices the host set (a product without a price is one the store does not know,
-// so it cannot be bought). Every purchase answers unpaid through OnPurchaseFailed and a restore finds
-// nothing; only a test's own call, UnityPurchasing.ApproveNextPurchase, makes one purchase go
-// through. It prints what the player would see.
+// one answers later, with the configured products and the prices the host set (a product without a
+// price is one the store does not know, so it cannot be bought). Every purchase answers unpaid
+// through OnPurchaseFailed and a restore finds nothing; only a test's own call,
+// UnityPurchasing.ApproveNextPurchase, makes one purchase go through. It prints what the player
+// would see.
 using System;
 using System.Collections.Generic;
 
