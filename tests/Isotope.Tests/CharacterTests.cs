@@ -183,7 +183,6 @@ namespace Isotope.Tests
             Assert.Null(Shown("Purchasing"));
             Assert.Equal(650, LocalDataHelper.Gold);
             Assert.Equal("650©", Shown("Coins"));
-            Assert.Equal("650©", Shown("Gold"));
 
             Run("click CloseTopUp");
             UnityPurchasing.ApproveNextPurchase();

@@ -303,6 +303,12 @@ namespace Isotope.Tests
         [Fact]
         public void AutoRecordRecordsARunAndTheSummarySharesThePhotoTheVideoAndRatesOnce()
         {
+            // The videos feed and rating are offered on phones only; rating from the 30th play.
+            Application.SetPlatform(RuntimePlatform.IPhonePlayer);
+            LocalDataHelper.PlayCount = 29;
+            CachedPlayerPrefs.Flush();
+            Restart();
+            Assert.Contains("[Everyplay] opens /feed/game", Printed(() => Run("click Videos")));
             Run("click Options", "click Record", "click Save");
             StartRun();
             Assert.True(Everyplay.IsRecording());
@@ -310,11 +316,10 @@ namespace Isotope.Tests
             Assert.False(Everyplay.IsRecording());
             Assert.True(Visible("Replay"));
 
-            var printed = Printed(() => Run("click Share", "click Replay", "click Videos", "click Rate"));
+            var printed = Printed(() => Run("click Share", "click Replay", "click Rate"));
             Assert.Contains("[Share sheet] I got 0 points playing as Red Shadow", printed);
             Assert.True(File.Exists(Path.Combine(DataPath, "share.png")));
             Assert.Contains("[Everyplay] share the last video character=Red Shadow score=0", printed);
-            Assert.Contains("[Everyplay] opens /feed/game", printed);
             Assert.Contains("[Application] open", printed);
             Assert.Contains("[Analytics] SharePhoto", printed);
             Run("quit");
