@@ -101,7 +101,7 @@ namespace Isotope.Components.Characters
                 // The attack is registered first, then run through AttackCoroutine so StopAttack
                 // can cancel it.
                 Character.RegisterAttack(BossAsset.PreAttackDuration + BossAsset.PostAttackDuration, TargetPosition);
-                yield return StartCoroutine(Character.AttackCoroutine);
+                yield return Character.StartCoroutine(Character.AttackCoroutine);
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Isotope.Components.Characters
             // The controller waits for the whole attack, then returns itself to the pool.
             Character.RegisterAttack(1f, TargetPosition);
 
-            yield return StartCoroutine(Character.AttackCoroutine);
+            yield return Character.StartCoroutine(Character.AttackCoroutine);
 
             Deactivate();
         }

@@ -77,8 +77,8 @@ namespace Isotope.Components.Characters
                 // The axis across the projectile direction gets a random whole-tile offset, and
                 // the axis along it is shifted by half the dimension, then one unit is stepped
                 // back against the direction. For direction (1,0,0) with Dimensions (8,_,6), x
-                // shifts by +4 and z by a value from 3 down to -2.
-                var target = tileStrategy.AnchorPoint + (tileStrategy.Dimensions / 2f - 2f * Constants.Tiles.StartAnchorPoint) - direction + new Vector3((tileStrategy.Dimensions.x / 2f - Mathf.Floor(Random.value * tileStrategy.Dimensions.x)) * Mathf.Abs(direction.z) + tileStrategy.Dimensions.x / 2f * direction.x, 0, (tileStrategy.Dimensions.z / 2f - Mathf.Floor(Random.value * tileStrategy.Dimensions.z)) * Mathf.Abs(direction.x) - tileStrategy.Dimensions.z / 2f * direction.z);
+                // shifts by -4 and z by a value from 3 down to -2.
+                var target = tileStrategy.AnchorPoint + (tileStrategy.Dimensions / 2f - 2f * Constants.Tiles.StartAnchorPoint) - direction + new Vector3((tileStrategy.Dimensions.x / 2f - Mathf.Floor(Random.value * tileStrategy.Dimensions.x)) * Mathf.Abs(direction.z) - tileStrategy.Dimensions.x / 2f * direction.x, 0, (tileStrategy.Dimensions.z / 2f - Mathf.Floor(Random.value * tileStrategy.Dimensions.z)) * Mathf.Abs(direction.x) - tileStrategy.Dimensions.z / 2f * direction.z);
                 
                 var dragon = ComponentManager.Instance.GetPooledComponent<Dragon>(PoolableType.Dragon);
                 dragon.transform.position = target;

@@ -40,10 +40,9 @@ namespace Isotope.Components.Projectiles
             WaitInterval = new WaitForSeconds(Interval);
             var position = transform.position;
 
-            // Fissures are placed one step apart along Direction until the next position is not
-            // traversable; a zero Direction never leaves the starting tile, so the loop only ends
-            // when that tile stops being traversable.
-            while (TileManager.Instance.IsPositionTraversable(position))
+            // Up to Range fissures are placed one step apart along Direction, stopping early at a
+            // position that is not traversable.
+            for (var i = 0; i < Range && TileManager.Instance.IsPositionTraversable(position); i++)
             {
                 // Each fissure is a pooled Explosion carrying Owner, so its hits are credited to
                 // whoever launched the array.
@@ -53,6 +52,7 @@ namespace Isotope.Components.Projectiles
                 position += Direction;
                 yield return WaitInterval;
             }
+            Deactivate();
         }
     }
 }

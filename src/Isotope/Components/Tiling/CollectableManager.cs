@@ -504,7 +504,7 @@ namespace Isotope.Components.Tiling
 
             // No gold is placed while the artifact hint is still set. A chest appears at most once
             // per run and never on boss levels. Otherwise there is a 30% chance of a bag, or after
-            // level 10 a 30% share of that becomes a bounty (about 9% overall).
+            // level 10 a 30% share of that becomes a goblin bag (about 9% overall).
             if(placeableTilesIndex.Count > 0 && !LocalDataHelper.ArtifactHint)
             {
                 int randomIndex = placeableTilesIndex.Random();
@@ -517,7 +517,7 @@ namespace Isotope.Components.Tiling
                 else if (Random.value <= 0.3f)
                 {
                     randomTile.CollectableType = TileManager.Instance.Level > 10 && Random.value <= 0.3f
-                        ? CollectableType.Bounty : CollectableType.Bag;
+                        ? CollectableType.GoblinBag : CollectableType.Bag;
                 }
 
                 // The tile is kept in both lists when nothing was placed, so the ghost or the

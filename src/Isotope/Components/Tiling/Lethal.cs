@@ -20,6 +20,7 @@ namespace Isotope.Components.Tiling {
         private static int[] EventTypes = new int[] {
         Events.Tiles.SetTileAsset,
         Events.Tiles.Deactivate,
+        Events.Tiles.Pool,
         Events.Tiles.Interact
     };
 
@@ -47,6 +48,7 @@ namespace Isotope.Components.Tiling {
                     SetTileAsset(data as TileAsset);
                     break;
                 case Events.Tiles.Deactivate:
+                case Events.Tiles.Pool:
                     _active = false;
                     ClearCollidable();
                     break;

@@ -15,7 +15,7 @@ namespace Isotope.Components.Tiling
 	/// <summary>
 	/// Tower behaviour for a tile. It listens locally for tile selection, deselection and player
 	/// death. It also subscribes globally to player steps, but only once a tower tile asset has
-	/// been selected.
+	/// been selected, and until the tile leaves or goes back to its pool.
 	/// </summary>
 	public class Tower : BaseComponent
 	{
@@ -32,7 +32,7 @@ namespace Isotope.Components.Tiling
 		/// <summary>
 		/// These events are subscribed at startup on the local event manager.
 		/// </summary>
-		private static int[] EventTypes = { Events.Tiles.SetTileAsset, Events.Tiles.Deactivate, Events.Player.KilledPlayer };
+		private static int[] EventTypes = { Events.Tiles.SetTileAsset, Events.Tiles.Deactivate, Events.Tiles.Pool, Events.Player.KilledPlayer };
 		/// <summary>
 		/// This event is subscribed on the global event manager in SetTileAsset, and only for tower
 		/// tiles.
@@ -55,9 +55,11 @@ namespace Isotope.Components.Tiling
 					CheckPlayerPosition(data as Player);
 					break;
 				case Events.Tiles.Deactivate:
+				case Events.Tiles.Pool:
 					_shooting = false;
 					_autoShootActive = false;
 					StopAutoShoot();
+					EventManager.Global.Unsubscribe(this, ActiveEventTypes);
 					break;
                 case Events.Player.KilledPlayer:
                     KilledPlayer();
