@@ -39,7 +39,7 @@ namespace IsotopeHost
 
             SceneBuilder.Add<TileManager>(scene.Root("TileManager"), tiles => tiles.World = GameAssets.World);
             SceneBuilder.Add<WorldManager>(scene.Root("WorldManager"), world => world.WorldTheme = GameAssets.Theme);
-            SceneBuilder.Add<CollectableManager>(scene.Root("CollectableManager"), collectables => collectables.FireFlies = new List<FireFlyAsset>());
+            SceneBuilder.Add<CollectableManager>(scene.Root("CollectableManager"), collectables => collectables.FireFlies = new List<FireFlyAsset>(GameAssets.FireFlies));
             SceneBuilder.Add<MonsterManager>(scene.Root("MonsterManager"));
             SceneBuilder.Add<CharacterManager>(scene.Root("CharacterManager"), characters =>
             {
@@ -102,10 +102,12 @@ namespace IsotopeHost
             var shadow = SceneBuilder.Child(player, "Shadow");
             SceneBuilder.Add<SpriteRenderer>(shadow);
             SceneBuilder.Add<Rigidbody>(player, body => body.isKinematic = true);
+            // Low, as the box leans with the hero's isometric tilt: a full-height one reaches into
+            // the tile ahead, where a hazard or pickup would touch a hero who is not on it.
             SceneBuilder.Add<BoxCollider>(player, box =>
             {
-                box.size = new Vector3(0.4f, 1f, 0.4f);
-                box.center = new Vector3(0f, 0.5f, 0f);
+                box.size = new Vector3(0.4f, 0.5f, 0.4f);
+                box.center = new Vector3(0f, 0.25f, 0f);
             });
             SceneBuilder.Add<Player>(player, hero =>
             {

@@ -15,7 +15,7 @@ namespace IsotopeHost
     /// What the `look` command prints: the phase, the hero's tile, score and gold, and the tiles
     /// around the hero as a small map, forward at the top.
     /// </summary>
-    public static class Look
+    public static partial class Look
     {
         public const int Radius = 5;
 
@@ -47,10 +47,11 @@ namespace IsotopeHost
             if (hero)
             {
                 var tile = Cell(hero.transform.position);
-                text.AppendLine("hero: tile " + tile.x + "," + tile.y + (hero.IsAlive ? ", alive" : ", down"));
+                text.AppendLine("hero: tile " + tile.x + "," + tile.y + (hero.IsAlive ? ", alive" : ", down") + PowerUpNote(hero));
             }
             var score = ScoreOverlay.Instance;
             text.AppendLine("score: " + (score ? score.Score : 0) + ", top score: " + (SocialManager.Instance ? SocialManager.Instance.TopScore : 0) + ", gold: " + LocalDataHelper.Gold);
+            AppendHazards(text);
             if (hero)
             {
                 AppendMap(text, Cell(hero.transform.position));
@@ -78,6 +79,7 @@ namespace IsotopeHost
                     cells[Cell(collectable.transform.position)] = symbol;
                 }
             }
+            MapHazards(cells);
             if (Player.Local)
             {
                 cells[Cell(Player.Local.transform.position)] = '@';
