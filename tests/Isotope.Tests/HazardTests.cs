@@ -113,18 +113,26 @@ namespace Isotope.Tests
         [Fact]
         public void ALethalTileKillsTheHeroStandingOnItAtItsDeadlyMoment()
         {
-            PlayLevel(2);
-            var spikes = Board().First(pair => pair.Value.TileAsset.TileType == TileType.Lethal).Key;
-            Assert.True(HopTo(cell => Math.Abs(cell.x - spikes.x) + Math.Abs(cell.y - spikes.y) == 1));
-            var heard = Listen(Events.Player.PlayerDeath, Events.Player.PlayerCollide);
-            Run(spikes.x > HeroCell.x ? "right" : spikes.x < HeroCell.x ? "left" : spikes.y > HeroCell.y ? "up" : "down");
-            Assert.Equal(spikes, HeroCell);
+            StartRun();
+            var board = Board();
+            var x = Enumerable.Range(0, 5).First(c => board[At(c, 1)].TileAsset.TileType == TileType.Basic && board[At(c, 2)].TileAsset.IsTraversable);
+            Assert.True(HopTo(At(x, 0)));
+            var spikes = At(x, 2);
+            Turn(spikes, GameAssets.Spikes);
+            Run("up");
+            Func<bool> deadly = () => Active<Collidable>().Any(area => CellOf(area).Equals(spikes));
+            WaitFor(deadly, 2f);
+            WaitFor(() => !deadly(), 1.5f);
 
-            WaitFor(() => !Hero.IsAlive, 4f);
+            var heard = Listen(Events.Player.PlayerDeath, Events.Player.PlayerCollide);
+            Run("up", "wait 1");
+            Assert.Equal(spikes, HeroCell);
+            Assert.True(Hero.IsAlive);
+            WaitFor(() => !Hero.IsAlive, 2f);
             Assert.Equal(DeathType.Melee, (DeathType)heard[0].Value);
-            var deadly = (Collidable)heard[1].Value;
-            Assert.IsType<Lethal>(deadly.Owner);
-            Assert.Equal(spikes, CellOf(deadly));
+            var area = (Collidable)heard[1].Value;
+            Assert.IsType<Lethal>(area.Owner);
+            Assert.Equal(spikes, CellOf(area));
         }
 
         [Fact]
@@ -249,6 +257,26 @@ namespace Isotope.Tests
             var photo = (RenderTexture)heard.Single().Value;
             Assert.Equal(new[] { Screen.width, Screen.height }, new[] { photo.width, photo.height });
             Assert.Null(Camera.main.targetTexture);
+        }
+
+        [Fact]
+        public void LethalTilesAndTowersComeOnTheGridsAsTheLayoutsSay()
+        {
+            var world = GameAssets.World;
+            foreach (var level in new[] { 0, 2, 6 })
+            {
+                var layout = world.LayoutForLevel(level);
+                var grid = TileStrategyFactory.AssignTilePlacementAssets(
+                    TileStrategyFactory.GetBottomToTop(null, layout.Dimensions), world, world.TileGroupForLevel(level, false).TileAssets, layout);
+                foreach (var type in new[] { TileType.Lethal, TileType.Tower })
+                {
+                    var config = layout.TileConfig.FirstOrDefault(c => c.TileType == type);
+                    var placed = grid.TilePlacements.Where(p => p.TileAsset.TileType == type).ToList();
+                    Assert.InRange(placed.Count, config != null ? config.Min : 0, config != null ? config.Max : 0);
+                    Assert.DoesNotContain(placed, p => p.Position.z == 0);
+                }
+                grid.Pool();
+            }
         }
 
         [Fact]
