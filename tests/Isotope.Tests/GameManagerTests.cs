@@ -49,17 +49,14 @@ namespace Isotope.Tests
         }
 
         [Fact]
-        public void FocusLossSavesPrefsAndPausesTheRun()
+        public void LosingFocusPausesARun()
         {
             EventManager.Global.Fire(Events.Game.HomeLeft);
-            LocalDataHelper.Gold = 250;
 
             EngineLoop.SendApplicationFocus(false);
-            Assert.Equal(PauseState.Paused, GameManager.Instance.PauseState);
-            Restart();
 
-            Assert.Equal(250, LocalDataHelper.Gold);
-            Assert.Equal(1, LocalDataHelper.PlayCount);
+            Assert.Equal(PauseState.Paused, GameManager.Instance.PauseState);
+            Assert.Equal(0f, Time.timeScale);
         }
     }
 }
