@@ -28,20 +28,6 @@ namespace Isotope.Tests
         {
         }
 
-        /// <summary>The texts a player sees on objects of that name.</summary>
-        protected static List<string> Texts(string name)
-        {
-            return UnityEngine.Object.FindObjectsOfType<Text>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<TextMesh>())
-                .Where(c => c.name == name && !Look.Hidden(c.transform))
-                .Select(c => c is Text ? ((Text)c).text : ((TextMesh)c).text).ToList();
-        }
-
-        /// <summary>The text a player sees on the object of that name, or null when none is shown.</summary>
-        protected static string Shown(string name)
-        {
-            return Texts(name).FirstOrDefault();
-        }
-
         protected static IsotopeHost.Vector2Int CellOf(TileType type)
         {
             return Board().First(pair => pair.Value.TileAsset.TileType == type).Key;
@@ -52,36 +38,12 @@ namespace Isotope.Tests
             get { return Hero.GetComponentInChildren<SkeletonAnimation>().skeleton.Skin.Name; }
         }
 
-        /// <summary>What the program prints while the play runs.</summary>
-        protected static string Said(Action play)
-        {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                play();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
-        }
-
-        protected void CollectAnArtifact()
-        {
-            var artifacts = CollectableManager.Instance.Artifacts.Select(a => Look.Cell(a.transform.position)).ToList();
-            Assert.True(HopTo(cell => artifacts.Contains(cell)));
-            Run("wait 0.3");
-        }
-
         protected void CollectTheGridsArtifacts()
         {
             var level = TileManager.Instance.Level;
             while (TileManager.Instance.Level == level)
             {
-                CollectAnArtifact();
+                CollectAnArtifact(0.3f);
             }
             Run("wait 0.5");
         }
@@ -162,11 +124,11 @@ namespace Isotope.Tests
             Assert.Equal(Navigation.Mode.Explicit, select.navigation.mode);
             Assert.Equal("TopUp", select.navigation.selectOnUp.name);
 
-            Assert.Contains("[IAP] buy bluebolt for $0.99: payment declined", Said(() => Run("click Buy")));
+            Assert.Contains("[IAP] buy bluebolt for $0.99: payment declined", Printed(() => Run("click Buy")));
             Assert.Equal("Purchasing failed :(\n\nPlease try again", Shown("Purchasing"));
             Run("click Purchasing");
             Assert.Null(Shown("Purchasing"));
-            Assert.Contains("nothing to restore", Said(() => Run("click Restore")));
+            Assert.Contains("nothing to restore", Printed(() => Run("click Restore")));
             Assert.Null(Shown("Purchasing"));
             Assert.False(LocalDataHelper.OwnsCharacter("bluebolt"));
 
@@ -235,8 +197,8 @@ namespace Isotope.Tests
             Run("quit");
             Restart();
 
-            Assert.Contains("[Social] leaderboard TopScores: 1. Player 3", Said(() => HopOnto(TileType.Leaderboard)));
-            Assert.Contains("[Social] achievements: GrassHopper 5%, MountainHopper 2%, SkyHopper 1%", Said(() => HopOnto(TileType.Achievements)));
+            Assert.Contains("[Social] leaderboard TopScores: 1. Player 3", Printed(() => HopOnto(TileType.Leaderboard)));
+            Assert.Contains("[Social] achievements: GrassHopper 5%, MountainHopper 2%, SkyHopper 1%", Printed(() => HopOnto(TileType.Achievements)));
             var off = HeroCell;
             Run("up");
             Console.WriteLine(Look.Describe());
@@ -292,7 +254,7 @@ namespace Isotope.Tests
             Social.AddScore(Constants.Social.iOSChallengeLeaderboardId, "Ann", 7);
             StartRun();
             CollectTheGridsArtifacts();
-            CollectAnArtifact();
+            CollectAnArtifact(0.3f);
             Assert.Equal(4, ScoreOverlay.Instance.Score);
             Run("quit");
             Restart();
@@ -302,7 +264,7 @@ namespace Isotope.Tests
             var mine = Tombstone("4:Me");
             while (ScoreOverlay.Instance.Score < 5)
             {
-                CollectAnArtifact();
+                CollectAnArtifact(0.3f);
             }
             Assert.Equal("TombstoneExplode", Playing(mine));
             Run("wait 1");
@@ -347,7 +309,7 @@ namespace Isotope.Tests
             Assert.DoesNotContain(Board().Values, tile => tile.TileAsset.TileType == TileType.House);
             Assert.All(CollectableManager.Instance.Artifacts, a => Assert.Equal("Collect 0/3", HintOver(a)));
             StartRun();
-            CollectAnArtifact();
+            CollectAnArtifact(0.3f);
             var collected = "Collect " + CollectableManager.Instance.ArtifactsCollected + "/3";
             Assert.All(CollectableManager.Instance.Artifacts, a => Assert.Equal(collected, HintOver(a)));
             CollectTheGridsArtifacts();

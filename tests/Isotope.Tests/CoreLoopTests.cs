@@ -17,22 +17,6 @@ namespace Isotope.Tests
 {
     public class CoreLoopTests : GameTest
     {
-        private static string LookOutput(Session session)
-        {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                session.Execute("look");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
-        }
-
         [Fact]
         public void TheFirstStartDropsTheHeroOnTheTutorialBoardAndLaterStartsOnTheHomeBoard()
         {
@@ -51,7 +35,7 @@ namespace Isotope.Tests
             {
                 Assert.Contains(menu, menus);
             }
-            var look = LookOutput(Session);
+            var look = Printed(() => Session.Execute("look"));
             Assert.Contains("phase: Home", look);
             Assert.Contains("H", look);
         }
@@ -94,21 +78,13 @@ namespace Isotope.Tests
             Assert.True(Hero.IsAlive);
         }
 
-        /// <summary>Hops onto the nearest artifact still out.</summary>
-        private void CollectAnArtifact()
-        {
-            var artifacts = CollectableManager.Instance.Artifacts.Select(a => Look.Cell(a.transform.position)).ToList();
-            Assert.True(HopTo(cell => artifacts.Contains(cell)));
-            Run("wait 0.5");
-        }
-
         /// <summary>Collects artifacts until the level goes up.</summary>
         private void CollectTheGridsArtifacts()
         {
             var level = TileManager.Instance.Level;
             for (var i = 0; i < 3 && TileManager.Instance.Level == level; i++)
             {
-                CollectAnArtifact();
+                CollectAnArtifact(0.5f);
             }
             Run("wait 2");
             Assert.Equal(level + 1, TileManager.Instance.Level);
@@ -120,7 +96,7 @@ namespace Isotope.Tests
             StartRun();
             var firstGrid = TileManager.Instance.CurrentTiles.Select(tile => Look.Cell(tile.transform.position)).ToList();
 
-            CollectAnArtifact();
+            CollectAnArtifact(0.5f);
             var score = ScoreOverlay.Instance.Score;
             Assert.True(score >= 1);
             Assert.Equal(score, CollectableManager.Instance.TotalArtifactsCollected);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Isotope.Components;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
@@ -8,6 +9,7 @@ using Isotope.Components.Tiling;
 using Isotope.Helpers.Enums;
 using IsotopeHost;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -147,6 +149,48 @@ namespace Isotope.Tests
         {
             Assert.True(HopTo(cell => Board().ContainsKey(cell) && Board()[cell].TileAsset.TileType == TileType.Basic));
             Assert.Equal(GamePhase.Started, GameManager.Instance.GamePhase);
+        }
+
+        /// <summary>The texts a player sees on objects of that name.</summary>
+        protected static List<string> Texts(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<Text>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<TextMesh>())
+                .Where(c => c.name == name && !Look.Hidden(c.transform))
+                .Select(c => c is Text ? ((Text)c).text : ((TextMesh)c).text).ToList();
+        }
+
+        /// <summary>The text a player sees on the object of that name, or null when none is shown.</summary>
+        protected static string Shown(string name)
+        {
+            return Texts(name).FirstOrDefault();
+        }
+
+        /// <summary>What the program prints while the play runs.</summary>
+        protected static string Printed(Action play)
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                play();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>Hops onto the nearest artifact still out, then lets the game run for wait seconds.</summary>
+        protected void CollectAnArtifact(float wait = 0f)
+        {
+            var artifacts = CollectableManager.Instance.Artifacts.Select(a => Look.Cell(a.transform.position)).ToList();
+            Assert.True(HopTo(cell => artifacts.Contains(cell)));
+            if (wait > 0f)
+            {
+                Run("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
 
         /// <summary>Records the global events of the given ids, with their data.</summary>

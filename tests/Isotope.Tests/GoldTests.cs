@@ -23,12 +23,6 @@ namespace Isotope.Tests
         {
         }
 
-        private static string Shown(string name)
-        {
-            return GameObject.FindObjectsOfType<Text>().Concat<Component>(GameObject.FindObjectsOfType<TextMesh>())
-                .Where(c => c.name == name).Select(c => c is Text ? ((Text)c).text : ((TextMesh)c).text).FirstOrDefault();
-        }
-
         [Fact]
         public void GoldIsAddedToTheWalletAndTheChestOpensOnlyOnceItsTimerRanOut()
         {

@@ -89,13 +89,6 @@ namespace Isotope.Tests
             return Look.Cell(component.transform.position);
         }
 
-        /// <summary>The text a player sees on the canvas under that name, or null.</summary>
-        private static string Shown(string name)
-        {
-            var text = Active<Text>().FirstOrDefault(t => t.name == name && !Look.Hidden(t.transform));
-            return text != null ? text.text : null;
-        }
-
         private static string Bubbles()
         {
             return string.Join(" ", Look.Describe().Split('\n').Where(line => line.StartsWith("bubble:")));

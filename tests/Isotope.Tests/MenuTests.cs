@@ -48,23 +48,6 @@ namespace Isotope.Tests
             return UI(name).GetComponent<Text>().text;
         }
 
-        /// <summary>What the program prints meanwhile.</summary>
-        private static string Printed(Action play)
-        {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                play();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            return output.ToString();
-        }
-
         private Vector2Int TileOf(TileType type)
         {
             return Board().Single(pair => pair.Value.TileAsset.TileType == type).Key;
@@ -79,12 +62,6 @@ namespace Isotope.Tests
             Assert.False(Hero.IsAlive);
             EventManager.Global.Fire(Events.Player.DeathShot, new RenderTexture(Screen.width, Screen.height, 24, RenderTextureFormat.ARGB32));
             Run("wait 4");
-        }
-
-        private void CollectAnArtifact()
-        {
-            var artifacts = CollectableManager.Instance.Artifacts.Select(a => Look.Cell(a.transform.position)).ToList();
-            Assert.True(HopTo(cell => artifacts.Contains(cell)));
         }
 
         /// <summary>A run that reached level 2 with 6 points, as the summary's retry starts it.</summary>

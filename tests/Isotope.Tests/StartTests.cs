@@ -13,20 +13,10 @@ namespace Isotope.Tests
         [Fact]
         public void TheLoaderShowsItsProgressAndReachesTheGameScene()
         {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                Restart();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            var output = Printed(Restart);
 
-            Assert.Contains("Progress: 0%", output.ToString());
-            Assert.Contains("Progress: 90%", output.ToString());
+            Assert.Contains("Progress: 0%", output);
+            Assert.Contains("Progress: 90%", output);
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
             Assert.True(GameManager.Instance);
             Assert.True(EventManager.Global.IsGlobal);
