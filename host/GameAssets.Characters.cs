@@ -36,22 +36,14 @@ namespace IsotopeHost
         /// <summary>The house and the gift tree standing on their tiles, which play on a visit.</summary>
         public static readonly SkeletonDataAsset HomeArt = Art.Skeleton("HomeArt", null, "HouseIdle", 1f, "HouseOpen", 0.5f, "TreeIdle", 1f, "TreeShake", 0.5f);
 
-        /// <summary>Runs after every field above and in the other parts is set.</summary>
-        static GameAssets()
+        /// <summary>Two more characters for sale, and the house and the gift tree on their tiles.</summary>
+        private static void AddCharacters()
         {
             CharacterArt.skins.AddRange(new[] { "goldfang", "nightowl" });
             Characters.Add(Character("goldfang", "Gold Fang"));
             Characters.Add(Character("nightowl", "Night Owl"));
-            Foreground(TileType.House, "HouseIdle", "HouseOpen");
-            Foreground(TileType.Gift, "TreeIdle", "TreeShake");
-        }
-
-        private static void Foreground(TileType type, string idle, string interact)
-        {
-            var sprite = HomeTiles.Find(tile => tile.TileType == type).SpriteVariations[0];
-            sprite.ForegroundAsset = HomeArt;
-            sprite.ForegroundSprite = idle;
-            sprite.ForegroundInteractSprite = interact;
+            Foreground(HomeTile(TileType.House), HomeArt, "HouseIdle", "HouseOpen");
+            Foreground(HomeTile(TileType.Gift), HomeArt, "TreeIdle", "TreeShake");
         }
 
         private static ConsumableAsset CoinPack(string key, int coins)

@@ -42,12 +42,8 @@ namespace IsotopeHost
         /// (the layouts say where they go), dragons join the grids from the hills on, and the
         /// arenas get spikes to lure their boss onto, with two more arenas at levels 10 and 15.
         /// </summary>
-        public static void AddHazardsToWorld()
+        private static void AddHazardsToWorld()
         {
-            if (Spikes != null)
-            {
-                return;
-            }
             Spikes = LethalTile("Spikes", DamageType.None, PoolableType.DustParticles);
             Cannon = TowerTile("Cannon", TowerType.Linear, false, PoolableType.Projectile, 3, 3, 3, 3);
             Mortar = TowerTile("Mortar", TowerType.Trajectory, false, PoolableType.FrostBall, 3, 3, 3, 3);
@@ -58,8 +54,8 @@ namespace IsotopeHost
             World.LayoutForLevel(2).DragonChance = 0.25f;
             World.LayoutForLevel(6).DragonChance = 0.5f;
 
-            SwipeBoss = MakeBoss("ThornKnight", "Thorn Knight", AttackType.Swipe, 1.5f);
-            FissureBoss = MakeBoss("MagmaTitan", "Magma Titan", AttackType.Fissure, 3f);
+            SwipeBoss = MakeBoss("ThornKnight", "Thorn Knight", AttackType.Swipe, 1.5f, 60, 100);
+            FissureBoss = MakeBoss("MagmaTitan", "Magma Titan", AttackType.Fissure, 3f, 60, 100);
             var arena = World.BossLayouts[0];
             foreach (var boss in new[] { SwipeBoss, FissureBoss })
             {
@@ -122,10 +118,7 @@ namespace IsotopeHost
         {
             var tile = Tile(name, type, traversable, false, 0f);
             tile.InteractDuration = interactDuration;
-            var sprite = tile.SpriteVariations[0];
-            sprite.ForegroundAsset = TileArt;
-            sprite.ForegroundSprite = "Idle";
-            sprite.ForegroundInteractSprite = "Interact";
+            Foreground(tile, TileArt, "Idle", "Interact");
             return tile;
         }
 
@@ -162,22 +155,6 @@ namespace IsotopeHost
             tower.MaxShootInterval = 1f;
             tile.TowerTileAsset = tower;
             return tile;
-        }
-
-        private static BossAsset MakeBoss(string name, string title, AttackType attack, float range)
-        {
-            var boss = Art.Asset<BossAsset>(name);
-            boss.Character = Character("boss", title);
-            boss.Hitpoints = 3;
-            boss.JumpDuration = 0.4f;
-            boss.JumpDelay = 1f;
-            boss.AttackType = attack;
-            boss.AttackRange = range;
-            boss.PreAttackDuration = 0.5f;
-            boss.PostAttackDuration = 0.5f;
-            boss.BountyMin = 60;
-            boss.BountyMax = 100;
-            return boss;
         }
     }
 }

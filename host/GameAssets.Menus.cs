@@ -15,12 +15,9 @@ namespace IsotopeHost
         public static readonly SkeletonDataAsset TVArt = Art.Skeleton("TVArt", null, "Idle", 1f, "Ad", 1f);
 
         /// <summary>Puts the TV set on the TV tile's look; the tile goes back to idle when the ad ends.</summary>
-        public static void AddTVSet()
+        private static void AddTVSet()
         {
-            var look = HomeTiles.Find(tile => tile.TileType == TileType.TV).SpriteVariations[0];
-            look.ForegroundAsset = TVArt;
-            look.ForegroundSprite = "Idle";
-            look.ForegroundInteractSprite = "Ad";
+            Foreground(HomeTile(TileType.TV), TVArt, "Idle", "Ad");
         }
 
         /// <summary>

@@ -38,9 +38,34 @@ namespace IsotopeHost
 
         public static readonly List<TileAsset> HomeTiles = MakeHomeTiles();
 
-        public static readonly BossAsset Boss = MakeBoss();
+        public static readonly BossAsset Boss = MakeBoss("StoneGolem", "Stone Golem", AttackType.AOE, 1.5f, 50, 80);
 
         public static readonly WorldAsset World = MakeWorld();
+
+        /// <summary>
+        /// Runs once, after every field in all the parts is set: each area puts its additions into
+        /// the shared data, which outlives scene loads.
+        /// </summary>
+        static GameAssets()
+        {
+            AddCharacters();
+            AddHazardsToWorld();
+            AddTVSet();
+        }
+
+        /// <summary>Art standing on a tile: it idles, and plays the interact clip while the tile is in use.</summary>
+        public static void Foreground(TileAsset tile, SkeletonDataAsset art, string idle, string interact)
+        {
+            var sprite = tile.SpriteVariations[0];
+            sprite.ForegroundAsset = art;
+            sprite.ForegroundSprite = idle;
+            sprite.ForegroundInteractSprite = interact;
+        }
+
+        public static TileAsset HomeTile(TileType type)
+        {
+            return HomeTiles.Find(tile => tile.TileType == type);
+        }
 
         public static CharacterAsset Character(string key, string name)
         {
@@ -52,19 +77,19 @@ namespace IsotopeHost
             return character;
         }
 
-        private static BossAsset MakeBoss()
+        private static BossAsset MakeBoss(string name, string title, AttackType attack, float range, int bountyMin, int bountyMax)
         {
-            var boss = Art.Asset<BossAsset>("StoneGolem");
-            boss.Character = Character("boss", "Stone Golem");
+            var boss = Art.Asset<BossAsset>(name);
+            boss.Character = Character("boss", title);
             boss.Hitpoints = 3;
             boss.JumpDuration = 0.4f;
             boss.JumpDelay = 1f;
-            boss.AttackType = AttackType.AOE;
-            boss.AttackRange = 1.5f;
+            boss.AttackType = attack;
+            boss.AttackRange = range;
             boss.PreAttackDuration = 0.5f;
             boss.PostAttackDuration = 0.5f;
-            boss.BountyMin = 50;
-            boss.BountyMax = 80;
+            boss.BountyMin = bountyMin;
+            boss.BountyMax = bountyMax;
             return boss;
         }
 

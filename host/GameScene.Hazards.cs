@@ -13,7 +13,6 @@ namespace IsotopeHost
         /// </summary>
         static partial void AddHazards(SceneParts parts)
         {
-            GameAssets.AddHazardsToWorld();
             Prefabs.Hazards(parts.Prefabs, parts.Poolables);
             SceneBuilder.Add<EmoticonManager>(parts.Scene.Root("EmoticonManager"));
             SceneBuilder.Add<KillCam>(parts.Scene.Root("KillCam"));

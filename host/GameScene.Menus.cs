@@ -18,7 +18,6 @@ namespace IsotopeHost
     {
         static partial void AddMenus(SceneParts parts)
         {
-            GameAssets.AddTVSet();
             var canvas = parts.Canvas;
             var scoreOverlay = canvas.GetComponentInChildren<ScoreOverlay>(true);
 

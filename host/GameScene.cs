@@ -97,23 +97,9 @@ namespace IsotopeHost
         private static GameObject Player(GameObject player)
         {
             SceneBuilder.Add<EventManager>(player);
-            var sprite = SceneBuilder.Child(player, "Sprite");
-            var skeleton = Art.SkeletonObject(sprite, GameAssets.CharacterArt);
+            var skeleton = Prefabs.Character<Player>(player, 0.25f);
             var shadow = SceneBuilder.Child(player, "Shadow");
             SceneBuilder.Add<SpriteRenderer>(shadow);
-            SceneBuilder.Add<Rigidbody>(player, body => body.isKinematic = true);
-            // Low, as the box leans with the hero's isometric tilt: a full-height one reaches into
-            // the tile ahead, where a hazard or pickup would touch a hero who is not on it.
-            SceneBuilder.Add<BoxCollider>(player, box =>
-            {
-                box.size = new Vector3(0.4f, 0.5f, 0.4f);
-                box.center = new Vector3(0f, 0.25f, 0f);
-            });
-            SceneBuilder.Add<Player>(player, hero =>
-            {
-                hero.SpriteObject = sprite;
-                hero.JumpDuration = 0.25f;
-            });
             SceneBuilder.Add<PlayerController>(player);
             SceneBuilder.Add<CharacterAnimator>(player, animator => animator.SkeletonAnimationObject = skeleton);
             SceneBuilder.Add<Shadow>(player, s =>

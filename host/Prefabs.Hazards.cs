@@ -99,7 +99,7 @@ namespace IsotopeHost
 
             prefabs.Add(Make(parent, "Goblin", PoolableType.Goblin, goblin =>
             {
-                var skeleton = Enemy<Goblin>(goblin, 0.5f);
+                var skeleton = Character<Goblin>(goblin, 0.5f);
                 SceneBuilder.Add<GoblinController>(goblin, g =>
                 {
                     g.MaxJumpDuration = 0.5f;
@@ -115,7 +115,7 @@ namespace IsotopeHost
 
             prefabs.Add(Make(parent, "Boss", PoolableType.Boss, boss =>
             {
-                var skeleton = Enemy<Boss>(boss, 0.4f);
+                var skeleton = Character<Boss>(boss, 0.4f);
                 SceneBuilder.Add<BossController>(boss);
                 SceneBuilder.Add<CharacterAnimator>(boss, a => a.SkeletonAnimationObject = skeleton);
             }).GetComponent<Poolable>());
@@ -188,25 +188,6 @@ namespace IsotopeHost
                 SceneBuilder.Add<Explosion>(explosion, e => e.Duration = 0.4f);
                 HitArea(explosion, size);
             }).GetComponent<Poolable>();
-        }
-
-        /// <summary>A character the game drives: a body and a low hit box as the hero's, and its skeleton.</summary>
-        private static GameObject Enemy<T>(GameObject enemy, float jumpDuration) where T : Character
-        {
-            var sprite = SceneBuilder.Child(enemy, "Sprite");
-            var skeleton = Art.SkeletonObject(sprite, GameAssets.CharacterArt);
-            SceneBuilder.Add<Rigidbody>(enemy, body => body.isKinematic = true);
-            SceneBuilder.Add<BoxCollider>(enemy, box =>
-            {
-                box.size = new Vector3(0.4f, 0.5f, 0.4f);
-                box.center = new Vector3(0f, 0.25f, 0f);
-            });
-            SceneBuilder.Add<T>(enemy, character =>
-            {
-                character.SpriteObject = sprite;
-                character.JumpDuration = jumpDuration;
-            });
-            return skeleton;
         }
     }
 }

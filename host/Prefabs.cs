@@ -170,6 +170,30 @@ namespace IsotopeHost
             }).GetComponent<Poolable>();
         }
 
+        /// <summary>
+        /// A character's body: its sprite with the skeleton, a kinematic body and a low hit box,
+        /// then the character itself; returns the skeleton. The box is low because it leans with
+        /// the isometric tilt: a full-height one reaches into the tile ahead, where a hazard or a
+        /// pickup would touch a character who is not on it.
+        /// </summary>
+        public static GameObject Character<T>(GameObject body, float jumpDuration) where T : Isotope.Components.Characters.Character
+        {
+            var sprite = SceneBuilder.Child(body, "Sprite");
+            var skeleton = Art.SkeletonObject(sprite, GameAssets.CharacterArt);
+            SceneBuilder.Add<Rigidbody>(body, rigidbody => rigidbody.isKinematic = true);
+            SceneBuilder.Add<BoxCollider>(body, box =>
+            {
+                box.size = new Vector3(0.4f, 0.5f, 0.4f);
+                box.center = new Vector3(0f, 0.25f, 0f);
+            });
+            SceneBuilder.Add<T>(body, character =>
+            {
+                character.SpriteObject = sprite;
+                character.JumpDuration = jumpDuration;
+            });
+            return skeleton;
+        }
+
         /// <summary>The hit area a hero walks into.</summary>
         public static BoxCollider Trigger(GameObject gameObject, float size = 0.6f)
         {
