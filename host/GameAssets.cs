@@ -182,7 +182,7 @@ namespace IsotopeHost
                 Config(TileType.Lethal, 1, 3, 0.3f),
                 Config(TileType.Tower, 1, 2, 0.3f)));
 
-            var arena = Layout("StoneArena", 5, new Vector3(7, 0, 7), Fixed(TileType.Blocking, new Vector3(1, 0, 5)), Fixed(TileType.Blocking, new Vector3(5, 0, 5)));
+            var arena = Layout("StoneArena", 4, new Vector3(7, 0, 7), Fixed(TileType.Blocking, new Vector3(1, 0, 5)), Fixed(TileType.Blocking, new Vector3(5, 0, 5)));
             arena.Boss = Boss;
             world.BossLayouts.Add(arena);
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Debug: messages go to standard output; exceptions are also kept in
-// EngineLoop.Errors.
+// Stand-in for UnityEngine.Debug: messages go to standard output; errors and exceptions are also
+// kept in EngineLoop.Errors.
 using System;
 
 namespace UnityEngine
@@ -18,6 +18,7 @@ namespace UnityEngine
 
         public static void LogError(object message)
         {
+            EngineLoop.Errors.Add(new Exception(message.ToString()));
             Console.WriteLine("Error: " + message);
         }
 

@@ -314,6 +314,8 @@ namespace Isotope.Tests
             Assert.All(CollectableManager.Instance.Artifacts, a => Assert.Equal(collected, HintOver(a)));
             CollectTheGridsArtifacts();
             Assert.Equal("Collect", HintOver(UnityEngine.Object.FindObjectOfType<Chest>()));
+            CollectAnArtifact(0.3f);
+            Assert.All(CollectableManager.Instance.Artifacts, a => Assert.Null(HintOver(a)));
 
             Run("quit");
             Restart();

@@ -13,9 +13,10 @@ namespace Isotope.Tests
 {
     public class GoldTests : GameTest
     {
-        /// <summary>The artifact tutorial is done, so gold comes out; the chest's timer was just restarted.</summary>
+        /// <summary>Past the tutorials, so gold comes out; the chest's timer was just restarted.</summary>
         public GoldTests() : base(() =>
         {
+            LocalDataHelper.Tutorial = false;
             LocalDataHelper.ArtifactHint = false;
             LocalDataHelper.Gold = 20;
             LocalDataHelper.LastGiftCollected = DateTime.Now;

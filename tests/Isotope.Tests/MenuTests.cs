@@ -221,7 +221,7 @@ namespace Isotope.Tests
             var levelSelect = TileOf(TileType.LevelSelect);
             Assert.True(HopTo(levelSelect));
             Assert.True(Visible("LevelSelectPanel") && Visible("Level1"));
-            Assert.Equal("Stone Golem 7©", Text("Level1"));
+            Assert.Equal("Stone Golem 6©", Text("Level1"));
             Assert.False(Visible("Level2"));
             Run("up");
             Assert.Equal(levelSelect, HeroCell);
@@ -233,23 +233,24 @@ namespace Isotope.Tests
             Run("left", "click Level1", "wait 4");
             Assert.Equal(GamePhase.Started, GameManager.Instance.GamePhase);
             Assert.Equal(GameMode.Adventure, GameManager.Instance.GameMode);
-            Assert.Equal(6, TileManager.Instance.Level);
-            Assert.Equal(18, ScoreOverlay.Instance.Score);
-            Assert.Equal(93, LocalDataHelper.Gold);
+            Assert.Equal(5, TileManager.Instance.Level);
+            Assert.Contains("boss: Stone Golem", Look.Describe());
+            Assert.Equal(15, ScoreOverlay.Instance.Score);
+            Assert.Equal(94, LocalDataHelper.Gold);
             Assert.True(Hero.IsAlive);
         }
 
         [Fact]
         public void LevelSelectShowsOnlyBossesTheTopScoreUnlockedAndDisablesThoseTooDear()
         {
-            LocalDataHelper.TopScoreAdventure = 17;
+            LocalDataHelper.TopScoreAdventure = 14;
             Assert.True(HopTo(TileOf(TileType.LevelSelect)));
             Assert.True(Visible("LevelSelectPanel"));
             Assert.False(Visible("Level1"));
             Run("click Cancel");
 
-            LocalDataHelper.TopScoreAdventure = 18;
-            LocalDataHelper.Gold = 6;
+            LocalDataHelper.TopScoreAdventure = 15;
+            LocalDataHelper.Gold = 5;
             Run("left");
             Assert.True(Visible("Level1"));
             Assert.False(UI("Level1").GetComponent<Button>().interactable);

@@ -14,7 +14,7 @@ namespace Isotope.Tests
         }
 
         [Fact]
-        public void ABossIsFoughtAtItsStartLevelAndTheLastLayoutHoldsPastTheEnd()
+        public void ABossIsFoughtAfterItsStartLevelAndTheLastLayoutHoldsPastTheEnd()
         {
             var easy = Layout(0, new Vector3(4, 0, 5));
             var hard = Layout(3, new Vector3(5, 0, 6));
@@ -25,11 +25,11 @@ namespace Isotope.Tests
                 BossLayouts = new List<WorldLayoutAsset> { stone }
             };
 
-            Assert.Same(easy, world.LayoutForLevel(1));
-            Assert.Same(stone, world.LayoutForLevel(2));
-            Assert.Equal(new Vector3(7, 0, 7), world.DimensionsForLevel(2));
-            // Level select continues from the level after a beaten boss, which is a plain board.
-            Assert.Same(hard, world.LayoutForLevel(stone.StartLevel + 1));
+            Assert.Same(easy, world.LayoutForLevel(2));
+            // Level select starts a run at StartLevel + 1, the boss's arena.
+            Assert.Same(stone, world.LayoutForLevel(stone.StartLevel + 1));
+            Assert.Equal(new Vector3(7, 0, 7), world.DimensionsForLevel(3));
+            Assert.Same(hard, world.LayoutForLevel(4));
             Assert.Same(hard, world.LayoutForLevel(40));
             Assert.Equal(new Vector3(5, 0, 6), world.DimensionsForLevel(40));
         }

@@ -38,10 +38,7 @@ namespace Isotope.Components.Collectables
                     this.ArtifactIndex = (int)data;
                     break;
                 case Events.Collectable.CollectArtifact:
-                    if (!this.Pooled)
-                    {
-                        this.UpdateHint();
-                    }
+                    this.UpdateHint();
                     break;
             }
         }
@@ -52,6 +49,9 @@ namespace Isotope.Components.Collectables
         /// </summary>
         protected override void OnCollect()
         {
+            // A collected artifact shows no hint, so it stops answering the count; so does a pooled one.
+            EventManager.Global.Unsubscribe(this, GlobalEventTypes);
+
             var particles = ComponentManager.Instance.GetPooledComponent<ParticleAnimator>(PoolableType.ArtifactParticles);
             particles.transform.position = this.transform.position;
             particles.Play();
@@ -59,6 +59,12 @@ namespace Isotope.Components.Collectables
             base.OnCollect();
 
             EventManager.Global.Fire(Events.Collectable.CollectArtifact);
+        }
+
+        public override void Deactivate()
+        {
+            EventManager.Global.Unsubscribe(this, GlobalEventTypes);
+            base.Deactivate();
         }
 
         protected override void CheckShouldShowHint()

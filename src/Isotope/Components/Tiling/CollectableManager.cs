@@ -550,7 +550,7 @@ namespace Isotope.Components.Tiling
         }
 
         /// <summary>
-        /// Picks up to 4 safe tiles within 2 units of the position, after adding AnchorPoint. The
+        /// Picks up to 4 safe tiles that still stand within 2 units of the position, after adding AnchorPoint. The
         /// returned list is reused and cleared by the next call, so callers must copy it to keep
         /// it.
         /// </summary>
@@ -560,7 +560,7 @@ namespace Isotope.Components.Tiling
             for (int i = 0; i < tileStrategy.TilePlacements.Count; i++)
             {
                 var tile = tileStrategy.TilePlacements[i];
-                if (tile.TileAsset.CanPlaceCollectable)
+                if (tile.TileAsset.CanPlaceCollectable && TileManager.Instance.IsPositionTiled(tile.Position + tileStrategy.AnchorPoint))
                 {
                     if ((position - tile.Position - tileStrategy.AnchorPoint).magnitude <= 2f)
                     {

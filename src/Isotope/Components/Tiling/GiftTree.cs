@@ -32,7 +32,7 @@ namespace Isotope.Components.Tiling
 		
 		private static readonly int[] ActiveEventTypes =
 		{
-			Events.Tiles.Interact, Events.Tiles.Deactivate
+			Events.Tiles.Interact, Events.Tiles.Deactivate, Events.Tiles.Pool
 		};
 		
 		private static readonly int[] ActiveGlobalEventTypes =
@@ -67,7 +67,11 @@ namespace Isotope.Components.Tiling
 					LocalEventManager.Fire(Events.Tiles.InteractFinish);
 					break;
 				case Events.Tiles.Deactivate:
+				case Events.Tiles.Pool:
+					// A gift tile that leaves the board stops listening.
 					ClearTip();
+					LocalEventManager.Unsubscribe(this, ActiveEventTypes);
+					EventManager.Global.Unsubscribe(this, ActiveGlobalEventTypes);
 					break;
 				case Events.Game.ModifyGold:
 					ShowTip();

@@ -8,8 +8,8 @@ namespace Isotope.Data.Assets
     /// A world's progression. Levels count the boards of a run from 0, the first board after home.
     /// Layouts and TileGroups are in order of StartLevel: the last one started by a level is in
     /// force there (levels before the first start use the first), so past the last entry the last
-    /// one holds. A boss is fought at exactly the StartLevel of its layout in BossLayouts; beating
-    /// it completes that level, so level select continues from StartLevel + 1.
+    /// one holds. A boss is fought at the level after the StartLevel of its layout in BossLayouts,
+    /// where level select's score of (StartLevel + 1) x 3 starts a run.
     /// </summary>
     public class WorldAsset : ScriptableObject
     {
@@ -23,7 +23,7 @@ namespace Isotope.Data.Assets
         {
             for (int i = 0; i < BossLayouts.Count; i++)
             {
-                if (BossLayouts[i].StartLevel == level)
+                if (BossLayouts[i].StartLevel + 1 == level)
                 {
                     return BossLayouts[i];
                 }

@@ -5,7 +5,8 @@ namespace Isotope.Data.Assets
 {
     /// <summary>
     /// The rules for the boards of a world from StartLevel on: their size, tile configs and
-    /// dragon chance. A layout with a Boss is a boss arena, fought at StartLevel only.
+    /// dragon chance. A layout with a Boss is a boss arena, fought at the level after its
+    /// StartLevel only.
     /// </summary>
     public class WorldLayoutAsset : ScriptableObject
     {
