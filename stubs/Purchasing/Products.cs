@@ -74,14 +74,12 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
+        public ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; private set; }
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata
@@ -116,11 +114,6 @@ namespace UnityEngine.Purchasing
         internal ProductCollection(List<Product> products)
         {
             _products = products;
-        }
-
-        public Product[] all
-        {
-            get { return _products.ToArray(); }
         }
 
         /// <summary>The product of that id, or null.</summary>

@@ -98,7 +98,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
 

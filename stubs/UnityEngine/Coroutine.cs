@@ -1,8 +1,8 @@
 // Stand-in for Unity's coroutines and yield instructions. A coroutine runs at once up to its first
 // yield, then EngineLoop resumes it: null next frame, WaitForSeconds after that much game time,
-// WaitForSecondsRealtime after real time, WaitForFixedUpdate after the next fixed step,
-// WaitForEndOfFrame at the end of the frame, a Coroutine or IEnumerator when it ends, an
-// AsyncOperation when it is done. Deactivating the owner's object stops its coroutines.
+// WaitForFixedUpdate after the next fixed step, WaitForEndOfFrame at the end of the frame, a
+// Coroutine or IEnumerator when it ends, an AsyncOperation when it is done. Deactivating the
+// owner's object stops its coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,16 +23,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float Seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            Seconds = time;
-        }
-    }
-
     public sealed class WaitForFixedUpdate : YieldInstruction
     {
     }
@@ -43,7 +33,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum WaitKind { Frame, Seconds, Realtime, Fixed, EndOfFrame, Routine, Async }
+        internal enum WaitKind { Frame, Seconds, Fixed, EndOfFrame, Routine, Async }
 
         private static readonly List<Coroutine> Running = new List<Coroutine>();
 
@@ -156,10 +146,6 @@ namespace UnityEngine
                     Kind = WaitKind.Seconds;
                     _resumeAt = Time.time + seconds.Seconds;
                     return false;
-                case WaitForSecondsRealtime realtime:
-                    Kind = WaitKind.Realtime;
-                    _resumeAt = Time.realtimeSinceStartup + realtime.Seconds;
-                    return false;
                 case WaitForFixedUpdate _:
                     Kind = WaitKind.Fixed;
                     _yieldFixedStep = EngineLoop.FixedStepCount;
@@ -217,8 +203,6 @@ namespace UnityEngine
                     return Time.frameCount > _yieldFrame;
                 case WaitKind.Seconds:
                     return Time.frameCount > _yieldFrame && Time.time >= _resumeAt;
-                case WaitKind.Realtime:
-                    return Time.frameCount > _yieldFrame && Time.realtimeSinceStartup >= _resumeAt;
                 case WaitKind.Fixed:
                     return EngineLoop.FixedStepCount > _yieldFixedStep;
                 case WaitKind.Async:

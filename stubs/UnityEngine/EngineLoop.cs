@@ -59,16 +59,6 @@ namespace UnityEngine
             Random.InitState(Environment.TickCount);
         }
 
-        /// <summary>Runs frames for the given real seconds.</summary>
-        public static void Advance(float seconds)
-        {
-            var frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
-            for (var i = 0; i < frames; i++)
-            {
-                Frame();
-            }
-        }
-
         public static void Frame()
         {
             Time.BeginFrame(FrameStep);
@@ -103,7 +93,7 @@ namespace UnityEngine
                 }
             }
 
-            Coroutine.Resume(Coroutine.WaitKind.Frame, Coroutine.WaitKind.Seconds, Coroutine.WaitKind.Realtime, Coroutine.WaitKind.Async);
+            Coroutine.Resume(Coroutine.WaitKind.Frame, Coroutine.WaitKind.Seconds, Coroutine.WaitKind.Async);
 
             foreach (var behaviour in Behaviours.ToArray())
             {
@@ -168,11 +158,6 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> GameObjects()
         {
             return Objects.ToArray();
-        }
-
-        internal static IEnumerable<MonoBehaviour> AllBehaviours()
-        {
-            return Behaviours.ToArray();
         }
 
         internal static void Register(GameObject gameObject)

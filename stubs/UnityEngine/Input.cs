@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input: axes, buttons, keys and the mouse hold what the host set for the
-// current frame. Down and up edges compare the frame with the one before it.
+// current frame. Up edges compare the frame with the one before it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -44,7 +44,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> PreviousKeys = new HashSet<KeyCode>();
         private static readonly bool[] Mouse = new bool[3];
-        private static readonly bool[] PreviousMouse = new bool[3];
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -54,22 +53,13 @@ namespace UnityEngine
             return Axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
         public static bool GetButton(string buttonName) { return Buttons.Contains(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return Buttons.Contains(buttonName) && !PreviousButtons.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return !Buttons.Contains(buttonName) && PreviousButtons.Contains(buttonName); }
 
         public static bool GetKey(KeyCode key) { return Keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return Keys.Contains(key) && !PreviousKeys.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !Keys.Contains(key) && PreviousKeys.Contains(key); }
 
         public static bool GetMouseButton(int button) { return Mouse[button]; }
-        public static bool GetMouseButtonDown(int button) { return Mouse[button] && !PreviousMouse[button]; }
-        public static bool GetMouseButtonUp(int button) { return !Mouse[button] && PreviousMouse[button]; }
 
         /// <summary>Stand-in only: the axis value from now on.</summary>
         public static void SetAxis(string axisName, float value) { Axes[axisName] = value; }
@@ -105,7 +95,6 @@ namespace UnityEngine
             PreviousButtons.UnionWith(Buttons);
             PreviousKeys.Clear();
             PreviousKeys.UnionWith(Keys);
-            Mouse.CopyTo(PreviousMouse, 0);
         }
 
         internal static void ResetState()

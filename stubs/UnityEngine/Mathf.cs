@@ -8,7 +8,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
@@ -21,7 +20,6 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
@@ -50,16 +48,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
     }
 }

@@ -42,11 +42,6 @@ namespace UnityEngine
         {
             Coroutine.StopAll(this);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     /// <summary>The magic methods one behaviour has, bound to it.</summary>

@@ -1,9 +1,9 @@
-// Stand-in for Unity's physics (Physics, Rigidbody, Collider, BoxCollider, SphereCollider), plain.
+// Stand-in for Unity's physics (Physics, Rigidbody, Collider, BoxCollider), plain.
 // EngineLoop calls Physics.Step after FixedUpdate in each fixed step: a Rigidbody that is not
 // kinematic takes gravity (when useGravity) and the forces added to it (mass 1), then moves by its
 // velocity. Then two enabled colliders on active objects, at least one with a Rigidbody, that start
 // to overlap send OnTriggerEnter(Collider) to the behaviours of both objects, disabled ones too, as
-// in Unity. Overlap is tested on world-space boxes aligned to the axes and on spheres; bodies do not
+// in Unity. Overlap is tested on world-space boxes aligned to the axes; bodies do not
 // push each other, and isTrigger is kept as data.
 using System;
 using System.Collections.Generic;
@@ -104,22 +104,7 @@ namespace UnityEngine
 
         private static bool Overlap(Collider a, Collider b)
         {
-            var sphereA = a as SphereCollider;
-            var sphereB = b as SphereCollider;
-            if (sphereA != null && sphereB != null)
-            {
-                var reach = sphereA.WorldRadius + sphereB.WorldRadius;
-                return (sphereA.WorldCenter - sphereB.WorldCenter).sqrMagnitude < reach * reach;
-            }
             Vector3 min, max;
-            if (sphereA != null || sphereB != null)
-            {
-                var sphere = sphereA ?? sphereB;
-                (sphereA != null ? b : a).GetBox(out min, out max);
-                var center = sphere.WorldCenter;
-                var closest = new Vector3(Mathf.Clamp(center.x, min.x, max.x), Mathf.Clamp(center.y, min.y, max.y), Mathf.Clamp(center.z, min.z, max.z));
-                return (center - closest).sqrMagnitude < sphere.WorldRadius * sphere.WorldRadius;
-            }
             Vector3 otherMin, otherMax;
             a.GetBox(out min, out max);
             b.GetBox(out otherMin, out otherMax);
@@ -192,27 +177,6 @@ namespace UnityEngine
                 var point = transform.TransformPoint(corner);
                 min = new Vector3(Math.Min(min.x, point.x), Math.Min(min.y, point.y), Math.Min(min.z, point.z));
                 max = new Vector3(Math.Max(max.x, point.x), Math.Max(max.y, point.y), Math.Max(max.z, point.z));
-            }
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-
-        internal Vector3 WorldCenter
-        {
-            get { return transform.TransformPoint(center); }
-        }
-
-        /// <summary>The radius times the largest scale, as Unity sizes a scaled sphere.</summary>
-        internal float WorldRadius
-        {
-            get
-            {
-                var scale = transform.lossyScale;
-                return radius * Math.Max(Math.Abs(scale.x), Math.Max(Math.Abs(scale.y), Math.Abs(scale.z)));
             }
         }
     }

@@ -27,12 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key) { Values.Remove(key); }
-
-        public static void DeleteAll() { Values.Clear(); }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             string value;

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 }
 
@@ -83,7 +82,7 @@ namespace UnityEngine.SceneManagement
                 {
                     operation.progress = Math.Min(0.9f, operation.progress + 0.3f);
                 }
-                else if (operation.allowSceneActivation)
+                else
                 {
                     Loading.Remove(load);
                     LoadScene(load.Value / 2, (LoadSceneMode)(load.Value % 2));

@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333333f;
 
         public static float time { get { return _inFixedStep ? _fixedTime : _time; } }
         public static float deltaTime { get { return _inFixedStep ? fixedDeltaTime : _deltaTime; } }

@@ -37,11 +37,6 @@ namespace Isotope.Helpers
             return new Vector2(start.x.EaseOut(end.x, t), start.y.EaseOut(end.y, t));
         }
 
-        public static Vector2 EaseInOut(this Vector2 start, Vector2 end, float t)
-        {
-            return new Vector2(start.x.EaseInOut(end.x, t), start.y.EaseInOut(end.y, t));
-        }
-
         public static Vector3 EaseIn(this Vector3 start, Vector3 end, float t)
         {
             return new Vector3(start.x.EaseIn(end.x, t), start.y.EaseIn(end.y, t), start.z.EaseIn(end.z, t));

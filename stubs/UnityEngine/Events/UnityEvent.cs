@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { _listeners.Add(call); }
 
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-
         public void Invoke()
         {
             foreach (var listener in _listeners.ToArray())
@@ -29,8 +27,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
 
         public void Invoke(T0 arg0)
         {

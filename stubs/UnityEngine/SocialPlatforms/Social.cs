@@ -10,32 +10,6 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserScope
-    {
-        Global = 0,
-        FriendsOnly = 1
-    }
-
-    public enum TimeScope
-    {
-        Today = 0,
-        Week = 1,
-        AllTime = 2
-    }
-
-    /// <summary>The ranks a leaderboard loads: count of them from rank from (the first is 1).</summary>
-    public struct Range
-    {
-        public int from;
-        public int count;
-
-        public Range(int fromValue, int valueCount)
-        {
-            from = fromValue;
-            count = valueCount;
-        }
-    }
-
     public interface IUserProfile
     {
         string userName { get; }
@@ -61,25 +35,10 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        void ReportScore(Action<bool> callback);
         string leaderboardID { get; set; }
         long value { get; set; }
-        string formattedValue { get; }
         string userID { get; }
         int rank { get; }
-    }
-
-    public interface ILeaderboard
-    {
-        void LoadScores(Action<bool> callback);
-        bool loading { get; }
-        string id { get; set; }
-        UserScope userScope { get; set; }
-        Range range { get; set; }
-        TimeScope timeScope { get; set; }
-        IScore localUserScore { get; }
-        IScore[] scores { get; }
-        string title { get; }
     }
 
     internal sealed class UserProfile : IUserProfile
@@ -136,62 +95,8 @@ namespace UnityEngine.SocialPlatforms
     {
         public string leaderboardID { get; set; }
         public long value { get; set; }
-        public string formattedValue { get { return value.ToString(); } }
         public string userID { get; set; }
         public int rank { get; set; }
-
-        public void ReportScore(Action<bool> callback)
-        {
-            Social.ReportScore(value, leaderboardID, callback);
-        }
-    }
-
-    internal sealed class Leaderboard : ILeaderboard
-    {
-        public Leaderboard()
-        {
-            range = new Range(1, 10);
-            timeScope = TimeScope.AllTime;
-            scores = new IScore[0];
-            localUserScore = new Score();
-        }
-
-        public bool loading { get { return false; } }
-        public string id { get; set; }
-        public UserScope userScope { get; set; }
-        public Range range { get; set; }
-        public TimeScope timeScope { get; set; }
-        public IScore localUserScore { get; private set; }
-        public IScore[] scores { get; private set; }
-        public string title { get { return id; } }
-
-        /// <summary>
-        /// Every kept score is a player's best of all time and every other player is a friend, so
-        /// neither the time scope nor the user scope leaves a score out. A local user without a score
-        /// has one of 0 with no rank.
-        /// </summary>
-        public void LoadScores(Action<bool> callback)
-        {
-            var ranked = Social.Ranked(id);
-            var loaded = new List<IScore>();
-            localUserScore = new Score { leaderboardID = id, userID = Social.localUser.id };
-            foreach (var score in ranked)
-            {
-                if (score.rank >= range.from && score.rank < range.from + range.count)
-                {
-                    loaded.Add(score);
-                }
-                if (score.userID == Social.localUser.id)
-                {
-                    localUserScore = score;
-                }
-            }
-            scores = Social.localUser.authenticated ? loaded.ToArray() : new IScore[0];
-            if (callback != null)
-            {
-                callback(Social.localUser.authenticated);
-            }
-        }
     }
 }
 
@@ -213,11 +118,6 @@ namespace UnityEngine
         public static IAchievement CreateAchievement()
         {
             return new Achievement();
-        }
-
-        public static ILeaderboard CreateLeaderboard()
-        {
-            return new Leaderboard();
         }
 
         /// <summary>Keeps the highest progress reported; a player only sees an achievement unlock once.</summary>
