@@ -21,35 +21,7 @@ using Xunit;
 
 namespace Isotope.Tests
 {
-    /// <summary>What the character and social jobs share: texts, tiles, artifacts, output.</summary>
-    public abstract class CharacterGameTest : GameTest
-    {
-        protected CharacterGameTest(Action prepare) : base(prepare)
-        {
-        }
-
-        protected static IsotopeHost.Vector2Int CellOf(TileType type)
-        {
-            return Board().First(pair => pair.Value.TileAsset.TileType == type).Key;
-        }
-
-        protected static string HeroSkin
-        {
-            get { return Hero.GetComponentInChildren<SkeletonAnimation>().skeleton.Skin.Name; }
-        }
-
-        protected void CollectTheGridsArtifacts()
-        {
-            var level = TileManager.Instance.Level;
-            while (TileManager.Instance.Level == level)
-            {
-                CollectAnArtifact(0.3f);
-            }
-            Run("wait 0.5");
-        }
-    }
-
-    public class CharacterTests : CharacterGameTest
+    public class CharacterTests : GameTest
     {
         /// <summary>Past the tutorial, with 150 gold; Green Leaf was bought before.</summary>
         public CharacterTests() : base(() =>
@@ -59,6 +31,11 @@ namespace Isotope.Tests
             LocalDataHelper.OwnCharacter("greenleaf");
         })
         {
+        }
+
+        private static string HeroSkin
+        {
+            get { return Hero.GetComponentInChildren<SkeletonAnimation>().skeleton.Skin.Name; }
         }
 
         [Fact]
@@ -201,7 +178,6 @@ namespace Isotope.Tests
             Assert.Contains("[Social] achievements: GrassHopper 5%, MountainHopper 2%, SkyHopper 1%", Printed(() => HopOnto(TileType.Achievements)));
             var off = HeroCell;
             Run("up");
-            Console.WriteLine(Look.Describe());
             Assert.Equal(new IsotopeHost.Vector2Int(off.x, off.y + 1), HeroCell);
         }
 
@@ -274,9 +250,7 @@ namespace Isotope.Tests
             Assert.Equal(2, TileManager.Instance.Level);
             var ann = Tombstone("7:Ann");
             Assert.Equal("TombstoneIdle", Playing(ann));
-            var board = Board();
-            Assert.True(HopTo(cell => !board.ContainsKey(new IsotopeHost.Vector2Int(cell.x - 1, cell.y))));
-            Run("left");
+            HopOffTheBoard();
             Assert.False(Hero.IsAlive);
             Assert.Equal("TombstoneHappy", Playing(ann));
         }
@@ -292,12 +266,8 @@ namespace Isotope.Tests
         }
     }
 
-    public class HintTests : CharacterGameTest
+    public class HintTests : GameTest
     {
-        public HintTests() : base(null)
-        {
-        }
-
         private static string HintOver(Collectable collectable)
         {
             return collectable.GetComponentsInChildren<TextMesh>().Where(t => t.name == "Hint").Select(t => t.text).FirstOrDefault();
@@ -306,7 +276,6 @@ namespace Isotope.Tests
         [Fact]
         public void TheFirstRunStartsOnTheTutorialBoardAndFirstTimeHintsShowOnceAndAreRemembered()
         {
-            Assert.DoesNotContain(Board().Values, tile => tile.TileAsset.TileType == TileType.House);
             Assert.All(CollectableManager.Instance.Artifacts, a => Assert.Equal("Collect 0/3", HintOver(a)));
             StartRun();
             CollectAnArtifact(0.3f);

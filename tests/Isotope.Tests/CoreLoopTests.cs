@@ -78,18 +78,6 @@ namespace Isotope.Tests
             Assert.True(Hero.IsAlive);
         }
 
-        /// <summary>Collects artifacts until the level goes up.</summary>
-        private void CollectTheGridsArtifacts()
-        {
-            var level = TileManager.Instance.Level;
-            for (var i = 0; i < 3 && TileManager.Instance.Level == level; i++)
-            {
-                CollectAnArtifact(0.5f);
-            }
-            Run("wait 2");
-            Assert.Equal(level + 1, TileManager.Instance.Level);
-        }
-
         [Fact]
         public void ThreeArtifactsLevelUpToANewGridAndOldGridsCollapse()
         {
@@ -124,9 +112,7 @@ namespace Isotope.Tests
         {
             StartRun();
             var heard = Listen(Events.Player.PlayerDeath, Events.Game.Defeat, Events.UI.ShowSummary);
-            var board = Board();
-            Assert.True(HopTo(cell => !board.ContainsKey(new IsotopeHost.Vector2Int(cell.x - 1, cell.y))));
-            Run("left");
+            HopOffTheBoard();
 
             Assert.False(Hero.IsAlive);
             Assert.Equal(DeathType.Fall, (DeathType)heard[0].Value);
@@ -146,6 +132,7 @@ namespace Isotope.Tests
             var world = GameAssets.World;
             var layout = world.LayoutForLevel(2);
             var tiles = world.TileGroupForLevel(2, false).TileAssets;
+            var dangerous = new[] { TileType.Blocking, TileType.Lethal, TileType.Tower };
             for (var seed = 0; seed < 20; seed++)
             {
                 UnityEngine.Random.InitState(seed);
@@ -153,8 +140,9 @@ namespace Isotope.Tests
                     Isotope.Factory.TileStrategyFactory.GetBottomToTop(null, layout.Dimensions), world, tiles, layout);
                 var placed = grid.TilePlacements;
                 Assert.Equal(TileType.Blocking, placed.Single(p => p.Position == new Vector3(2, 0, 3)).TileAsset.TileType);
-                var dangers = placed.Where(p => p.Position != new Vector3(2, 0, 3) && p.TileAsset.TileType == TileType.Blocking).ToList();
-                Assert.InRange(dangers.Count, 1, 3);
+                var dangers = placed.Where(p => p.Position != new Vector3(2, 0, 3) && dangerous.Contains(p.TileAsset.TileType)).ToList();
+                Assert.InRange(dangers.Count(p => p.TileAsset.TileType == TileType.Blocking), 1, 3);
+                Assert.InRange(dangers.Count(p => p.TileAsset.TileType == TileType.Lethal), 1, 2);
                 Assert.InRange(placed.Count(p => p.TileAsset.TileType == TileType.Falling), 1, 4);
                 Assert.DoesNotContain(dangers, p => p.Position.z == 0);
                 Assert.DoesNotContain(dangers, p => dangers.Any(q => q != p && Vector3.Distance(p.Position, q.Position) < 1.5f));

@@ -144,6 +144,12 @@ namespace Isotope.Tests
             return tile.TileAsset.IsTraversable && type != TileType.Lethal && type != TileType.Tower;
         }
 
+        /// <summary>The cell of the board's tile of that type.</summary>
+        protected static Vector2Int CellOf(TileType type)
+        {
+            return Board().Single(pair => pair.Value.TileAsset.TileType == type).Key;
+        }
+
         /// <summary>From the home board onto the first grid, which starts the run.</summary>
         protected void StartRun()
         {
@@ -191,6 +197,26 @@ namespace Isotope.Tests
             {
                 Run("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
+        }
+
+        /// <summary>Collects artifacts until the level goes up.</summary>
+        protected void CollectTheGridsArtifacts()
+        {
+            var level = TileManager.Instance.Level;
+            for (var i = 0; i < 3 && TileManager.Instance.Level == level; i++)
+            {
+                CollectAnArtifact(0.5f);
+            }
+            Run("wait 2");
+            Assert.Equal(level + 1, TileManager.Instance.Level);
+        }
+
+        /// <summary>Hops to the board's left edge and off it.</summary>
+        protected void HopOffTheBoard()
+        {
+            var board = Board();
+            Assert.True(HopTo(cell => !board.ContainsKey(new Vector2Int(cell.x - 1, cell.y))));
+            Run("left");
         }
 
         /// <summary>Records the global events of the given ids, with their data.</summary>

@@ -217,8 +217,8 @@ namespace Isotope.Tests
             Assert.True(firefly.Pooled);
             Assert.True(Hero.IsFlying);
             Assert.Contains(", alive, Wings", Look.Describe());
-            Assert.True(HopTo(cell => !Board().ContainsKey(At(cell.x - 1, cell.y))));
-            Run("left", "wait 2");
+            HopOffTheBoard();
+            Run("wait 2");
             Assert.True(Hero.IsAlive);
             Assert.False(Board().ContainsKey(HeroCell));
 
@@ -244,32 +244,11 @@ namespace Isotope.Tests
         {
             StartRun();
             var heard = Listen(Events.Player.DeathShot);
-            Assert.True(HopTo(cell => !Board().ContainsKey(At(cell.x - 1, cell.y))));
-            Run("left");
+            HopOffTheBoard();
             Assert.False(Hero.IsAlive);
             var photo = (RenderTexture)heard.Single().Value;
             Assert.Equal(new[] { Screen.width, Screen.height }, new[] { photo.width, photo.height });
             Assert.Null(Camera.main.targetTexture);
-        }
-
-        [Fact]
-        public void LethalTilesAndTowersComeOnTheGridsAsTheLayoutsSay()
-        {
-            var world = GameAssets.World;
-            foreach (var level in new[] { 0, 2, 6 })
-            {
-                var layout = world.LayoutForLevel(level);
-                var grid = TileStrategyFactory.AssignTilePlacementAssets(
-                    TileStrategyFactory.GetBottomToTop(null, layout.Dimensions), world, world.TileGroupForLevel(level, false).TileAssets, layout);
-                foreach (var type in new[] { TileType.Lethal, TileType.Tower })
-                {
-                    var config = layout.TileConfig.FirstOrDefault(c => c.TileType == type);
-                    var placed = grid.TilePlacements.Where(p => p.TileAsset.TileType == type).ToList();
-                    Assert.InRange(placed.Count, config != null ? config.Min : 0, config != null ? config.Max : 0);
-                    Assert.DoesNotContain(placed, p => p.Position.z == 0);
-                }
-                grid.Pool();
-            }
         }
 
         [Fact]

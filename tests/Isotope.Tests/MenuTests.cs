@@ -48,17 +48,10 @@ namespace Isotope.Tests
             return UI(name).GetComponent<Text>().text;
         }
 
-        private Vector2Int TileOf(TileType type)
-        {
-            return Board().Single(pair => pair.Value.TileAsset.TileType == type).Key;
-        }
-
         /// <summary>Hops off the board's left edge; the kill cam's photo comes as it would.</summary>
         private void Die()
         {
-            var board = Board();
-            Assert.True(HopTo(cell => !board.ContainsKey(new Vector2Int(cell.x - 1, cell.y))));
-            Run("left");
+            HopOffTheBoard();
             Assert.False(Hero.IsAlive);
             EventManager.Global.Fire(Events.Player.DeathShot, new RenderTexture(Screen.width, Screen.height, 24, RenderTextureFormat.ARGB32));
             Run("wait 4");
@@ -218,7 +211,7 @@ namespace Isotope.Tests
         [Fact]
         public void TheLevelSelectTileSellsTheUnlockedBossLevelsAndCancelLetsTheHeroHopOff()
         {
-            var levelSelect = TileOf(TileType.LevelSelect);
+            var levelSelect = CellOf(TileType.LevelSelect);
             Assert.True(HopTo(levelSelect));
             Assert.True(Visible("LevelSelectPanel") && Visible("Level1"));
             Assert.Equal("Stone Golem 7©", Text("Level1"));
@@ -243,7 +236,7 @@ namespace Isotope.Tests
         public void LevelSelectShowsOnlyBossesTheTopScoreUnlockedAndDisablesThoseTooDear()
         {
             LocalDataHelper.TopScoreAdventure = 17;
-            Assert.True(HopTo(TileOf(TileType.LevelSelect)));
+            Assert.True(HopTo(CellOf(TileType.LevelSelect)));
             Assert.True(Visible("LevelSelectPanel"));
             Assert.False(Visible("Level1"));
             Run("click Cancel");
@@ -262,7 +255,7 @@ namespace Isotope.Tests
         public void TheTvTilePlaysAnAdAndPaysItsRewardIntoTheWallet()
         {
             Advertisement.AdDuration = 3f;
-            var tv = TileOf(TileType.TV);
+            var tv = CellOf(TileType.TV);
             Assert.True(HopTo(tv));
             Run("wait 2");
             Assert.True(Advertisement.isShowing);
