@@ -4,9 +4,7 @@ using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.UI;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 
 namespace IsotopeHost
 {
@@ -46,28 +44,22 @@ namespace IsotopeHost
             var overlay = SceneBuilder.Child(parts.Canvas, "CharacterSelectOverlay", true);
             var container = SceneBuilder.Child(overlay, "CharacterSelect", true);
             container.SetActive(false);
-            var purchasing = Button(container, "Purchasing", string.Empty, () => CharacterSelectOverlay.Instance.TapPurchasing());
+            var purchasing = TextButton(container, "Purchasing", () => CharacterSelectOverlay.Instance.TapPurchasing(), string.Empty);
             purchasing.SetActive(false);
-            var buy = Button(container, "Buy", "Buy", panner.BuyCharacter);
-            SceneBuilder.Add<TextButton>(buy, b =>
-            {
-                b.TextNormalColor = b.TextPressedColor = b.TextToggledColor = b.TextToggledPressedColor = Color.white;
-                b.TextDisabledColor = new Color(0.5f, 0.5f, 0.5f);
-                b.TextPressedScale = 0.9f;
-            });
-            var topUp = Button(container, "TopUp", "+©", () => TopUpOverlay.Instance.Open());
+            var buy = TextButton(container, "Buy", panner.BuyCharacter, restyled: true);
+            var topUp = TextButton(container, "TopUp", () => TopUpOverlay.Instance.Open(), "+©");
             SceneBuilder.Add<CharacterSelectOverlay>(overlay, o =>
             {
                 o.Container = container;
                 o.NameLabel = Label(container, "CharacterName", string.Empty);
                 o.WinLabel = Label(container, "GiftWon", "You got");
                 o.WinNameLabel = Label(container, "GiftCharacter", string.Empty);
-                o.SelectButtonObject = Button(container, "Select", "Select", panner.SelectCharacter);
+                o.SelectButtonObject = TextButton(container, "Select", panner.SelectCharacter);
                 o.BuyButtonObject = buy;
-                o.CloseButton = Button(container, "ClosePicker", "Close", () => CharacterManager.Instance.Close());
+                o.CloseButton = TextButton(container, "ClosePicker", () => CharacterManager.Instance.Close(), "Close");
                 o.PurchasingObject = purchasing;
-                o.PurchasingTextObject = purchasing.transform.GetChild(0).gameObject;
-                o.RestoreObject = Button(container, "Restore", "Restore", () => CharacterManager.Instance.RestorePurchases());
+                o.PurchasingTextObject = purchasing;
+                o.RestoreObject = TextButton(container, "Restore", () => CharacterManager.Instance.RestorePurchases());
                 o.TopUpObject = topUp;
             });
 
@@ -79,10 +71,10 @@ namespace IsotopeHost
             {
                 var item = SceneBuilder.Child(shopContainer, "Pack" + pack.CoinAmount, true);
                 Label(item, "Pack" + pack.CoinAmount, pack.CoinAmount + "©");
-                Button(item, pack.Key, string.Empty, null);
+                TextButton(item, pack.Key, null, string.Empty);
                 packs.Add(item);
             }
-            Button(shopContainer, "CloseTopUp", "Close", () => TopUpOverlay.Instance.Close());
+            TextButton(shopContainer, "CloseTopUp", () => TopUpOverlay.Instance.Close(), "Close");
             SceneBuilder.Add<TopUpOverlay>(shop, o =>
             {
                 o.TopUpObjects = packs;
@@ -90,22 +82,6 @@ namespace IsotopeHost
                 o.CoinsObject = Label(shopContainer, "Coins", "0©");
                 o.ContainerObject = shopContainer;
             });
-        }
-
-        /// <summary>A button with its label, a Text of the same name; click runs on a click.</summary>
-        private static GameObject Button(GameObject parent, string name, string text, UnityAction click)
-        {
-            var button = SceneBuilder.Child(parent, name, true);
-            SceneBuilder.Add<Image>(button);
-            SceneBuilder.Add<Button>(button, b =>
-            {
-                if (click != null)
-                {
-                    b.onClick.AddListener(click);
-                }
-            });
-            Label(button, name, text);
-            return button;
         }
     }
 }

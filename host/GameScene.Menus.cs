@@ -69,14 +69,6 @@ namespace IsotopeHost
             });
         }
 
-        /// <summary>A button that shows its own label and calls the handler when clicked.</summary>
-        private static GameObject TextButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick, string text = null)
-        {
-            var button = Label(parent, name, text ?? name);
-            SceneBuilder.Add<Button>(button).onClick.AddListener(onClick);
-            return button;
-        }
-
         private static GameObject Toggle(GameObject parent, string name, UnityEngine.Events.UnityAction onChange)
         {
             var toggle = Label(parent, name, name);
@@ -189,20 +181,8 @@ namespace IsotopeHost
         {
             var recording = SceneBuilder.Child(canvas, "RecordingMenu", true);
             RecordingManager manager = null;
-            var videos = TextButton(recording, "Videos", () => manager.OnVideos());
-            var faceCam = TextButton(recording, "FaceCam", () => manager.OnFaceCam(), "Face Cam");
-            foreach (var button in new[] { videos, faceCam })
-            {
-                SceneBuilder.Add<TextButton>(button, t =>
-                {
-                    t.TextNormalColor = Color.white;
-                    t.TextDisabledColor = new Color(0.5f, 0.5f, 0.5f);
-                    t.TextPressedColor = new Color(1f, 0.85f, 0f);
-                    t.TextToggledColor = new Color(0.3f, 1f, 0.3f);
-                    t.TextToggledPressedColor = new Color(1f, 0.85f, 0f);
-                    t.TextPressedScale = 0.9f;
-                });
-            }
+            var videos = TextButton(recording, "Videos", () => manager.OnVideos(), restyled: true);
+            var faceCam = TextButton(recording, "FaceCam", () => manager.OnFaceCam(), "Face Cam", restyled: true);
             manager = SceneBuilder.Add<RecordingManager>(recording, r =>
             {
                 r.OverlayObject = recording;

@@ -191,6 +191,34 @@ namespace IsotopeHost
             return label;
         }
 
+        /// <summary>
+        /// A button that shows its own label (its name unless text is given) and calls onClick when
+        /// clicked. A restyled one carries the game's TextButton, which colours the label as the
+        /// button is pressed, toggled or disabled.
+        /// </summary>
+        private static GameObject TextButton(GameObject parent, string name, UnityEngine.Events.UnityAction onClick, string text = null, bool restyled = false)
+        {
+            var button = Label(parent, name, text ?? name);
+            var clicked = SceneBuilder.Add<Button>(button).onClick;
+            if (onClick != null)
+            {
+                clicked.AddListener(onClick);
+            }
+            if (restyled)
+            {
+                SceneBuilder.Add<TextButton>(button, t =>
+                {
+                    t.TextNormalColor = Color.white;
+                    t.TextDisabledColor = new Color(0.5f, 0.5f, 0.5f);
+                    t.TextPressedColor = new Color(1f, 0.85f, 0f);
+                    t.TextToggledColor = new Color(0.3f, 1f, 0.3f);
+                    t.TextToggledPressedColor = new Color(1f, 0.85f, 0f);
+                    t.TextPressedScale = 0.9f;
+                });
+            }
+            return button;
+        }
+
         public static GameObject Picture(GameObject parent, string name)
         {
             var picture = SceneBuilder.Child(parent, name, true);
