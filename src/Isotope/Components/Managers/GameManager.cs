@@ -47,7 +47,7 @@ namespace Isotope.Components.Managers
         private float _timeScale;
         /// <summary>
         /// Only applied while Time.timeScale is not 0. A speed set during pause or freeze is kept
-        /// and applied later by Play or RequestUnfreeze. fixedDeltaTime follows the scale to keep
+        /// and applied later by Play or Game.Unfreeze. fixedDeltaTime follows the scale to keep
         /// 50 physics steps per real second: 0.5 gives 0.01.
         /// </summary>
         public float TimeScale
@@ -144,7 +144,7 @@ namespace Isotope.Components.Managers
                 case Events.Keys.Menu:
                 case Events.Keys.Pause:
                 {
-                    // Both events toggle pause while Started; at Home only ModeToggle switches
+                    // Both events toggle pause while Started; at Home only Keys.Pause switches
                     // mode; other phases are ignored. While PauseState is Resume neither branch
                     // matches, so toggles do nothing until Play.
                     switch (GamePhase)
@@ -174,7 +174,7 @@ namespace Isotope.Components.Managers
 
         /// <summary>
         /// The phase becomes Stopped at once, so toggles stop pausing. Prefs are flushed before
-        /// GameOver is fired.
+        /// UI.ShowSummary is fired.
         /// </summary>
         private System.Collections.IEnumerator ShowSummary()
         {
@@ -186,8 +186,8 @@ namespace Isotope.Components.Managers
         }
 
         /// <summary>
-        /// Only Stopped, Home and Started reset; any other phase makes this a no-op. Reset and load
-        /// are fired only after the fade wait.
+        /// Only Stopped, Home and Started reset; any other phase makes this a no-op. Game.Reset and
+        /// Game.Load are fired only after the fade wait.
         /// </summary>
         private System.Collections.IEnumerator GameReset()
         {
@@ -210,8 +210,8 @@ namespace Isotope.Components.Managers
         }
 
         /// <summary>
-        /// The score is restored through GameProgress after CleanGame and before the phase returns
-        /// to Started and GameStarted fires.
+        /// The score is restored through Game.Continue after Game.Clean and before the phase returns
+        /// to Started and Game.Start fires.
         /// </summary>
         private System.Collections.IEnumerator GameRetry(int score)
         {
@@ -342,7 +342,7 @@ namespace Isotope.Components.Managers
 
         private void SocialStart()
         {
-            // Guards against a second SocialStart while one is open. SocialClosed only returns
+            // Guards against a second SocialStart while one is open. Init.SocialFinish only returns
             // home when a request was pending.
             if (!_pendingSocial)
             {
@@ -362,7 +362,7 @@ namespace Isotope.Components.Managers
 
         /// <summary>
         /// Losing focus collects garbage, saves cached prefs and pauses unless frozen. Regaining
-        /// focus only fires ResumedSystemApp; it does not resume play.
+        /// focus only fires Game.Focus; it does not resume play.
         /// </summary>
         private void OnApplicationFocus(bool focusState)
         {
@@ -416,7 +416,7 @@ namespace Isotope.Components.Managers
         }
 
         /// <summary>
-        /// Does not restart time: timeScale stays 0 and the state stays Resume until ReadyGame
+        /// Does not restart time: timeScale stays 0 and the state stays Resume until Game.Play
         /// calls Play.
         /// </summary>
         private void Resume(bool manual = false)
@@ -449,7 +449,7 @@ namespace Isotope.Components.Managers
 
         public void ToggleGameMode()
         {
-            // Any mode other than Adventure becomes Adventure. GameModeChanged fires before the
+            // Any mode other than Adventure becomes Adventure. Game.ChangeGameMode fires before the
             // mode is saved, so handlers reading LocalDataHelper.GameMode still see the old value.
             GameMode = GameMode == GameMode.Adventure ? GameMode.Challenge : GameMode.Adventure;
 

@@ -13,7 +13,7 @@ namespace Isotope.Components.Managers
 
     /// <summary>
     /// The platform's social service. On Init.Social it signs the player in (giving up after
-    /// Wait.SocialTimeout), loads the achievements and the leaderboards, then fires
+    /// Constants.Social.SocialInitTimeout), loads the achievements and the leaderboards, then fires
     /// Init.SocialFinish. It keeps the top score of each mode, reporting a new one to that mode's
     /// leaderboard, opens the leaderboard and achievements screens on their events, and finds the
     /// ghosts: the players whose top score in the current mode ended on a given level.
