@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using Isotope.Components.Characters;
 using Isotope.Components.Collectables;
 using Isotope.Components.Managers;
+using Isotope.Components.Social;
 using Isotope.Components.Tiling;
 using Isotope.Components.UI;
 using Isotope.Helpers;
@@ -13,8 +15,8 @@ using UnityEngine;
 namespace IsotopeHost
 {
     /// <summary>
-    /// What the `look` command prints: the phase, the hero's tile, score and gold, and the tiles
-    /// around the hero as a small map, forward at the top.
+    /// What the `look` command prints: the phase, the hero's tile, score and gold, the music that
+    /// plays, and the tiles around the hero as a small map, forward at the top.
     /// </summary>
     public static partial class Look
     {
@@ -53,6 +55,12 @@ namespace IsotopeHost
             var score = ScoreOverlay.Instance;
             text.AppendLine("score: " + (score ? score.Score : 0) + ", top score: " + (SocialManager.Instance ? SocialManager.Instance.TopScore : 0) + ", gold: " + LocalDataHelper.Gold);
             AppendHazards(text);
+            var music = UnityEngine.Object.FindObjectOfType<MusicManager>();
+            if (music)
+            {
+                var playing = music.GetComponentsInChildren<AudioSource>().Where(source => source.isPlaying).Select(source => source.clip.name);
+                text.AppendLine("music: " + string.Join(", ", playing));
+            }
             if (hero)
             {
                 AppendMap(text, Cell(hero.transform.position));
@@ -79,6 +87,10 @@ namespace IsotopeHost
                 {
                     cells[Cell(collectable.transform.position)] = symbol;
                 }
+            }
+            foreach (var ghost in UnityEngine.Object.FindObjectsOfType<Ghost>())
+            {
+                cells[Cell(ghost.transform.position)] = '+';
             }
             MapHazards(cells);
             if (Player.Local)

@@ -168,7 +168,7 @@ namespace IsotopeHost
             Input.SetButton(button, false);
         }
 
-        /// <summary>A mouse drag from the middle of the screen, a fifth of its width long.</summary>
+        /// <summary>A drag from the middle of the screen, a fifth of its width long: a finger on a phone, else the mouse.</summary>
         private void Swipe(string direction)
         {
             var step = Vector2.zero;
@@ -185,15 +185,27 @@ namespace IsotopeHost
             var start = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
             var length = Screen.width / 5f;
             const int moves = 4;
-            Input.SetMouse(start, 0, true);
+            Drag(start, true);
             Frame();
             for (var i = 1; i <= moves; i++)
             {
-                Input.SetMouse(start + (Vector3)(step * (length * i / moves)), 0, true);
+                Drag(start + (Vector3)(step * (length * i / moves)), true);
                 Frame();
             }
-            Input.SetMouse(start + (Vector3)(step * length), 0, false);
+            Drag(start + (Vector3)(step * length), false);
             Frame();
+        }
+
+        private static void Drag(Vector3 position, bool held)
+        {
+            if (Application.isMobilePlatform)
+            {
+                Input.SetTouch(position, held);
+            }
+            else
+            {
+                Input.SetMouse(position, 0, held);
+            }
         }
 
         /// <summary>Clicks the Button, or flips the Toggle, on the active object of that name that a player sees.</summary>

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Application, Screen and RuntimePlatform: a desktop player (a test may
-// make it a phone).
+// Stand-in for UnityEngine.Application, Screen and RuntimePlatform: a desktop player, unless an
+// environment variable names the platform (a test may also make it a phone).
 using System;
 using System.IO;
 
@@ -21,6 +21,9 @@ namespace UnityEngine
     {
         /// <summary>Where persistentDataPath points when this environment variable is set.</summary>
         public const string DataPathVariable = "UNITY_PERSISTENT_DATA_PATH";
+
+        /// <summary>The platform the game runs as (a RuntimePlatform name) when this environment variable is set.</summary>
+        public const string PlatformVariable = "UNITY_PLATFORM";
 
         public static int targetFrameRate = -1;
 
@@ -54,6 +57,16 @@ namespace UnityEngine
         internal static void ResetState()
         {
             _platform = RuntimePlatform.LinuxPlayer;
+        }
+
+        /// <summary>At each start of the program: the platform that PlatformVariable names, if it names one.</summary>
+        internal static void ReadPlatform()
+        {
+            RuntimePlatform platform;
+            if (Enum.TryParse(Environment.GetEnvironmentVariable(PlatformVariable), out platform))
+            {
+                _platform = platform;
+            }
         }
 
         public static void OpenURL(string url)

@@ -22,7 +22,8 @@ namespace UnityEngine
         /// <summary>
         /// Throws every object away and starts the clock, input, prefs, random and the SDK stand-ins
         /// again. On a restart of the program on the same machine, the platform stays and the social
-        /// service keeps its scores and achievements.
+        /// service keeps its scores and achievements. Either way the platform is then the one that
+        /// Application.PlatformVariable names, if it names one.
         /// </summary>
         public static void Reset(bool restart = false)
         {
@@ -49,6 +50,7 @@ namespace UnityEngine
                 Social.ResetState();
                 Application.ResetState();
             }
+            Application.ReadPlatform();
             Purchasing.UnityPurchasing.ResetState();
             Advertisements.Advertisement.ResetState();
             global::Everyplay.ResetState();

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input: axes, buttons, keys and the mouse hold what the host set for the
-// current frame. Down and up edges compare the frame with the one before it.
+// Stand-in for UnityEngine.Input: axes, buttons, keys, the mouse and touches hold what the host set
+// for the current frame. Down and up edges compare the frame with the one before it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,7 +21,7 @@ namespace UnityEngine
         LeftArrow = 276
     }
 
-    /// <summary>A finger on a touch screen. This desktop player has none.</summary>
+    /// <summary>A finger on a touch screen.</summary>
     public struct Touch
     {
         public Vector2 position;
@@ -80,6 +80,16 @@ namespace UnityEngine
         /// <summary>Stand-in only: whether the key is held from now on.</summary>
         public static void SetKey(KeyCode key, bool held) { Set(Keys, key, held); }
 
+        /// <summary>Stand-in only: one finger at that position from now on, or none when it is lifted.</summary>
+        public static void SetTouch(Vector2 position, bool held)
+        {
+            Touches.Clear();
+            if (held)
+            {
+                Touches.Add(new Touch { position = position });
+            }
+        }
+
         /// <summary>Stand-in only: the pointer position and whether the button is held from now on.</summary>
         public static void SetMouse(Vector3 position, int button, bool held)
         {
@@ -114,6 +124,7 @@ namespace UnityEngine
             Buttons.Clear();
             Keys.Clear();
             System.Array.Clear(Mouse, 0, Mouse.Length);
+            Touches.Clear();
             EndFrame();
             mousePosition = Vector3.zero;
         }

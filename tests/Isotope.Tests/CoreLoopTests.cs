@@ -61,6 +61,16 @@ namespace Isotope.Tests
         }
 
         [Fact]
+        public void StartedAsAPhoneASwipeIsAFingerThatHopsTheHeroThroughTheTouchHandler()
+        {
+            Environment.SetEnvironmentVariable(Application.PlatformVariable, "Android");
+            Restart();
+            Assert.Equal(RuntimePlatform.Android, Application.platform);
+            Run("swipe up");
+            Assert.Equal(new IsotopeHost.Vector2Int(1, -6), HeroCell);
+        }
+
+        [Fact]
         public void HoppingOffTheHomeBoardStartsARunThatCountsAndCollapsesTheHome()
         {
             StartRun();

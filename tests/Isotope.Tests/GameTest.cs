@@ -213,6 +213,7 @@ namespace Isotope.Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable(Application.PlatformVariable, null);
             Assert.Empty(EngineLoop.Errors);
             EngineLoop.Reset();
             Environment.SetEnvironmentVariable(Application.DataPathVariable, null);
