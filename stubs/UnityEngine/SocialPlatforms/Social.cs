@@ -35,7 +35,6 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
         long value { get; set; }
         string userID { get; }
         int rank { get; }
@@ -93,7 +92,6 @@ namespace UnityEngine.SocialPlatforms
 
     internal sealed class Score : IScore
     {
-        public string leaderboardID { get; set; }
         public long value { get; set; }
         public string userID { get; set; }
         public int rank { get; set; }
@@ -226,7 +224,7 @@ namespace UnityEngine
             {
                 foreach (var pair in board)
                 {
-                    ranked.Add(new Score { leaderboardID = leaderboardID, userID = pair.Key, value = pair.Value });
+                    ranked.Add(new Score { userID = pair.Key, value = pair.Value });
                 }
             }
             ranked.Sort((a, b) => b.value.CompareTo(a.value));
