@@ -183,13 +183,14 @@ namespace Isotope.Tests
             Run("wait 0.3");
             Strike(boss);
             Run("wait 0.3");
-            // The first tile near the boss in the grid's plan crumbles away, as one does under a hop.
-            var fallen = TileManager.Instance.CurrentTiles.First(t => t.TileAsset.CanPlaceCollectable && !CellOf(t).Equals(HeroCell) && !CellOf(t).Equals(CellOf(boss)) && (t.transform.position - boss.SnapPosition).magnitude <= 2f);
-            EventManager.Global.Fire(Events.Tiles.Deactivate, fallen);
-            fallen.LocalEventManager.Fire(Events.Tiles.Deactivate);
             Strike(boss);
             Assert.Equal(new object[] { 2, 1, 0, boss }, heard.Select(e => e.Value));
             Assert.Equal("Stone Golem\nDefeated!", Shown("Message"));
+            // Before the reward drops, the first tile near the boss in the grid's plan crumbles
+            // away, as one does after a hop.
+            var fallen = TileManager.Instance.CurrentTiles.First(t => t.TileAsset.CanPlaceCollectable && !CellOf(t).Equals(HeroCell) && !CellOf(t).Equals(CellOf(boss)) && (t.transform.position - boss.SnapPosition).magnitude <= 2f);
+            EventManager.Global.Fire(Events.Tiles.Deactivate, fallen);
+            fallen.LocalEventManager.Fire(Events.Tiles.Deactivate);
 
             Run("wait 3");
             var drops = Active<Collectable>().Where(c => (c.transform.position - boss.SnapPosition).Y(0).magnitude < 3f).ToList();

@@ -715,8 +715,10 @@ namespace Isotope.Components.Tiling
       if (Player.Local.IsAlive)
       {
         TileStrategy tileStrategy = _pastStrategies.Last();
-        List<int> artifactPlacement = CollectableManager.Instance.GetBossArtifactPlacement(tileStrategy, boss.SnapPosition);
+        Vector3 bossPosition = boss.SnapPosition;
         yield return Constants.Wait.One;
+        // Picked after each wait, so every drop lands on a tile that still stands.
+        List<int> artifactPlacement = CollectableManager.Instance.GetBossArtifactPlacement(tileStrategy, bossPosition);
         for (int i = 0; i < artifactPlacement.Count; ++i)
         {
           Tile tile = _tiles.QFind(t => t.transform.position == tileStrategy.AnchorPoint + tileStrategy.TilePlacements[artifactPlacement[i]].Position);
@@ -734,6 +736,7 @@ namespace Isotope.Components.Tiling
             CollectableManager.Instance.SpawnCollectable(tile, CollectableType.BossArtifact);
           }
           yield return Constants.Wait.Half;
+          artifactPlacement = CollectableManager.Instance.GetBossArtifactPlacement(tileStrategy, bossPosition);
         }
       }
     }
