@@ -49,7 +49,7 @@ namespace Isotope.Components.Collectables
         /// </summary>
         protected override void OnCollect()
         {
-            // A collected artifact shows no hint, so it stops answering the count; so does a pooled one.
+            // A collected artifact shows no hint, so it stops answering the count.
             EventManager.Global.Unsubscribe(this, GlobalEventTypes);
 
             var particles = ComponentManager.Instance.GetPooledComponent<ParticleAnimator>(PoolableType.ArtifactParticles);
@@ -63,6 +63,7 @@ namespace Isotope.Components.Collectables
 
         public override void Deactivate()
         {
+            // So does one pooled uncollected, with its grid.
             EventManager.Global.Unsubscribe(this, GlobalEventTypes);
             base.Deactivate();
         }
