@@ -63,5 +63,10 @@ namespace UnityEngine
 
         /// <summary>The texture that ReadPixels reads from; null for the screen.</summary>
         public static RenderTexture active { get; set; }
+
+        /// <summary>Frees the texture's memory on the graphics card; here there is none to free.</summary>
+        public void Release()
+        {
+        }
     }
 }

@@ -254,6 +254,8 @@ namespace Isotope.Tests
             var photo = (RenderTexture)heard.Single().Value;
             Assert.Equal(new[] { Screen.width, Screen.height }, new[] { photo.width, photo.height });
             Assert.Null(Camera.main.targetTexture);
+            // The camera draws every layer again, the UI's layer 5 among them.
+            Assert.Equal(-1, Camera.main.cullingMask);
         }
 
         [Fact]
@@ -315,6 +317,13 @@ namespace Isotope.Tests
             }
             Assert.True(launches >= 2);
             Assert.True(Hero.IsAlive);
+
+            // A second launch of a shot in flight leaves its flight alone: it still fizzles back.
+            var stray = ComponentManager.Instance.GetPooledComponent<Projectile>(PoolableType.Projectile);
+            stray.transform.position = new Vector3(-20f, 0f, -20f);
+            stray.LocalEventManager.Fire(Events.Projectile.Launch, Vector3.left);
+            stray.LocalEventManager.Fire(Events.Projectile.Launch, Vector3.left);
+            WaitFor(() => stray.Pooled, 4f);
         }
 
         [Fact]

@@ -322,6 +322,7 @@ namespace Isotope.Tests
         {
             // Milestones come on every tenth level only: level 0 is one, level 2 is not.
             var analytics = GameObject.FindObjectOfType<AnalyticsManager>();
+            Assert.Contains(Events.Game.LevelUp, analytics.GlobalSubscribedEvents);
             Assert.Contains("[Analytics] Milestone", Printed(() => analytics.OnEvent(Events.Game.LevelUp, null)));
 
             var printed = Printed(() =>

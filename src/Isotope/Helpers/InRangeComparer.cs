@@ -18,7 +18,7 @@ namespace Isotope.Helpers
             }
             else if (a.x == b.x)
             {
-                return a.y < b.y ? 1 : -1;
+                return b.y.CompareTo(a.y);
             }
             else
             {

@@ -20,7 +20,7 @@ namespace Isotope.Components.Cameras
 
 		/// <summary>
 		/// Kept at screen size, with the long side following orientation. A 1920x1080 landscape
-		/// screen gives 1920x1080; rotating to portrait replaces it with 1080x1920.
+		/// screen gives 1920x1080; rotating to portrait releases it and makes 1080x1920.
 		/// </summary>
 		protected RenderTexture RenderTexture
 		{
@@ -33,6 +33,7 @@ namespace Isotope.Components.Cameras
 				{
 					if (renderTexture == null || renderTexture.width != maxSide || renderTexture.height != minSide)
 					{
+						if (renderTexture != null) renderTexture.Release();
 						renderTexture = new RenderTexture(maxSide, minSide, 24, RenderTextureFormat.ARGB32);
 					}
 				}
@@ -40,6 +41,7 @@ namespace Isotope.Components.Cameras
 				{
 					if (renderTexture == null || renderTexture.width != minSide || renderTexture.height != maxSide)
 					{
+						if (renderTexture != null) renderTexture.Release();
 						renderTexture = new RenderTexture(minSide, maxSide, 24, RenderTextureFormat.ARGB32);
 					}
 				}
@@ -105,7 +107,8 @@ namespace Isotope.Components.Cameras
 			// camera.
 			yield return new WaitForEndOfFrame();
 
-			// Adds layer 5 for this one render only; the XOR below clears that bit again.
+			// Adds layer 5 for this one render only; the mask is put back as it was afterwards.
+			var cullingMask = Camera.main.cullingMask;
 			Camera.main.cullingMask |= (1 << 5);
 
 			var texture = RenderTexture;
@@ -113,7 +116,7 @@ namespace Isotope.Components.Cameras
 			Camera.main.targetTexture = texture;
 			Camera.main.Render();
 
-			Camera.main.cullingMask ^= (1 << 5);
+			Camera.main.cullingMask = cullingMask;
 
 			// Detach the texture so the main camera draws to the screen again.
 			RenderTexture.active = null;

@@ -141,9 +141,9 @@ namespace Isotope.Components.Collectables
 
                 this.LabelObject.SetActive(true);
 
-                // Above an hour the label shows hours:mm:ss, for example 3725 becomes 1:02:05.
+                // From an hour up the label shows hours:mm:ss, for example 3725 becomes 1:02:05.
                 // Otherwise it shows mm:ss, so 125 becomes 02:05.
-                if (this.timeToGift > 3600)
+                if (this.timeToGift >= 3600)
                 {
                     this.countdownBuilder.Length = 0;
                     this.countdownBuilder.Append("ȸ¯");

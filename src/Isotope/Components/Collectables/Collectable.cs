@@ -105,10 +105,10 @@ namespace Isotope.Components.Collectables
             if (this.Hint == null)
             {
                 this.Hint = ComponentManager.Instance.GetPooledComponent<Hint>(PoolableType.Hint);
-                // Scale is reset before parenting so the hint takes the pooled object's unit scale
-                // under this transform.
+                // Scale is reset and kept local while parenting, so the hint has unit scale under
+                // this transform.
                 this.Hint.transform.localScale = Vector3.one;
-                this.Hint.transform.SetParent(this.transform);
+                this.Hint.transform.SetParent(this.transform, false);
                 this.Hint.transform.localPosition = this.HintOffset;
                 this.Hint.Show(hint);
             }

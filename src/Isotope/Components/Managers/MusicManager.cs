@@ -13,6 +13,7 @@ namespace Isotope.Components.Managers
 		protected AudioSource ActiveAudioSource;
 		protected AudioSource IdleAudioSource;
 		protected WorldThemeAsset CurrentWorldTheme;
+		protected bool Fading;
 
 		private static int[] EventTypes = new int[]
 		{
@@ -59,6 +60,12 @@ namespace Isotope.Components.Managers
 
 		protected IEnumerator PlayAudioClip(AudioClip audioClip)
 		{
+			// A fade under way ends first, so two fades never fight over the sources.
+			while (this.Fading)
+			{
+				yield return null;
+			}
+
 			if (this.ActiveAudioSource.clip == audioClip)
 			{
 				yield break;
@@ -71,6 +78,7 @@ namespace Isotope.Components.Managers
 			}
 			else
 			{
+				this.Fading = true;
 				this.IdleAudioSource.clip = audioClip;
 				this.IdleAudioSource.volume = 0;
 				this.IdleAudioSource.Play();
@@ -89,6 +97,7 @@ namespace Isotope.Components.Managers
 				var newActive = this.IdleAudioSource;
 				this.IdleAudioSource = ActiveAudioSource;
 				this.ActiveAudioSource = newActive;
+				this.Fading = false;
 			}
 		}
 	}

@@ -137,9 +137,13 @@ namespace Isotope.Components.Projectiles
             switch (eventName)
             {
                 case Events.Projectile.Launch:
-                    // Any earlier launch coroutine is stopped first, so only one ever runs.
-                    CancelLaunch();
-                    LaunchCoroutine = StartCoroutine(Launch((Vector3)data));
+                    // A second launch before a reset leaves the running flight alone; otherwise any
+                    // earlier launch coroutine is stopped first, so only one ever runs.
+                    if (!Launched)
+                    {
+                        CancelLaunch();
+                        LaunchCoroutine = StartCoroutine(Launch((Vector3)data));
+                    }
                     break;
 
                 case Events.Game.Pause:

@@ -243,7 +243,7 @@ namespace Isotope.Components.Projectiles
                 ParticleAnimator.transform.localScale = Vector3.one;
                 // The launch particle is parented and does not start here.
                 ParticleAnimator.transform.SetParent(ParticleTransform);
-                ParticleAnimator.transform.localPosition = ParticleTransform.localPosition;
+                ParticleAnimator.transform.localPosition = Vector3.zero;
             }
         }
 
