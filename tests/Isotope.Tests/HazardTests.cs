@@ -126,6 +126,12 @@ namespace Isotope.Tests
             var area = (Collidable)heard[1].Value;
             Assert.IsType<Lethal>(area.Owner);
             Assert.Equal(spikes, CellOf(area));
+
+            // Given another asset mid-cycle, the tile hurts no more.
+            Turn(spikes, GameAssets.GridTiles[TileType.Basic]);
+            Run("wait 4");
+            Assert.False(deadly());
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]

@@ -534,10 +534,12 @@ namespace Isotope.Components.Tiling
             if(tilePathIndex.Count > 0)
             {
                 tileStrategy.TilePlacements[tilePathIndex.Last()].CollectableType = CollectableType.Ghost;
+                placeableTilesIndex.Remove(tilePathIndex.Last());
             }
             else if(placeableTilesIndex.Count > 0)
             {
                 tileStrategy.TilePlacements[placeableTilesIndex.Last()].CollectableType = CollectableType.Ghost;
+                placeableTilesIndex.Remove(placeableTilesIndex.Last());
             }
 
             // A firefly needs a non-boss level, at least 5 levels since the last one, and a 50%

@@ -103,6 +103,8 @@ namespace Isotope.Components.Tiling
 		
 		private void ClearTip()
 		{
+			// A slide still under way stops with the hint it moves.
+			StopAllCoroutines();
 			if(Hint != null)
 			{
 				Hint.Deactivate();

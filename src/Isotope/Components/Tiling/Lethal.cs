@@ -115,6 +115,9 @@ namespace Isotope.Components.Tiling {
             _active = true;
             ClearCollidable();
             TileAsset = tileAsset;
+            // A reused tile could still be running an earlier cycle. Without this stop, two
+            // cycles would run at once, or a tile that is no longer lethal would keep attacking.
+            StopAttack();
 
             if (TileAsset.TileType == TileType.Lethal) {
                 LethalInterval = new WaitForSeconds(TileAsset.LethalTileAsset.Interval);
@@ -125,9 +128,6 @@ namespace Isotope.Components.Tiling {
                 // and the wait takes no time.
                 PostDuration = new WaitForSeconds(TileAsset.InteractDuration - TileAsset.LethalTileAsset.PreDuration - TileAsset.LethalTileAsset.LethalDuration);
 
-                // A reused tile could still be running an earlier cycle. Without this stop, two
-                // cycles would run at once.
-                StopAttack();
                 AttackCoroutine = Attack();
                 StartCoroutine(AttackCoroutine);
                 ShowHint();

@@ -38,6 +38,7 @@ namespace Isotope.Components.Tiling
         private bool _unstable = false;
 
         private float _unstableTime = 0f;
+        private Vector3 _meshPosition;
 
         public bool IsStable
         {
@@ -69,8 +70,9 @@ namespace Isotope.Components.Tiling
                             // dividing by zero or a negative time.
                             return timeLeft > 0.7f ? 1f / timeLeft : 10f;
                         }
-                        // An idle tile with a 4 s unstable duration scores 0.125.
-                        return 0.5f / TileAsset.UnstableDuration;
+                        // An idle tile with a 4 s unstable duration scores 0.125; one that never
+                        // falls (zero duration) scores 0.
+                        return TileAsset.UnstableDuration > 0f ? 0.5f / TileAsset.UnstableDuration : 0f;
                     case TileType.Lethal:
                         return 0.75f;
                     default:
@@ -155,6 +157,8 @@ namespace Isotope.Components.Tiling
             {
                 StopCoroutine(ShakeCoroutine);
                 ShakeCoroutine = null;
+                // The mesh goes back to where the shake found it.
+                TileMesh.transform.localPosition = _meshPosition;
             }
         }
 
@@ -165,6 +169,7 @@ namespace Isotope.Components.Tiling
 
             // The mesh sways ±0.05 around this x and is put back exactly here at the end.
             Vector3 position = TileMesh.transform.position;
+            _meshPosition = TileMesh.transform.localPosition;
 
             float current = position.x;
             float min = position.x - 0.05f;
@@ -233,6 +238,7 @@ namespace Isotope.Components.Tiling
             // Guards against a second deactivation once the tile is already pooled.
             if (!Pooled)
             {
+                CancelShake();
                 LocalEventManager.Fire(Events.Tiles.Pool);
                 base.Deactivate();
             }

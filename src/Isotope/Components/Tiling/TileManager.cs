@@ -331,7 +331,8 @@ namespace Isotope.Components.Tiling
         TileStrategy tileStrategy = _pastStrategies[_pastStrategies.Count - 1];
         if (tileStrategy.BossLevel && _currentTiles.QContains(tile))
         {
-          for (int i = 0; i < _pastStrategies.Count - 1; ++i)
+          // Walked from the back: each collapse removes its grid from the list at once.
+          for (int i = _pastStrategies.Count - 2; i >= 0; --i)
           {
             StartCoroutine(CollapseTileStrategy(_pastStrategies[i]));
           }
