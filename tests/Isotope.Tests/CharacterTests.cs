@@ -15,6 +15,7 @@ using Isotope.Helpers.Enums;
 using IsotopeHost;
 using Spine.Unity;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -105,6 +106,7 @@ namespace Isotope.Tests
             Assert.Equal("Purchasing failed :(\n\nPlease try again", Shown("Purchasing"));
             Run("click Purchasing");
             Assert.Null(Shown("Purchasing"));
+            Assert.True(EventSystem.current.sendNavigationEvents);
             Assert.Contains("nothing to restore", Printed(() => Run("click Restore")));
             Assert.Null(Shown("Purchasing"));
             Assert.False(LocalDataHelper.OwnsCharacter("bluebolt"));

@@ -50,6 +50,8 @@ namespace Isotope.Components.UI
                     SpawnBoss(data as SpawnBoss);
                     break;
                 case Events.Game.Reset:
+                    // A slide or a defeat still under way would bring the bar back after the snap.
+                    StopAllCoroutines();
                     SnapOut();
                     break;
                 case Events.Player.DefeatedBoss:

@@ -149,8 +149,7 @@ namespace Isotope.Components.UI
 			// or restore runs, taps are ignored.
 			if (PurchasingInteractable)
 			{
-				PurchasingInteractable = false;
-				PurchasingObject.transform.SetParent(UIHider.Instance.transform, false);
+				HidePurchasing();
 			}
 		}
 

@@ -85,6 +85,7 @@ namespace Isotope.Components.UI
                 case Events.Game.Start:
                 case Events.Game.Continue:
                     OptionsOverlayObject.transform.SetParent(UIHider.Instance.transform, false);
+                    Showing = false;
                     // The button uses the default SetParent, which keeps its world position,
                     // unlike the panel moves.
                     OptionsButtonObject.transform.SetParent(UIHider.Instance.transform);

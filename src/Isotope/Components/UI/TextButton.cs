@@ -23,7 +23,11 @@ namespace Isotope.Components.UI
             set
             {
                 _toggled = value;
-                NormalState();
+                // A disabled button keeps its disabled look.
+                if (Button.interactable)
+                {
+                    NormalState();
+                }
             }
         }
 
