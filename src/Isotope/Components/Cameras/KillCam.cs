@@ -33,7 +33,10 @@ namespace Isotope.Components.Cameras
 				{
 					if (renderTexture == null || renderTexture.width != maxSide || renderTexture.height != minSide)
 					{
-						if (renderTexture != null) renderTexture.Release();
+						if (renderTexture != null)
+						{
+							renderTexture.Release();
+						}
 						renderTexture = new RenderTexture(maxSide, minSide, 24, RenderTextureFormat.ARGB32);
 					}
 				}
@@ -41,7 +44,10 @@ namespace Isotope.Components.Cameras
 				{
 					if (renderTexture == null || renderTexture.width != minSide || renderTexture.height != maxSide)
 					{
-						if (renderTexture != null) renderTexture.Release();
+						if (renderTexture != null)
+						{
+							renderTexture.Release();
+						}
 						renderTexture = new RenderTexture(minSide, maxSide, 24, RenderTextureFormat.ARGB32);
 					}
 				}
