@@ -110,6 +110,8 @@ namespace Isotope.Tests
             Assert.Equal(6, ScoreOverlay.Instance.Score);
             Assert.Equal(98, LocalDataHelper.Gold);
             Assert.False(Visible("Continue"));
+            // The reset let go of the artifacts left on the board; only the new grid's count.
+            Assert.Equal(3, CollectableManager.Instance.Artifacts.Count);
 
             Die();
             Advertisement.AdDuration = 2f;
@@ -250,6 +252,14 @@ namespace Isotope.Tests
             Run("click Level1", "wait 4");
             Assert.Equal(GamePhase.Home, GameManager.Instance.GamePhase);
             Assert.True(LevelSelectOverlay.Instance.IsOpen);
+
+            // The tile given a plain asset, as a pooled one is reused, opens nothing.
+            Run("click Cancel");
+            var levelSelect = CellOf(TileType.LevelSelect);
+            Board()[levelSelect].LocalEventManager.Fire(Events.Tiles.SetTileAsset, GameAssets.GridTiles[TileType.Basic]);
+            Run("left");
+            Assert.Equal(levelSelect, HeroCell);
+            Assert.False(LevelSelectOverlay.Instance.IsOpen);
         }
 
         [Fact]
@@ -269,6 +279,12 @@ namespace Isotope.Tests
             Assert.Equal(LocalDataHelper.Gold + "©", Text("Gold"));
             Assert.False(Visible("Cover"));
             Assert.Equal(new Vector2Int(tv.x - 1, tv.y), HeroCell);
+
+            // The tile given a plain asset, as a pooled one is reused, plays no ad.
+            Board()[tv].LocalEventManager.Fire(Events.Tiles.SetTileAsset, GameAssets.GridTiles[TileType.Basic]);
+            Run("right", "wait 2");
+            Assert.Equal(tv, HeroCell);
+            Assert.False(Advertisement.isShowing);
         }
 
         [Fact]
