@@ -6,6 +6,8 @@ using Isotope.Components;
 using Isotope.Components.Characters;
 using Isotope.Components.Managers;
 using Isotope.Components.Tiling;
+using Isotope.Data.Assets;
+using Isotope.Helpers;
 using Isotope.Helpers.Enums;
 using IsotopeHost;
 using UnityEngine;
@@ -73,6 +75,14 @@ namespace Isotope.Tests
                 }
             }
             return board;
+        }
+
+        /// <summary>Gives a board tile another asset, as TileManager gives a new one.</summary>
+        protected static Tile Turn(Vector2Int cell, TileAsset asset)
+        {
+            var tile = Board()[cell];
+            tile.LocalEventManager.Fire(Events.Tiles.SetTileAsset, asset);
+            return tile;
         }
 
         private static readonly string[] Directions = { "up", "right", "down", "left" };

@@ -55,14 +55,6 @@ namespace Isotope.Tests
             Assert.True(Hero.IsAlive);
         }
 
-        /// <summary>Gives a board tile another asset, as TileManager gives a new one.</summary>
-        private static Tile Turn(Cell cell, TileAsset asset)
-        {
-            var tile = Board()[cell];
-            tile.LocalEventManager.Fire(Events.Tiles.SetTileAsset, asset);
-            return tile;
-        }
-
         /// <summary>A pooled hit area put over a character for a moment, as a lethal tile puts one.</summary>
         private void Strike(Character target, BaseComponent owner = null, int areas = 1)
         {

@@ -256,7 +256,7 @@ namespace Isotope.Tests
             // The tile given a plain asset, as a pooled one is reused, opens nothing.
             Run("click Cancel");
             var levelSelect = CellOf(TileType.LevelSelect);
-            Board()[levelSelect].LocalEventManager.Fire(Events.Tiles.SetTileAsset, GameAssets.GridTiles[TileType.Basic]);
+            Turn(levelSelect, GameAssets.GridTiles[TileType.Basic]);
             Run("left");
             Assert.Equal(levelSelect, HeroCell);
             Assert.False(LevelSelectOverlay.Instance.IsOpen);
@@ -281,7 +281,7 @@ namespace Isotope.Tests
             Assert.Equal(new Vector2Int(tv.x - 1, tv.y), HeroCell);
 
             // The tile given a plain asset, as a pooled one is reused, plays no ad.
-            Board()[tv].LocalEventManager.Fire(Events.Tiles.SetTileAsset, GameAssets.GridTiles[TileType.Basic]);
+            Turn(tv, GameAssets.GridTiles[TileType.Basic]);
             Run("right", "wait 2");
             Assert.Equal(tv, HeroCell);
             Assert.False(Advertisement.isShowing);
