@@ -33,8 +33,8 @@ namespace Isotope.Components.Characters
             Events.UI.SelectCharacter,
             Events.UI.BuyCharacter,
             Events.Init.Characters,
-            51005,
-            51006
+            Events.Keys.Menu,
+            Events.Keys.Pause
         };
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Isotope.Components.Characters
 
         public void Close()
         {
-            EventManager.Global.Fire(80018);
+            EventManager.Global.Fire(Events.UI.CloseCharacterSelect);
             StartCoroutine(FinishCharacterSelect());
         }
 
@@ -258,7 +258,7 @@ namespace Isotope.Components.Characters
         {
             if (LocalDataHelper.Gold >= 100)
             {
-                EventManager.Global.Fire(10008, -100);
+                EventManager.Global.Fire(Events.Game.ModifyGold, -100);
 
                 EventManager.Global.Fire(Events.Gift.Shuffle);
                 yield return WaitShuffle;
@@ -330,7 +330,7 @@ namespace Isotope.Components.Characters
 
                 // Flash Buy Gift!
                 EventManager.Global.Fire(Events.Gift.Finish);
-                EventManager.Global.Fire(72007);
+                EventManager.Global.Fire(Events.Gift.NoMoney);
             }
         }
     }

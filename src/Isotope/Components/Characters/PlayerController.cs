@@ -71,31 +71,31 @@ namespace Isotope.Components.Characters
             Events.Keys.Down,
             Events.Keys.Left,
             Events.Keys.Right,
-            70001,
-            70003,
-            71001,
-            71002,
-            71003,
-            71004,
+            Events.Ads.Load,
+            Events.Ads.Finish,
+            Events.Social.LeaderboardStart,
+            Events.Social.LeaderboardFinish,
+            Events.Social.AchievementsStart,
+            Events.Social.AchievementsFinish,
             Events.UI.StartCharacterSelect,
             Events.UI.FinishCharacterSelect,
-            80015,
-            80016,
-            80027,
-            80028,
+            Events.UI.ShowRecordingMenu,
+            Events.UI.HideRecordingMenu,
+            Events.UI.ShowOptions,
+            Events.UI.HideOptions,
             Events.Player.SwitchCharacter,
             Events.Gift.Start,
             Events.Gift.Finish,
-            72007,
+            Events.Gift.NoMoney,
             Events.PowerUps.Collect,
             Events.Collectable.Collect,
-            30025,
-            10017,
-            82001,
-            82002,
-            80029,
-            80030,
-            80031
+            Events.Player.DefeatedBoss,
+            Events.Game.NewTopScore,
+            Events.Tutorial.StartTutorial,
+            Events.Tutorial.FinishTutorial,
+            Events.UI.OpenLevelSelect,
+            Events.UI.CloseLevelSelect,
+            Events.UI.SelectLevel
         };
 
         public override void SubscribeEvents()
@@ -136,41 +136,41 @@ namespace Isotope.Components.Characters
                     break;
                 // These events lock input and drop queued swipes, so nothing buffered fires after
                 // the lock lifts.
-                case 80027:
-                case 80029:
-                case 71001:
-                case 71003:
+                case Events.UI.ShowOptions:
+                case Events.UI.OpenLevelSelect:
+                case Events.Social.LeaderboardStart:
+                case Events.Social.AchievementsStart:
                 case Events.UI.StartCharacterSelect:
-                case 70001:
-                case 80015:
-                case 82001:
+                case Events.Ads.Load:
+                case Events.UI.ShowRecordingMenu:
+                case Events.Tutorial.StartTutorial:
                 case Events.Gift.Start:
                     _lockPlayer = true;
                     _swipesBuffered = 0;
                     break;
-                // These events unlock input and hop the hero left. 70003 also plays "Money".
-                case 71002:
-                case 71004:
+                // These events unlock input and hop the hero left. Ads.Finish also plays "Money".
+                case Events.Social.LeaderboardFinish:
+                case Events.Social.AchievementsFinish:
                     _lockPlayer = false;
                     StartCoroutine(Player.Jump(Vector3.left));
                     break;
-                case 70003:
+                case Events.Ads.Finish:
                     _lockPlayer = false;
                     StartCoroutine(Player.Jump(Vector3.left));
                     Player.LocalEventManager.Fire(Events.Player.Express, "Money");
                     break;
                 // These events unlock input and hop the hero right.
-                case 80030:
+                case Events.UI.CloseLevelSelect:
                 case Events.UI.FinishCharacterSelect:
                 case Events.Gift.Finish:
                     _lockPlayer = false;
                     StartCoroutine(Player.Jump(Vector3.right));
                     break;
                 // These events only unlock input.
-                case 80028:
-                case 80031:
-                case 80016:
-                case 82002:
+                case Events.UI.HideOptions:
+                case Events.UI.SelectLevel:
+                case Events.UI.HideRecordingMenu:
+                case Events.Tutorial.FinishTutorial:
                     _lockPlayer = false;
                 break;
                 case Events.Player.SwitchCharacter:
@@ -182,11 +182,11 @@ namespace Isotope.Components.Characters
                 case Events.Collectable.Collect:
                     Collect(data as Collectable);
                 break;
-                case 72007:
+                case Events.Gift.NoMoney:
                     Player.LocalEventManager.Fire(Events.Player.Express, "Cry");
                 break;
-                case 10017:
-                case 30025:
+                case Events.Game.NewTopScore:
+                case Events.Player.DefeatedBoss:
                     // The animation plays only on a living hero.
                     if (Player.IsAlive)
                     {
