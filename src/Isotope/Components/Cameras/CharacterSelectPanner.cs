@@ -119,7 +119,7 @@ namespace Isotope.Components.Cameras
                 Vector3 position = transform.localPosition;
                 // 0.005 turns a swipe delta into world units, and dragging left pans right.
                 // Example: a delta of -200 moves x by +1, which is one character.
-                float x = Mathf.Clamp(position.x - 0.005f * moveData.SwipeDelta.x, 0f, CharacterManager.Instance.CharacterAssets.Count);
+                float x = Mathf.Clamp(position.x - Constants.UI.CharacterSelectSwipeFactor * moveData.SwipeDelta.x, 0f, CharacterManager.Instance.CharacterAssets.Count);
                 SetPosition(position.X(x));
             }
         }
@@ -136,17 +136,17 @@ namespace Isotope.Components.Cameras
             {
                 _transitioning = true;
                 // The velocity comes from the most recent SetPosition call.
-                _velocity = Mathf.Clamp(_velocity, -10f, 10f);
-                while (Mathf.Abs(_velocity) > 4f)
+                _velocity = Mathf.Clamp(_velocity, -Constants.UI.CharacterSelectSpeedCap, Constants.UI.CharacterSelectSpeedCap);
+                while (Mathf.Abs(_velocity) > Constants.UI.CharacterSelectSnapSpeed)
                 {
                     SetPosition(transform.localPosition.X(transform.localPosition.x + _velocity * Time.deltaTime));
                     if (_velocity > 0f)
                     {
-                        _velocity = Mathf.Max(0f, _velocity - 20f * Time.deltaTime);
+                        _velocity = Mathf.Max(0f, _velocity - Constants.UI.CharacterSelectDeceleration * Time.deltaTime);
                     }
                     else if (_velocity < 0f)
                     {
-                        _velocity = Mathf.Min(0f, _velocity + 20f * Time.deltaTime);
+                        _velocity = Mathf.Min(0f, _velocity + Constants.UI.CharacterSelectDeceleration * Time.deltaTime);
                     }
                     yield return null;
                 }
@@ -185,10 +185,10 @@ namespace Isotope.Components.Cameras
             float start = position.x;
             float deltaTime = 0f;
             // A slide always takes 0.2 s, whatever the distance.
-            while (deltaTime < 0.2f)
+            while (deltaTime < Constants.UI.CharacterSelectSnapDuration)
             {
                 deltaTime += Time.deltaTime;
-                SetPosition(position.X(start.EaseOut(target, deltaTime / 0.2f)));
+                SetPosition(position.X(start.EaseOut(target, deltaTime / Constants.UI.CharacterSelectSnapDuration)));
                 yield return null;
             }
         }

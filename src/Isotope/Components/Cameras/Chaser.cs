@@ -74,7 +74,7 @@ namespace Isotope.Components.Cameras
                     break;
                 case Events.Game.Continue:
                     transform.position = Helpers.Constants.Tiles.StartAnchorPoint;
-                    EventManager.Global.Fire(Events.Camera.ZoomTo, -68f);
+                    EventManager.Global.Fire(Events.Camera.ZoomTo, Helpers.Constants.Camera.ZoomOut);
                     break;
                 case Events.Camera.ResumeChase:
                 case Events.Game.Start:
@@ -111,10 +111,10 @@ namespace Isotope.Components.Cameras
         {
             float time = 0f;
             Vector3 start = transform.position;
-            while (time < 0.3f)
+            while (time < Helpers.Constants.Camera.SnapDuration)
             {
                 time += Time.deltaTime;
-                transform.position = Vector3.Lerp(start, target, time / 0.3f);
+                transform.position = Vector3.Lerp(start, target, time / Helpers.Constants.Camera.SnapDuration);
                 yield return null;
             }
         }
@@ -133,7 +133,7 @@ namespace Isotope.Components.Cameras
                     // MaxTiltOffset. Past the cap, the lean fades linearly to zero over
                     // OverTiltOffset more. Example: with MaxTiltOffset 2 and OverTiltOffset 4, a
                     // scaled distance of 4 gives a lean of 1.
-                    float tiltMagnitude = Math.Abs(tiltVector.magnitude) * 0.85f;
+                    float tiltMagnitude = Math.Abs(tiltVector.magnitude) * Helpers.Constants.Camera.TiltFactor;
                     float maxTiltOffset = Mathf.Min(MaxTiltOffset, tiltMagnitude);
                     if (tiltMagnitude > MaxTiltOffset)
                     {

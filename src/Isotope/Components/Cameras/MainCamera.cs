@@ -65,10 +65,10 @@ namespace Isotope.Components.Cameras
             var landscapeAspect = LandscapeAspect;
 
             //zoom in much more for 4:3
-            var zoomScale = Mathf.Lerp(1f, 1.2f, (1.77778f - landscapeAspect)/(1.77778f - 1f));
+            var zoomScale = Mathf.Lerp(1f, 1.2f, (Constants.UI.LandscapeAspect - landscapeAspect)/(Constants.UI.LandscapeAspect - 1f));
 
             //zoom between portrait and landscape
-            var fov = Mathf.Lerp(PortraitFoV, LandscapeFoV, (aspect - .5625f)/(1.77778f - .5625f));
+            var fov = Mathf.Lerp(PortraitFoV, LandscapeFoV, (aspect - Constants.UI.PortraitAspect)/(Constants.UI.LandscapeAspect - Constants.UI.PortraitAspect));
 
             Camera.fieldOfView = fov*zoomScale;
         }
@@ -78,7 +78,7 @@ namespace Isotope.Components.Cameras
             LandscapeFoV = Camera.fieldOfView;
             // The inspector FoV counts as landscape; portrait is 1.77778 times it, so 60 gives
             // about 106.7.
-            PortraitFoV = LandscapeFoV*1.77778f;
+            PortraitFoV = LandscapeFoV*Constants.UI.LandscapeAspect;
         }
     }
 }
