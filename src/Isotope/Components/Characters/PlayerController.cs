@@ -264,15 +264,15 @@ namespace Isotope.Components.Characters
             // else right. For example, 90 is forward, 180 is left and 330 is right.
             var angle = swipe.SwipeDelta.GetAngle();
 
-            if (angle > 45 && angle <= 135)
+            if (angle > Constants.UI.SwipeAngleQuad1 && angle <= Constants.UI.SwipeAngleQuad2)
             {
                 return Vector3.forward;
             }
-            else if (angle > 135 && angle <= 225)
+            else if (angle > Constants.UI.SwipeAngleQuad2 && angle <= Constants.UI.SwipeAngleQuad3)
             {
                 return Vector3.left;
             }
-            else if (angle >= 225 && angle <= 315)
+            else if (angle >= Constants.UI.SwipeAngleQuad3 && angle <= Constants.UI.SwipeAngleQuad4)
             {
                 return Vector3.back;
             }
