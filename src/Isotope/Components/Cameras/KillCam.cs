@@ -71,8 +71,8 @@ namespace Isotope.Components.Cameras
 			switch (eventName)
 			{
 				case Events.Player.PlayerDeath:
-					// data is a boxed int holding the DeathType value.
-					StartCoroutine(CaptureDeath((DeathType)(int)data));
+					// data is the boxed DeathType.
+					StartCoroutine(CaptureDeath((DeathType)data));
 					break;
 			}
 		}
