@@ -1,4 +1,5 @@
 using Isotope.Components.Managers;
+using Isotope.Helpers;
 using System;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -7,15 +8,15 @@ namespace Scripts.Isotope.Components.Managers
 {
 	public class MixerManager : global::Isotope.Components.BaseComponent
 	{
-		public new static MixerManager Instance { get; private set; }
+		public static MixerManager Instance { get; private set; }
 
 		private static int[] EventTypes = new int[]       {
-			81002,
-			81003,
-			10011,
-			10014,
-			10010,
-			10020
+			Events.Options.Sound,
+			Events.Options.Music,
+			Events.Game.Pause,
+			Events.Game.Play,
+			Events.Game.Defeat,
+			Events.Game.TimeScale
 		};
 
 		public AudioMixerGroup Master;
@@ -46,43 +47,43 @@ namespace Scripts.Isotope.Components.Managers
 		{
 			switch (eventName)
 			{
-			case 10011:
+			case Events.Game.Pause:
 				this.UpdateGameVolume(0f);
 				this.UpdateMusicVolume(0.7f);
 				break;
-			case 10014:
+			case Events.Game.Play:
 				this.UpdateGameVolume(1f);
 				this.UpdateMusicVolume(1f);
 				break;
-			case 81002:
+			case Events.Options.Sound:
 				this.UpdateSoundVolume(1f);
 				break;
-			case 81003:
+			case Events.Options.Music:
 				this.UpdateMusicVolume(1f);
 				break;
-			case 10010:
+			case Events.Game.Defeat:
 				break;
-			case 10020:
-				FilterFrequency(((float)data) == 1f ? 22000 : 850);
+			case Events.Game.TimeScale:
+				FilterFrequency(((float)data) == 1f ? Constants.Mixer.AllFrequency : Constants.Mixer.LowFrequency);
 				break;
 			}
 		}
 
 		private void UpdateMusicVolume(float factor = 1f)
 		{
-			float volume = LocalDataHelper.Music && factor != 0f ? this._musicVolume / factor : -80f;
+			float volume = LocalDataHelper.Music && factor != 0f ? this._musicVolume / factor : Constants.Mixer.Mute;
 			this.Master.audioMixer.SetFloat("MusicVolume", volume);
 		}
 
 		private void UpdateSoundVolume(float factor = 1f)
 		{
-			float volume = LocalDataHelper.Sound && factor != 0f ? this._effectsVolume / factor : -80f;
+			float volume = LocalDataHelper.Sound && factor != 0f ? this._effectsVolume / factor : Constants.Mixer.Mute;
 			this.Master.audioMixer.SetFloat("SoundVolume", volume);
 		}
 
 		private void UpdateGameVolume(float factor = 1f)
 		{
-			float volume = factor != 0f ? this._effectsVolume / factor : -80f;
+			float volume = factor != 0f ? this._effectsVolume / factor : Constants.Mixer.Mute;
 			this.Master.audioMixer.SetFloat("GameVolume", volume);
 		}
 
