@@ -1,4 +1,5 @@
 using Isotope.Data.Assets;
+using Isotope.Helpers;
 using System.Collections;
 using UnityEngine;
 
@@ -17,10 +18,10 @@ namespace Isotope.Components.Managers
 
 		private static int[] EventTypes = new int[]
 		{
-			21001,	
-			10015,		
-			30025,
-			10002
+			Events.Worlds.SetTheme,	
+			Events.Game.SpawnBoss,		
+			Events.Player.DefeatedBoss,
+			Events.Game.Home
 		};
 
 		protected override void Awake()
@@ -39,14 +40,14 @@ namespace Isotope.Components.Managers
 		{
 			switch (eventName)
 			{
-			case 21001:
+			case Events.Worlds.SetTheme:
 				this.SetTheme(data as WorldThemeAsset);
 				break;
-			case 10015:
+			case Events.Game.SpawnBoss:
 				StartCoroutine(this.PlayAudioClip(this.BossMusic));
 				break;
-			case 10002:
-			case 30025:
+			case Events.Game.Home:
+			case Events.Player.DefeatedBoss:
 				StartCoroutine(this.PlayAudioClip(this.CurrentWorldTheme.Music));
 				break;
 			}
@@ -84,10 +85,10 @@ namespace Isotope.Components.Managers
 				this.IdleAudioSource.Play();
 
 				float time = 0;
-				while (time < 2f)
+				while (time < Constants.Mixer.FadeDuration)
 				{
 					time += Time.deltaTime;
-					this.ActiveAudioSource.volume = (2f - time) / 2f;
+					this.ActiveAudioSource.volume = (Constants.Mixer.FadeDuration - time) / Constants.Mixer.FadeDuration;
 					this.IdleAudioSource.volume = 1 - this.ActiveAudioSource.volume;
 					yield return null;
 				}

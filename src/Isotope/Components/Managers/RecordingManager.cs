@@ -66,13 +66,13 @@ namespace Isotope.Components.Managers
 		#region Events
 
 		private static int[] EventTypes = new int[]       {
-			72003,
-			72005,
-			80004,
-			80006,
-			80012, 
-			10005,  
-			10002
+			Events.Gift.Reveal,
+			Events.Gift.RevealFinish,
+			Events.UI.ShowCharacterSelect,
+			Events.UI.FinishCharacterSelect,
+			Events.UI.ShowSummaryComplete, 
+			Events.Game.Start,  
+			Events.Game.Home
 		};
 
 		public override void SubscribeEvents()
@@ -84,19 +84,19 @@ namespace Isotope.Components.Managers
 		{
 			switch (eventName)
 			{
-			case 10005:
+			case Events.Game.Start:
 				this.GameStart();
 				break;
-			case 80012:
+			case Events.UI.ShowSummaryComplete:
 				FinishRecording();
 				break;
-			case 72003:
-			case 80004:
+			case Events.Gift.Reveal:
+			case Events.UI.ShowCharacterSelect:
 				HideOverlay();
 				break;
-			case 10002:
-			case 72005:
-			case 80006:
+			case Events.Game.Home:
+			case Events.Gift.RevealFinish:
+			case Events.UI.FinishCharacterSelect:
 				ShowOverlay();
 				break;
 			}
@@ -241,13 +241,13 @@ namespace Isotope.Components.Managers
 
 		public void OnVideos()
 		{
-			EventManager.Global.Fire(80022);
+			EventManager.Global.Fire(Events.UI.OpenVideos);
 			Everyplay.ShowWithPath("/feed/game");
 		}
 
 		public void OnShare()
 		{
-			EventManager.Global.Fire(80021);
+			EventManager.Global.Fire(Events.UI.ShareVideo);
 			Everyplay.ShowSharingModal();
 		}
 

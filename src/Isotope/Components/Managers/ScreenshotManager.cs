@@ -70,7 +70,7 @@ namespace Isotope.Components.Managers
 
 		private void UpdateAspect()
 		{
-			EventManager.Global.Fire(80017, (float)Screen.width / (float)Screen.height);
+			EventManager.Global.Fire(Events.UI.AspectRatio, (float)Screen.width / (float)Screen.height);
 		}
 
 		private IEnumerator StepFrame()
