@@ -40,7 +40,7 @@ namespace Isotope.Components.Collectables
                 case CollectableType.GoblinBag:
                     // Bags grow 3% per level and are truncated, for example 100 gold at level 10
                     // gives 130.
-                    this.GoldRandom = (int)(this.GoldRandom * (1 + TileManager.Instance.Level * 0.03f));
+                    this.GoldRandom = (int)(this.GoldRandom * (1 + TileManager.Instance.Level * Constants.Collectables.GoldBoostPerLevel));
                     break;
             }
         }

@@ -128,8 +128,8 @@ namespace Isotope.Components.Managers
             // A finished view pays the full rolled amount; a skipped or failed one pays a quarter,
             // rounded down. Example: 56 rolled gives 14 when not finished.
             bool finished = result == ShowResult.Finished;
-            int gold = (50).Between(60);
-            EventManager.Global.Fire(Events.Game.ModifyGold, finished ? gold : Mathf.FloorToInt(0.25f * gold));
+            int gold = Constants.Collectables.AdsGiftMin.Between(Constants.Collectables.AdsGiftMax);
+            EventManager.Global.Fire(Events.Game.ModifyGold, finished ? gold : Mathf.FloorToInt(Constants.Collectables.AdsSkippedFactor * gold));
             // The cover lifts right after the payout, before the fade wait.
             EventManager.Global.Fire(Events.UI.FadeOut);
             yield return Isotope.Helpers.Constants.Wait.Fade;

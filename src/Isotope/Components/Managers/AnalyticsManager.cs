@@ -265,7 +265,7 @@ namespace Isotope.Components.Managers
         private void LevelUp()
         {
             // Milestones are sent only on every tenth level: 10, 20, 30 and so on.
-            if (TileManager.Instance.Level % 10 == 0)
+            if (TileManager.Instance.Level % Constants.Analytics.MilestoneLevel == 0)
             {
                 PrepareData();
                 Data["MilestoneType"] = string.Format("Score_{0}", CollectableManager.Instance.TotalArtifactsCollected);

@@ -60,7 +60,7 @@ namespace Isotope.Components.Managers
                 if (Time.timeScale != 0)
                 {
                     Time.timeScale = _timeScale;
-                    Time.fixedDeltaTime = Time.timeScale * 0.02f;
+                    Time.fixedDeltaTime = Time.timeScale * Constants.Settings.FixedDeltaTime;
                 }
             }
         }
@@ -133,7 +133,7 @@ namespace Isotope.Components.Managers
 
                 case Events.Game.Unfreeze:
                     Time.timeScale = TimeScale;
-                    Time.fixedDeltaTime = 0.02f*TimeScale;
+                    Time.fixedDeltaTime = Constants.Settings.FixedDeltaTime*TimeScale;
                     _freezeGame = false;
                     break;
 
@@ -332,7 +332,7 @@ namespace Isotope.Components.Managers
         private void SetFPS()
         {
             // Battery saver caps the frame rate at 30 instead of 60.
-            Application.targetFrameRate = LocalDataHelper.BatterySaver ? 30 : 60;
+            Application.targetFrameRate = LocalDataHelper.BatterySaver ? Constants.Settings.BatterySaveFPS : Constants.Settings.FPS;
         }
 
         private void AdsStart()
@@ -433,7 +433,7 @@ namespace Isotope.Components.Managers
         {
             PauseState = PauseState.Playing;
             Time.timeScale = TimeScale;
-            Time.fixedDeltaTime = 0.02f*TimeScale;
+            Time.fixedDeltaTime = Constants.Settings.FixedDeltaTime*TimeScale;
         }
 
         //buttons

@@ -42,7 +42,7 @@ namespace Isotope.Components.Managers
         public static int NextGiftDuration
         {
             // 60 when never set.
-            get { return CachedPlayerPrefs.GetInt("NextGiftDuration", 60); }
+            get { return CachedPlayerPrefs.GetInt("NextGiftDuration", Constants.Collectables.GiftStartDuration); }
             set { CachedPlayerPrefs.SetInt("NextGiftDuration", value); }
         }
 

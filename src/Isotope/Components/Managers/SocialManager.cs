@@ -121,7 +121,7 @@ namespace Isotope.Components.Managers
             foreach (var ghost in _ghosts.Values)
             {
                 var score = GameManager.Instance.GameMode == GameMode.Challenge ? ghost.TopChallengeScore : ghost.TopAdventureScore;
-                if (score > 0 && score / 3 == level)
+                if (score > 0 && score / Constants.Tiles.ArtifactsPerLevel == level)
                 {
                     return ghost;
                 }
