@@ -139,7 +139,7 @@ namespace Isotope.Components.Social
         {
             GhostData = data;
             // The shown score follows the game mode, in the form score:name.
-            Label.text = ((int) GameManager.Instance.GameMode == (int) Helpers.Enums.GameMode.Challenge ? data.TopChallengeScore : data.TopAdventureScore) + ":" + data.PlayerName;
+            Label.text = (GameManager.Instance.GameMode == Helpers.Enums.GameMode.Challenge ? data.TopChallengeScore : data.TopAdventureScore) + ":" + data.PlayerName;
             Label.color = LabelOnColor;
         }
 
@@ -149,7 +149,7 @@ namespace Isotope.Components.Social
         /// <param name="score">The score.</param>
         protected void UpdateScore(int score)
         {
-            var ghostScore = (int) GameManager.Instance.GameMode == (int) Helpers.Enums.GameMode.Challenge ? GhostData.TopChallengeScore : GhostData.TopAdventureScore;
+            var ghostScore = GameManager.Instance.GameMode == Helpers.Enums.GameMode.Challenge ? GhostData.TopChallengeScore : GhostData.TopAdventureScore;
             // Beating, not matching, the score explodes the ghost, and IsAlive makes it happen
             // once.
             if (score > ghostScore && IsAlive)
@@ -172,13 +172,13 @@ namespace Isotope.Components.Social
 
         protected IEnumerator FadeLabel()
         {
-            var deltaTime = 0f;
+            var time = 0f;
             // The fraction can pass 1 on the last frame; Lerp clamps it, so the label ends on
             // LabelOffColor.
-            while (deltaTime <= LabelFadeDuration)
+            while (time <= LabelFadeDuration)
             {
-                deltaTime += Time.deltaTime;
-                Label.color = Color.Lerp(LabelOnColor, LabelOffColor, deltaTime / LabelFadeDuration);
+                time += Time.deltaTime;
+                Label.color = Color.Lerp(LabelOnColor, LabelOffColor, time / LabelFadeDuration);
                 yield return null;
             }
         }
