@@ -36,7 +36,7 @@ namespace Isotope.Components.Collectables
         protected override void Awake()
         {
             // Rigidbody is fetched before base.Awake runs.
-            this.Rigidbody = base.GetComponent<Rigidbody>();
+            this.Rigidbody = this.GetComponent<Rigidbody>();
             base.Awake();
         }
 

@@ -16,10 +16,6 @@ namespace Isotope.Components.Collectables
         public int GoldMin;
         public int GoldMax;
 
-        public Gold()
-        {
-        }
-
         public int GoldRandom { get; protected set; }
 
         public override void Activate()
