@@ -12,7 +12,7 @@ namespace Isotope.Components.Managers
     internal class EventSubscriberList
     {
         private IList<IEventSubscriber> _subscribers;
-        private bool _eventsChanged;
+        private bool _subscribersChanged;
         private IList<IEventSubscriber> _subscriberBuffer;
 
         //create event subscriber
@@ -25,13 +25,13 @@ namespace Isotope.Components.Managers
         public void Add(IEventSubscriber subscriber)
         {
             _subscribers.Add(subscriber);
-            _eventsChanged = true;
+            _subscribersChanged = true;
         }
 
         public void Remove(IEventSubscriber subscriber)
         {
             _subscribers.QRemove(subscriber);
-            _eventsChanged = true;
+            _subscribersChanged = true;
         }
 
         public bool Contains(IEventSubscriber subscriber)
@@ -39,20 +39,20 @@ namespace Isotope.Components.Managers
             return _subscribers.QContains(subscriber);
         }
 
-        public IList<IEventSubscriber> Events
+        public IList<IEventSubscriber> Subscribers
         {
             get
             {
                 // The copy is rebuilt after any Add or Remove; an empty buffer is also rebuilt on
                 // every read.
-                if (_eventsChanged || _subscriberBuffer.Count == 0)
+                if (_subscribersChanged || _subscriberBuffer.Count == 0)
                 {
                     _subscriberBuffer.Clear();
                     for (var i = 0; i < _subscribers.Count; i++)
                     {
                         _subscriberBuffer.Add(_subscribers[i]);
                     }
-                    _eventsChanged = false;
+                    _subscribersChanged = false;
                 }
                 return _subscriberBuffer;
             }
@@ -129,7 +129,7 @@ namespace Isotope.Components.Managers
         {
             // Creates an empty entry for an event nobody subscribed to, so later subscriptions
             // share it.
-            var subscribers = GetSubscribers(eventName, true).Events;
+            var subscribers = GetSubscribers(eventName, true).Subscribers;
 
             for (var i = 0; i < subscribers.Count; i++)
             {
@@ -143,11 +143,11 @@ namespace Isotope.Components.Managers
 
             for (var i = 0; i < subscribedEvents.Count; i++)
             {
-                var events = GetSubscribers(subscribedEvents[i], false);
+                var subscribers = GetSubscribers(subscribedEvents[i], false);
 
-                if (events != null)
+                if (subscribers != null)
                 {
-                    events.Remove(subscriber);
+                    subscribers.Remove(subscriber);
                 }
             }
 
