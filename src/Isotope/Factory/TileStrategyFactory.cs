@@ -543,15 +543,15 @@ namespace Isotope.Factory
         private static TileAsset SelectTileAsset(TileStrategy tileStrategy, List<TileAsset> tileAssets,
             TileType tileType, Vector3 position)
         {
-            var leftPredicateInUse = defaultPredicate;
-            var rightPredicateInUse = defaultPredicate;
+            var xPredicateInUse = defaultPredicate;
+            var zPredicateInUse = defaultPredicate;
 
             // For towers both filters start closed, so a tile away from every edge only opens them
             // in the free-standing branch below.
             if (tileType == TileType.Tower)
             {
-                leftPredicateInUse = falsePredicate;
-                rightPredicateInUse = falsePredicate;
+                xPredicateInUse = falsePredicate;
+                zPredicateInUse = falsePredicate;
                 bool xFaceOff = false;
                 bool zFaceOff = false;
 
@@ -559,12 +559,12 @@ namespace Isotope.Factory
                 // the right edge needs left range.
                 if (position.x == 0) //Left
                 {
-                    leftPredicateInUse = rightPredicate; //flipped due to inward facing
+                    xPredicateInUse = rightPredicate; //flipped due to inward facing
                     xFaceOff = true;
                 }
                 else if (position.x == tileStrategy.Dimensions.x - 1) //Right
                 {
-                    leftPredicateInUse = leftPredicate; //flipped due to inward facing
+                    xPredicateInUse = leftPredicate; //flipped due to inward facing
                     xFaceOff = true;
                 }
 
@@ -572,12 +572,12 @@ namespace Isotope.Factory
                 // its z range.
                 if (position.z == 0) //Forward
                 {
-                    rightPredicateInUse = forwardPredicate;
+                    zPredicateInUse = forwardPredicate;
                     zFaceOff = true;
                 }
                 else if (position.z == tileStrategy.Dimensions.z - 1) //Back
                 {
-                    rightPredicateInUse = backPredicate;
+                    zPredicateInUse = backPredicate;
                     zFaceOff = true;
                 }
 
@@ -586,20 +586,20 @@ namespace Isotope.Factory
                 {
                     if (position.x < tileStrategy.Dimensions.x / 2f)
                     {
-                        leftPredicateInUse = rightPredicate;
+                        xPredicateInUse = rightPredicate;
                     }
                     else
                     {
-                        leftPredicateInUse = leftPredicate;
+                        xPredicateInUse = leftPredicate;
                     }
 
                     if (position.z < tileStrategy.Dimensions.z / 2f)
                     {
-                        rightPredicateInUse = forwardPredicate;
+                        zPredicateInUse = forwardPredicate;
                     }
                     else
                     {
-                        rightPredicateInUse = backPredicate;
+                        zPredicateInUse = backPredicate;
                     }
                 }
             }
@@ -610,7 +610,7 @@ namespace Isotope.Factory
                 if (tileAssets[i].TileType == tileType)
                 {
                     // Either filter passing is enough.
-                    if (leftPredicateInUse(tileAssets[i]) || rightPredicateInUse(tileAssets[i]))
+                    if (xPredicateInUse(tileAssets[i]) || zPredicateInUse(tileAssets[i]))
                     {
                         filterTileAssets.Add(tileAssets[i]);
                     }
