@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Isotope.Helpers.Enums;
 using UnityEngine;
 
 namespace Isotope.Helpers
@@ -33,25 +34,25 @@ namespace Isotope.Helpers
 
         /// <summary>
         /// Vector3 == tolerates tiny float error. Anything other than right, left or forward lands
-        /// in 2, so back, up and zero all compare equal.
+        /// in Back, so back, up and zero all compare equal.
         /// </summary>
         int GetDirection(Vector3 vector)
         {
             if (vector == Vector3.right)
             {
-                return 1;
+                return (int)Directions.Right;
             }
             else if (vector == Vector3.left)
             {
-                return 3;
+                return (int)Directions.Left;
             }
             else if (vector == Vector3.forward)
             {
-                return 0;
+                return (int)Directions.Forward;
             }
             else
             {
-                return 2;
+                return (int)Directions.Back;
             }
         }
 
