@@ -38,7 +38,7 @@ namespace Isotope.Components.Tiling
         private static readonly int[] EventTypes =
         {
             Events.Collectable.Collect, Events.Game.Reset, Events.Game.SpawnBoss,
-            30011, 30025, Events.Game.Focus, Events.Options.Reminders
+            Events.Player.PlayerDeath, Events.Player.DefeatedBoss, Events.Game.Focus, Events.Options.Reminders
         };
 
         protected override void Awake()
@@ -70,8 +70,8 @@ namespace Isotope.Components.Tiling
                     StopFireflies();
                     FireflyCoroutine = StartCoroutine(SpawnFireflies());
                     break;
-                case 30011:
-                case 30025:
+                case Events.Player.PlayerDeath:
+                case Events.Player.DefeatedBoss:
                     StopFireflies();
                     break;
                 case Events.Options.Reminders:
@@ -193,7 +193,7 @@ namespace Isotope.Components.Tiling
             ghost.transform.SetParent(tile.transform);
             ghost.transform.localPosition = Vector3.zero;
             ghost.transform.localScale = Vector3.one;
-            ghost.LocalEventManager.Fire(31001, ghostData);
+            ghost.LocalEventManager.Fire(Events.Ghost.SetGhostData, ghostData);
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace Isotope.Components.Tiling
                     var firefly = ComponentManager.Instance.GetPooledComponent<FireFly>(PoolableType.FireFly);
                     // Fireflies are placed in world space at the tile rather than parented to it.
                     firefly.transform.position = tile.transform.position.Y(firefly.Offset.y);
-                    firefly.LocalEventManager.Fire(42001, FireFlies.Random());
+                    firefly.LocalEventManager.Fire(Events.FireFly.SetFireFlyAsset, FireFlies.Random());
                     return firefly;
             }
             return null;

@@ -42,8 +42,6 @@ namespace Isotope.Components.Tiling
     readonly List<Tile> _currentTiles = new List<Tile>(50);
     readonly SpawnBoss SpawnBossData = new SpawnBoss();
 
-    const int HomeLoadedEvent = 10009;
-
     #endregion
 
     #region unity methods
@@ -636,7 +634,7 @@ namespace Isotope.Components.Tiling
       }
       yield return StartCoroutine(SpawnTiles(_homeStrategy, false));
       // Assumes at least one tile has spawned; the first tile's position is sent with the event.
-      EventManager.Global.Fire(HomeLoadedEvent, _tiles[0].transform.position);
+      EventManager.Global.Fire(Events.Game.SpawnPlayer, _tiles[0].transform.position);
       if (LocalDataHelper.Tutorial)
       {
         EventManager.Global.Fire(Events.Game.Tutorial, _homeStrategy.AnchorPoint + _homeStrategy.TilePlacements[0].Position);
@@ -655,7 +653,7 @@ namespace Isotope.Components.Tiling
       {
         StartCoroutine(CollapseTileStrategy(_pastStrategies[0]));
       }
-      EventManager.Global.Fire(HomeLoadedEvent, _tiles[0].transform.position);
+      EventManager.Global.Fire(Events.Game.SpawnPlayer, _tiles[0].transform.position);
     }
 
     IEnumerator SpawnTiles(TileStrategy tileStrategy, bool glow = false)
