@@ -40,26 +40,26 @@ namespace Isotope.Components.Tiling
 		{
 			float time = 0f;
 			float glowHeightMid = 2f;
-			while(time < 0.3f)
+			while(time < Constants.Tiles.GlowDuration)
 			{
 				time += Time.deltaTime;
 				for(int i = 0; i < Renderers.Count; i++)
 				{
-					Renderers[i].material.color = Color.Lerp(OutColor, InColor, time/0.3f);
+					Renderers[i].material.color = Color.Lerp(OutColor, InColor, time/Constants.Tiles.GlowDuration);
 				}
-				transform.localScale = transform.localScale.Y(Mathf.Lerp(0f, glowHeightMid, time/0.3f));
+				transform.localScale = transform.localScale.Y(Mathf.Lerp(0f, glowHeightMid, time/Constants.Tiles.GlowDuration));
 				yield return null;				
 			}
 	
 			time = 0f;			
-			while(time < 0.3f)
+			while(time < Constants.Tiles.GlowDuration)
 			{
 				time += Time.deltaTime;
 				for(int i = 0; i < Renderers.Count; i++)
 				{
-					Renderers[i].material.color = Color.Lerp(InColor, OutColor, time/0.3f);
+					Renderers[i].material.color = Color.Lerp(InColor, OutColor, time/Constants.Tiles.GlowDuration);
 				}
-				transform.localScale = transform.localScale.Y(Mathf.Lerp(glowHeightMid, 4f, time/0.3f));
+				transform.localScale = transform.localScale.Y(Mathf.Lerp(glowHeightMid, Constants.Tiles.GlowHeight, time/Constants.Tiles.GlowDuration));
 				yield return null;
 			}
 				

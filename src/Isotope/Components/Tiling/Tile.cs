@@ -46,7 +46,7 @@ namespace Isotope.Components.Tiling
             {
                 // The tile counts as unstable only during the last 0.7 s of its shake. This
                 // matches the window where Shake speeds up.
-                return !_unstable || Time.time - _unstableTime < TileAsset.UnstableDuration - 0.7f;
+                return !_unstable || Time.time - _unstableTime < TileAsset.UnstableDuration - Constants.Tiles.FastShakeThreshold;
             }
         }
 
@@ -68,15 +68,15 @@ namespace Isotope.Components.Tiling
                             // The value rises as time runs out. With 2 s left it is 0.5, and
                             // inside the final 0.7 s it is capped at 10. That cap also avoids
                             // dividing by zero or a negative time.
-                            return timeLeft > 0.7f ? 1f / timeLeft : 10f;
+                            return timeLeft > Constants.Tiles.FastShakeThreshold ? Constants.Tiles.UnstableStableFactor / timeLeft : Constants.Tiles.InvalidTileStabilityFactor;
                         }
                         // An idle tile with a 4 s unstable duration scores 0.125; one that never
                         // falls (zero duration) scores 0.
-                        return TileAsset.UnstableDuration > 0f ? 0.5f / TileAsset.UnstableDuration : 0f;
+                        return TileAsset.UnstableDuration > 0f ? Constants.Tiles.StableFactor / TileAsset.UnstableDuration : 0f;
                     case TileType.Lethal:
-                        return 0.75f;
+                        return Constants.Tiles.StableDangerousTileStabilityFactor;
                     default:
-                        return 10f;
+                        return Constants.Tiles.InvalidTileStabilityFactor;
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace Isotope.Components.Tiling
             float current = position.x;
             float min = position.x - 0.05f;
             float max = position.x + 0.05f;
-            float velocity = 0.5f;
+            float velocity = Constants.Tiles.SlowShakeVelocity;
             float direction = 1f;
             float deltaTime = 0;
 
@@ -182,9 +182,9 @@ namespace Isotope.Components.Tiling
             {
                 deltaTime += Time.deltaTime;
 
-                if ((duration - deltaTime) < 0.7f)
+                if ((duration - deltaTime) < Constants.Tiles.FastShakeThreshold)
                 {
-                    velocity = 1.2f;
+                    velocity = Constants.Tiles.FastShakeVelocity;
                 }
 
                 current += direction * velocity * Time.deltaTime;
@@ -215,7 +215,7 @@ namespace Isotope.Components.Tiling
 
             // For example, with TimeScale at 2 the slide takes 0.4 s. When TimeScale is 0 or
             // below, the factor falls back to 1.
-            float activateDuration = 0.2f * (GameManager.Instance.TimeScale > 0f ? GameManager.Instance.TimeScale : 1f);
+            float activateDuration = Constants.Tiles.ActivateDuration * (GameManager.Instance.TimeScale > 0f ? GameManager.Instance.TimeScale : 1f);
 
             // The tile drops from 5 units up to 0. The collider is set only once the tile has
             // landed.
@@ -229,7 +229,7 @@ namespace Isotope.Components.Tiling
             // Stops the shake so it cannot keep moving the mesh while the tile falls away.
             CancelShake();
 
-            yield return StartCoroutine(AnimateTile(transform.position, transform.position + 10f * Vector3.down, 0.4f));
+            yield return StartCoroutine(AnimateTile(transform.position, transform.position + 10f * Vector3.down, Constants.Tiles.DeactivateDuration));
             Deactivate();
         }
 
