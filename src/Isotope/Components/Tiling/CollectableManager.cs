@@ -132,8 +132,8 @@ namespace Isotope.Components.Tiling
                 LocalDataHelper.LastGiftCollected = DateTime.Now;
                 // Each chest doubles the wait before the next gift, capped at 10800. For example,
                 // 4000 becomes 8000, then 10800 rather than 16000.
-                var nextGiftDuration = (int) (LocalDataHelper.NextGiftDuration*2f);
-                LocalDataHelper.NextGiftDuration = Math.Min(10800, nextGiftDuration);
+                var nextGiftDuration = (int) (LocalDataHelper.NextGiftDuration*Constants.Collectables.GiftNextDurationFactor);
+                LocalDataHelper.NextGiftDuration = Math.Min(Constants.Collectables.GiftMaxDuration, nextGiftDuration);
                 if (LocalDataHelper.Reminders)
                 {
                     SetNotification();
@@ -164,7 +164,7 @@ namespace Isotope.Components.Tiling
                 artifact.Deactivate();
                 // The third artifact of a set resets the set counter and the spawn index for the
                 // next set. TotalArtifactsCollected keeps counting until GameReset.
-                if (ArtifactsCollected == 3)
+                if (ArtifactsCollected == Constants.Tiles.ArtifactsPerLevel)
                 {
                     if (LocalDataHelper.ArtifactHint)
                     {
@@ -399,7 +399,7 @@ namespace Isotope.Components.Tiling
         {
             BuildTileMap(tileStrategy, true);
             BuildTileIndex(tileStrategy);
-            if(tilePathIndex.Count < 3)
+            if(tilePathIndex.Count < Constants.Tiles.ArtifactsPerLevel)
             {
                 BuildTileMap(tileStrategy, false);
                 BuildTileIndex(tileStrategy);
@@ -459,7 +459,7 @@ namespace Isotope.Components.Tiling
 
             // If the path is still under 3 entries, it falls back to all safe tiles, and placeable
             // tiles also accept dangerous ones.
-            if(tilePathIndex.Count < 3)
+            if(tilePathIndex.Count < Constants.Tiles.ArtifactsPerLevel)
             {
                 BuildAllTilePathIndex(tileStrategy.TilePlacements);
                 BuildAllPlaceableTileIndex(tileStrategy.TilePlacements);
@@ -471,10 +471,10 @@ namespace Isotope.Components.Tiling
                 // With at least 5 path entries, a run of four consecutive entries is taken from a
                 // random offset and shuffled. The first three get artifacts, so the artifacts lie
                 // close together along the path.
-                if(tilePathIndex.Count - 3 - 1 > 0)
+                if(tilePathIndex.Count - Constants.Tiles.ArtifactsPerLevel - 1 > 0)
                 {
-                    int rand = (tilePathIndex.Count - 3 - 1).Below();
-                    for (int i = 0; i <= 3; i++)
+                    int rand = (tilePathIndex.Count - Constants.Tiles.ArtifactsPerLevel - 1).Below();
+                    for (int i = 0; i <= Constants.Tiles.ArtifactsPerLevel; i++)
                     {
                         ArtifactRandomiser.Add(tilePathIndex[rand+i]);
                     }
@@ -487,7 +487,7 @@ namespace Isotope.Components.Tiling
                     }
                 }
                 ArtifactRandomiser.Shuffle();
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < Constants.Tiles.ArtifactsPerLevel; i++)
                 {
                     int index = ArtifactRandomiser[i];
                     TilePlacement tile = tileStrategy.TilePlacements[index];
@@ -510,13 +510,13 @@ namespace Isotope.Components.Tiling
                 int randomIndex = placeableTilesIndex.Random();
                 TilePlacement randomTile = tileStrategy.TilePlacements[randomIndex];
 
-                if (!chestSpawned && !tileStrategy.BossLevel && Random.value <= 1f)
+                if (!chestSpawned && !tileStrategy.BossLevel && Random.value <= Constants.Collectables.GiftChance)
                 {
                     randomTile.CollectableType = CollectableType.Chest;
                 }
-                else if (Random.value <= 0.3f)
+                else if (Random.value <= Constants.Collectables.CoinBagChance)
                 {
-                    randomTile.CollectableType = TileManager.Instance.Level > 10 && Random.value <= 0.3f
+                    randomTile.CollectableType = TileManager.Instance.Level > Constants.Collectables.GoblinStartLevel && Random.value <= Constants.Collectables.GoblinBagChance
                         ? CollectableType.GoblinBag : CollectableType.Bag;
                 }
 
@@ -544,7 +544,7 @@ namespace Isotope.Components.Tiling
 
             // A firefly needs a non-boss level, at least 5 levels since the last one, and a 50%
             // roll.
-            if (!tileStrategy.BossLevel && placeableTilesIndex.Count > 0 && TileManager.Instance.Level >= 5 + lastFireflyLevel && Random.value <= 0.5f)
+            if (!tileStrategy.BossLevel && placeableTilesIndex.Count > 0 && TileManager.Instance.Level >= Constants.Collectables.FireFlyLevelInterval + lastFireflyLevel && Random.value <= Constants.Collectables.FireFlyChance)
             {
                 lastFireflyLevel = TileManager.Instance.Level;
                 tileStrategy.TilePlacements[placeableTilesIndex.Random()].CollectableType = CollectableType.FireFly;

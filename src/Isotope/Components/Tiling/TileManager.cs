@@ -180,7 +180,7 @@ namespace Isotope.Components.Tiling
           break;
         }
       }
-      var stability = 10f; // arbitrarily large traverable factor
+      var stability = Constants.Tiles.InvalidTileStabilityFactor; // arbitrarily large traverable factor
       if (direction == Vector3.forward || direction == Vector3.back)
       {
         stability = 2f * Mathf.Min(
@@ -222,7 +222,7 @@ namespace Isotope.Components.Tiling
     {
       ++Level;
       yield return StartCoroutine(SpawnTiles(false, true));
-      if (_pastStrategies.Count > 2)
+      if (_pastStrategies.Count > Constants.Tiles.MaxTileStrategies)
       {
         StartCoroutine(CollapseTileStrategy(_pastStrategies[0]));
       }
@@ -381,7 +381,7 @@ namespace Isotope.Components.Tiling
     float GetDirectionStability(TileStrategy lastStrategy, Vector3 offset, Vector3 direction)
     {
       Vector3 end = Constants.Tiles.InvalidDirection;
-      var stability = 10f;
+      var stability = Constants.Tiles.InvalidTileStabilityFactor;
 
       if (direction == Vector3.forward)
       {
@@ -510,7 +510,7 @@ namespace Isotope.Components.Tiling
       // The offset is in the last grid's local cells, which is what GetDirectionStability walks.
       Vector3 position = Player.Local.SnapPosition - lastStrategy.AnchorPoint;
       Vector3 direction = Vector3.forward;
-      float minStability = 10f;
+      float minStability = Constants.Tiles.InvalidTileStabilityFactor;
 
       _nextDirection.Clear();
       if (lastStrategy.Direction != Vector3.back)
@@ -647,9 +647,9 @@ namespace Isotope.Components.Tiling
     /// </summary>
     IEnumerator RetryLevel(int score)
     {
-      Level = score / 3; // defaults back at the last game level
+      Level = score / Constants.Tiles.ArtifactsPerLevel; // defaults back at the last game level
       yield return StartCoroutine(SpawnTiles(true, true));
-      if (_pastStrategies.Count > 2)
+      if (_pastStrategies.Count > Constants.Tiles.MaxTileStrategies)
       {
         StartCoroutine(CollapseTileStrategy(_pastStrategies[0]));
       }
