@@ -342,9 +342,7 @@ namespace Isotope.Components.Tiling
         {
             tileMaps.Clear();
             maxCounter = 0;
-            // This is the same list, not a copy.
-            List<TileMap> tileMapTemp = tileMaps;
-            tileMapTemp.Add(new TileMap() {Counter = 0, Position = tileStrategy.TilePlacements[0].Position});
+            tileMaps.Add(new TileMap() {Counter = 0, Position = tileStrategy.TilePlacements[0].Position});
             for (int i = 0; i < tileMaps.Count; i++)
             {
                 TileMap tileMap = tileMaps[i];

@@ -413,8 +413,7 @@ namespace Isotope.Components.Tiling
         while (cursor != end)
         {
           cursor += direction;
-          float positionStability = GetPositionStability(cursor + lastStrategy.AnchorPoint, direction);
-          stability += positionStability;
+          stability += GetPositionStability(cursor + lastStrategy.AnchorPoint, direction);
         }
       }
       return stability;
