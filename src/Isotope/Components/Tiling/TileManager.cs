@@ -42,8 +42,6 @@ namespace Isotope.Components.Tiling
     readonly List<Tile> _currentTiles = new List<Tile>(50);
     readonly SpawnBoss SpawnBossData = new SpawnBoss();
 
-    const int HomeLoadedEvent = 10009;
-
     #endregion
 
     #region unity methods
@@ -182,7 +180,7 @@ namespace Isotope.Components.Tiling
           break;
         }
       }
-      var stability = 10f; // arbitrarily large traverable factor
+      var stability = Constants.Tiles.InvalidTileStabilityFactor; // arbitrarily large traverable factor
       if (direction == Vector3.forward || direction == Vector3.back)
       {
         stability = 2f * Mathf.Min(
@@ -224,7 +222,7 @@ namespace Isotope.Components.Tiling
     {
       ++Level;
       yield return StartCoroutine(SpawnTiles(false, true));
-      if (_pastStrategies.Count > 2)
+      if (_pastStrategies.Count > Constants.Tiles.MaxTileStrategies)
       {
         StartCoroutine(CollapseTileStrategy(_pastStrategies[0]));
       }
@@ -383,7 +381,7 @@ namespace Isotope.Components.Tiling
     float GetDirectionStability(TileStrategy lastStrategy, Vector3 offset, Vector3 direction)
     {
       Vector3 end = Constants.Tiles.InvalidDirection;
-      var stability = 10f;
+      var stability = Constants.Tiles.InvalidTileStabilityFactor;
 
       if (direction == Vector3.forward)
       {
@@ -415,8 +413,7 @@ namespace Isotope.Components.Tiling
         while (cursor != end)
         {
           cursor += direction;
-          float positionStability = GetPositionStability(cursor + lastStrategy.AnchorPoint, direction);
-          stability += positionStability;
+          stability += GetPositionStability(cursor + lastStrategy.AnchorPoint, direction);
         }
       }
       return stability;
@@ -512,7 +509,7 @@ namespace Isotope.Components.Tiling
       // The offset is in the last grid's local cells, which is what GetDirectionStability walks.
       Vector3 position = Player.Local.SnapPosition - lastStrategy.AnchorPoint;
       Vector3 direction = Vector3.forward;
-      float minStability = 10f;
+      float minStability = Constants.Tiles.InvalidTileStabilityFactor;
 
       _nextDirection.Clear();
       if (lastStrategy.Direction != Vector3.back)
@@ -636,7 +633,7 @@ namespace Isotope.Components.Tiling
       }
       yield return StartCoroutine(SpawnTiles(_homeStrategy, false));
       // Assumes at least one tile has spawned; the first tile's position is sent with the event.
-      EventManager.Global.Fire(HomeLoadedEvent, _tiles[0].transform.position);
+      EventManager.Global.Fire(Events.Game.SpawnPlayer, _tiles[0].transform.position);
       if (LocalDataHelper.Tutorial)
       {
         EventManager.Global.Fire(Events.Game.Tutorial, _homeStrategy.AnchorPoint + _homeStrategy.TilePlacements[0].Position);
@@ -649,13 +646,13 @@ namespace Isotope.Components.Tiling
     /// </summary>
     IEnumerator RetryLevel(int score)
     {
-      Level = score / 3; // defaults back at the last game level
+      Level = score / Constants.Tiles.ArtifactsPerLevel; // defaults back at the last game level
       yield return StartCoroutine(SpawnTiles(true, true));
-      if (_pastStrategies.Count > 2)
+      if (_pastStrategies.Count > Constants.Tiles.MaxTileStrategies)
       {
         StartCoroutine(CollapseTileStrategy(_pastStrategies[0]));
       }
-      EventManager.Global.Fire(HomeLoadedEvent, _tiles[0].transform.position);
+      EventManager.Global.Fire(Events.Game.SpawnPlayer, _tiles[0].transform.position);
     }
 
     IEnumerator SpawnTiles(TileStrategy tileStrategy, bool glow = false)
