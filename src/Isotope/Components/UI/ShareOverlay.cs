@@ -176,9 +176,9 @@ namespace Isotope.Components.UI
 
             // The share image is a square of the shorter screen side, so 1080x1920 gives
             // 1080x1080.
-            int fourScreen = Mathf.Min(Screen.width, Screen.height);
+            int imageSize = Mathf.Min(Screen.width, Screen.height);
 
-            ImageTexture = new Texture2D(fourScreen, fourScreen, TextureFormat.RGB24, false);
+            ImageTexture = new Texture2D(imageSize, imageSize, TextureFormat.RGB24, false);
             ImagePath = Application.persistentDataPath + "/share.png";
 
             // First items in the array are constant
