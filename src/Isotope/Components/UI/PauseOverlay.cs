@@ -86,7 +86,7 @@ namespace Isotope.Components.UI
             if(manual)
             {
                 _manualPause = true;
-                ResumeButtonObject.transform.transform.SetParent(PauseOverlayObject.transform, false); 
+                ResumeButtonObject.transform.SetParent(PauseOverlayObject.transform, false); 
                 CountTextObject.transform.SetParent(UIHider.Instance.transform, false); 
             }
             PauseOverlayObject.transform.SetParent(ContainerParent, false);
