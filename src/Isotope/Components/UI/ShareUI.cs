@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Isotope.Components.UI
 {
     /// <summary>
-    /// Event 10017 shows TopScore. Any Game.Clean hides it, whatever the new state.
+    /// Game.NewTopScore shows TopScore. Any Game.Clean hides it, whatever the new state.
     /// </summary>
     public class ShareUI : BaseComponent
     {
@@ -13,7 +13,7 @@ namespace Isotope.Components.UI
 
         private static readonly int[] EventTypes =
         {
-            10017,
+            Events.Game.NewTopScore,
             Events.Game.Clean
         };
         #endregion
@@ -32,7 +32,7 @@ namespace Isotope.Components.UI
         {
             switch (eventName)
             {
-                case 10017:
+                case Events.Game.NewTopScore:
                     TopScore.SetActive(true);
                     break;
                 case Events.Game.Clean:
