@@ -141,7 +141,7 @@ namespace Isotope.Components.UI
                 ArtifactImages[(collectable as Artifact).ArtifactIndex].canvasRenderer.SetAlpha(1.0f);
                 // The exact match fires once per cycle, because ResetArtifacts sets the count back
                 // to zero.
-                if (_collected == 3)
+                if (_collected == Constants.Tiles.ArtifactsPerLevel)
                 {
                     StartCoroutine(CompleteArtifact());
                 }

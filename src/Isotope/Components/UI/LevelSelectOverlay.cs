@@ -97,7 +97,7 @@ namespace Isotope.Components.UI
 		/// </summary>
 		private int CostForLevel(WorldLayoutAsset level)
 		{
-			return Mathf.RoundToInt((level.StartLevel + 1) * 3 * 0.4f);
+			return Mathf.RoundToInt((level.StartLevel + 1) * Constants.Tiles.ArtifactsPerLevel * Constants.Tiles.RetryCostFactor);
 		}
 		
 		private void Open()
@@ -114,7 +114,7 @@ namespace Isotope.Components.UI
 					
 					// A boss unlocks once the best adventure score reaches (StartLevel + 1) × 3.
 					// Locked bosses are hidden; unaffordable ones are shown but disabled.
-					if (SocialManager.Instance.TopScoreAdventure >= (asset.StartLevel + 1) * 3)
+					if (SocialManager.Instance.TopScoreAdventure >= (asset.StartLevel + 1) * Constants.Tiles.ArtifactsPerLevel)
 					{
 						ButtonsList[i].transform.SetParent(ButtonParent, false);
 						((RectTransform)ButtonsList[i].transform).anchoredPosition = ButtonPositions[i];
@@ -193,7 +193,7 @@ namespace Isotope.Components.UI
 					EventManager.Global.Fire(Events.UI.SelectLevel);
 
 					// Go to boss level
-					EventManager.Global.Fire(Events.Game.Retry, (layoutAsset.StartLevel + 1) * 3);
+					EventManager.Global.Fire(Events.Game.Retry, (layoutAsset.StartLevel + 1) * Constants.Tiles.ArtifactsPerLevel);
 				}
 				
 				Close();

@@ -72,7 +72,7 @@ namespace Isotope.Components.UI
         /// </summary>
         private int RetryScore
         {
-            get { return Mathf.FloorToInt(ScoreOverlay.Instance.Score / 3) * 3; }
+            get { return Mathf.FloorToInt(ScoreOverlay.Instance.Score / Constants.Tiles.ArtifactsPerLevel) * Constants.Tiles.ArtifactsPerLevel; }
         }
 
         private int RetryCost
@@ -84,7 +84,7 @@ namespace Isotope.Components.UI
                 // Cost is 40% of RetryScore, floored. It is zero when RetryScore is 3 or less, and
                 // then neither retry button is offered. For example, a score of 17 gives 15 and
                 // costs 6, while a score of 5 gives 3 and costs 0.
-                return retryScore > 3 ? Mathf.FloorToInt(retryScore * 0.4f) : 0;
+                return retryScore > Constants.Tiles.ArtifactsPerLevel ? Mathf.FloorToInt(retryScore * Constants.Tiles.RetryCostFactor) : 0;
             }
         }
         #endregion
