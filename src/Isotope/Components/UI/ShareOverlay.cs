@@ -396,8 +396,8 @@ namespace Isotope.Components.UI
             // Check if rating is available
             if (RateSupported &&
                 !LocalDataHelper.Rated &&
-                LocalDataHelper.PlayCount > 20 &&
-                (LocalDataHelper.PlayCount % 10 == 0 || ScoreOverlay.Instance.TopScoreBeaten))
+                LocalDataHelper.PlayCount > Constants.Share.MinRateCount &&
+                (LocalDataHelper.PlayCount % Constants.Share.RateCount == 0 || ScoreOverlay.Instance.TopScoreBeaten))
             {
                 // The rate button appears after more than 20 plays, then on every tenth play (30,
                 // 40, ...) or whenever the top score is beaten, until the player has rated.
