@@ -93,7 +93,7 @@ namespace Isotope.Components.UI
 			// Fade out
 			_image.canvasRenderer.SetAlpha(1f);
 			// The last argument ignores time scale, so the fade runs even at time scale zero.
-			_image.CrossFadeAlpha(0f, 0.5f, true);
+			_image.CrossFadeAlpha(0f, Constants.UI.FadeDuration, true);
 			yield return Wait.Fade;
 		 
 			// Hide container
@@ -132,7 +132,7 @@ namespace Isotope.Components.UI
 			
 			// Fade out
 			_image.canvasRenderer.SetAlpha(0f);
-			_image.CrossFadeAlpha(1f, 0.5f, true);
+			_image.CrossFadeAlpha(1f, Constants.UI.FadeDuration, true);
 
 			if (showLogo)
 			{

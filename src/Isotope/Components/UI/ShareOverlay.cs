@@ -488,7 +488,7 @@ namespace Isotope.Components.UI
 
             yield return null;
 
-            StartCoroutine(AnimateAnchorY(PhotoObject, 1.5f, 0.5f, 0.25f));
+            StartCoroutine(AnimateAnchorY(PhotoObject, 1.5f, 0.5f, Constants.UI.AnimationDuration));
 
             BuildButtonList();
             float sign = 1.5f;
@@ -497,7 +497,7 @@ namespace Isotope.Components.UI
             {
                 // Items enter from alternating sides (1.5, then -1.5, and so on) in ObjectList
                 // order, so reordering the list changes which side each comes from.
-                StartCoroutine(AnimateAnchorX(ObjectList[i], sign, 0.5f, 0.25f));
+                StartCoroutine(AnimateAnchorX(ObjectList[i], sign, 0.5f, Constants.UI.AnimationDuration));
                 sign *= -1.0f;
                 yield return Wait.Tenth;
             }
