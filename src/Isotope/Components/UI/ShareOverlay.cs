@@ -336,17 +336,17 @@ namespace Isotope.Components.UI
             {
                 // Place it on the left hand side
                 photoTransform.anchorMin = new Vector2(0.0f, 0.0f);
-                photoTransform.anchorMax = new Vector2(Mathf.Lerp(0.6f, 0.5f, (1.77778f - aspect) / 0.44445002f), 1.0f);
-                buttonTransform.anchorMin = new Vector2(Mathf.Lerp(0.4f, 0.5f, (1.77778f - aspect) / 0.44445002f), 0.0f);
+                photoTransform.anchorMax = new Vector2(Mathf.Lerp(0.6f, 0.5f, (Constants.UI.LandscapeAspect - aspect) / 0.44445002f), 1.0f);
+                buttonTransform.anchorMin = new Vector2(Mathf.Lerp(0.4f, 0.5f, (Constants.UI.LandscapeAspect - aspect) / 0.44445002f), 0.0f);
                 buttonTransform.anchorMax = new Vector2(1.0f, 1.0f);
             }
             else
             {
                 // Place it on the top
-                photoTransform.anchorMin = new Vector2(0.0f, Mathf.Lerp(0.5f, 0.45f, (9.0f / 16.0f - aspect) / -0.10416001f));
+                photoTransform.anchorMin = new Vector2(0.0f, Mathf.Lerp(0.5f, 0.45f, (Constants.UI.PortraitAspect - aspect) / -0.10416001f));
                 photoTransform.anchorMax = new Vector2(1.0f, 1.0f);
                 buttonTransform.anchorMin = new Vector2(0.0f, 0.0f);
-                buttonTransform.anchorMax = new Vector2(1.0f, Mathf.Lerp(0.65f, 0.5f, (9.0f / 16.0f - aspect) / -0.10416001f));
+                buttonTransform.anchorMax = new Vector2(1.0f, Mathf.Lerp(0.65f, 0.5f, (Constants.UI.PortraitAspect - aspect) / -0.10416001f));
             }
         }
 
