@@ -13,7 +13,7 @@ namespace Scripts.Isotope.Components.UI
 
 		protected Text ProgressText;
 		protected AsyncOperation LoadAsync;
-		protected bool Loaded;
+		protected bool LoadStarted;
 		
 		public void Awake()
 		{
@@ -22,11 +22,11 @@ namespace Scripts.Isotope.Components.UI
 
 		protected void Update()
 		{
-			// Loaded means the load has started. It starts once, on the first frame after the
+			// LoadStarted means the load has started. It starts once, on the first frame after the
 			// splash screen is gone.
-			if (!Loaded && !Application.isShowingSplashScreen)
+			if (!LoadStarted && !Application.isShowingSplashScreen)
 			{
-				Loaded = true;
+				LoadStarted = true;
 				StartCoroutine(Load());
 			}
 
