@@ -72,7 +72,7 @@ namespace Isotope.Components.UI
         /// </summary>
         private int RetryScore
         {
-            get { return Mathf.FloorToInt(ScoreOverlay.Instance.Score / 3) * 3; }
+            get { return Mathf.FloorToInt(ScoreOverlay.Instance.Score / Constants.Tiles.ArtifactsPerLevel) * Constants.Tiles.ArtifactsPerLevel; }
         }
 
         private int RetryCost
@@ -84,7 +84,7 @@ namespace Isotope.Components.UI
                 // Cost is 40% of RetryScore, floored. It is zero when RetryScore is 3 or less, and
                 // then neither retry button is offered. For example, a score of 17 gives 15 and
                 // costs 6, while a score of 5 gives 3 and costs 0.
-                return retryScore > 3 ? Mathf.FloorToInt(retryScore * 0.4f) : 0;
+                return retryScore > Constants.Tiles.ArtifactsPerLevel ? Mathf.FloorToInt(retryScore * Constants.Tiles.RetryCostFactor) : 0;
             }
         }
         #endregion
@@ -176,9 +176,9 @@ namespace Isotope.Components.UI
 
             // The share image is a square of the shorter screen side, so 1080x1920 gives
             // 1080x1080.
-            int fourScreen = Mathf.Min(Screen.width, Screen.height);
+            int imageSize = Mathf.Min(Screen.width, Screen.height);
 
-            ImageTexture = new Texture2D(fourScreen, fourScreen, TextureFormat.RGB24, false);
+            ImageTexture = new Texture2D(imageSize, imageSize, TextureFormat.RGB24, false);
             ImagePath = Application.persistentDataPath + "/share.png";
 
             // First items in the array are constant
@@ -336,17 +336,17 @@ namespace Isotope.Components.UI
             {
                 // Place it on the left hand side
                 photoTransform.anchorMin = new Vector2(0.0f, 0.0f);
-                photoTransform.anchorMax = new Vector2(Mathf.Lerp(0.6f, 0.5f, (1.77778f - aspect) / 0.44445002f), 1.0f);
-                buttonTransform.anchorMin = new Vector2(Mathf.Lerp(0.4f, 0.5f, (1.77778f - aspect) / 0.44445002f), 0.0f);
+                photoTransform.anchorMax = new Vector2(Mathf.Lerp(0.6f, 0.5f, (Constants.UI.LandscapeAspect - aspect) / 0.44445002f), 1.0f);
+                buttonTransform.anchorMin = new Vector2(Mathf.Lerp(0.4f, 0.5f, (Constants.UI.LandscapeAspect - aspect) / 0.44445002f), 0.0f);
                 buttonTransform.anchorMax = new Vector2(1.0f, 1.0f);
             }
             else
             {
                 // Place it on the top
-                photoTransform.anchorMin = new Vector2(0.0f, Mathf.Lerp(0.5f, 0.45f, (9.0f / 16.0f - aspect) / -0.10416001f));
+                photoTransform.anchorMin = new Vector2(0.0f, Mathf.Lerp(0.5f, 0.45f, (Constants.UI.PortraitAspect - aspect) / -0.10416001f));
                 photoTransform.anchorMax = new Vector2(1.0f, 1.0f);
                 buttonTransform.anchorMin = new Vector2(0.0f, 0.0f);
-                buttonTransform.anchorMax = new Vector2(1.0f, Mathf.Lerp(0.65f, 0.5f, (9.0f / 16.0f - aspect) / -0.10416001f));
+                buttonTransform.anchorMax = new Vector2(1.0f, Mathf.Lerp(0.65f, 0.5f, (Constants.UI.PortraitAspect - aspect) / -0.10416001f));
             }
         }
 
@@ -396,8 +396,8 @@ namespace Isotope.Components.UI
             // Check if rating is available
             if (RateSupported &&
                 !LocalDataHelper.Rated &&
-                LocalDataHelper.PlayCount > 20 &&
-                (LocalDataHelper.PlayCount % 10 == 0 || ScoreOverlay.Instance.TopScoreBeaten))
+                LocalDataHelper.PlayCount > Constants.Share.MinRateCount &&
+                (LocalDataHelper.PlayCount % Constants.Share.RateCount == 0 || ScoreOverlay.Instance.TopScoreBeaten))
             {
                 // The rate button appears after more than 20 plays, then on every tenth play (30,
                 // 40, ...) or whenever the top score is beaten, until the player has rated.
@@ -488,7 +488,7 @@ namespace Isotope.Components.UI
 
             yield return null;
 
-            StartCoroutine(AnimateAnchorY(PhotoObject, 1.5f, 0.5f, 0.25f));
+            StartCoroutine(AnimateAnchorY(PhotoObject, 1.5f, 0.5f, Constants.UI.AnimationDuration));
 
             BuildButtonList();
             float sign = 1.5f;
@@ -497,7 +497,7 @@ namespace Isotope.Components.UI
             {
                 // Items enter from alternating sides (1.5, then -1.5, and so on) in ObjectList
                 // order, so reordering the list changes which side each comes from.
-                StartCoroutine(AnimateAnchorX(ObjectList[i], sign, 0.5f, 0.25f));
+                StartCoroutine(AnimateAnchorX(ObjectList[i], sign, 0.5f, Constants.UI.AnimationDuration));
                 sign *= -1.0f;
                 yield return Wait.Tenth;
             }
