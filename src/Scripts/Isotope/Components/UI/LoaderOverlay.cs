@@ -22,8 +22,7 @@ namespace Scripts.Isotope.Components.UI
 
 		protected void Update()
 		{
-			// LoadStarted means the load has started. It starts once, on the first frame after the
-			// splash screen is gone.
+			// The load starts once, on the first frame after the splash screen is gone.
 			if (!LoadStarted && !Application.isShowingSplashScreen)
 			{
 				LoadStarted = true;
